@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
-using PacketBuilder.Packets;
 
 /// <summary>
 /// used only for VLAN compare.

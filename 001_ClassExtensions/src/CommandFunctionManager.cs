@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
-using Simulator.Helpers;
 using UnityEngine;
-using Simulator.Research;
 using System.Reflection;
 //Implementation Class of the Command Function Manager
 //Sets and processes all EmptyCommand Functions provided by

@@ -45,7 +45,7 @@ public class Ospfv3 : Router
         }
         else
         {
-            IOS.iosConsole.print("%OSPFv3-4-NORTRID: OSPFv3 process " + name + " could not pick a router-id, please configure manually\n");
+            Console.print("%OSPFv3-4-NORTRID: OSPFv3 process " + name + " could not pick a router-id, please configure manually\n");
         }
     }
 

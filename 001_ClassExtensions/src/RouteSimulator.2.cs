@@ -1098,7 +1098,7 @@ public class RouteSimulator
                 // Group names 100 and above are treated as extended lists; the name must parse as
                 // an integer, otherwise int.Parse throws.
                 bool isExtended = int.Parse(interfaceAccessGroup) >= 100 ? true : false;
-                foreach (var aclLine in curAcc.Entries)
+                foreach (string[] aclLine in curAcc.Entries)
                 {
                     if (aclLine == null || aclLine.Length == 0)
                         continue;

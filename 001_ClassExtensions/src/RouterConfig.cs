@@ -302,8 +302,8 @@ public class ProtobufHelper
     }
 
     /// <summary>
-    /// Writes the current model out as the assembly that the dynamic load in solridexSimTypeModel
-    /// looks for.
+    /// Compiles the current model in memory; this runtime cannot write it out as the assembly that
+    /// the dynamic load in solridexSimTypeModel looks for.
     /// </summary>
     public static void compileCurrentTypeModel()
     {
@@ -312,7 +312,7 @@ public class ProtobufHelper
             solridexSimTypeModel();
         }
         Debug.Log("Saving current RuntimeTypeModel...");
-        _currentModel.Compile("MySerializer","SolridexSimSerializer.dll");
+        _currentModel.Compile(new RuntimeTypeModel.CompilerOptions { TypeName = "MySerializer" });
     }
 
     private void addTypePropertiesToModel(RuntimeTypeModel typeModel, System.Type type)

@@ -3,8 +3,6 @@ using UnityEngine;
 using ClassExtensions;
 using System;
 using System.Net;
-using Simulator;
-using Console = Simulator.Console;
 
 
 /// <summary>
@@ -204,9 +202,9 @@ public class Topology
         switchConsole ("router1");
         // The setup banner and prompt are shown only if switchConsole put the device into setup
         // mode, which happens when it has no config.
-        if (Simulator.Console.Mode == "setup") {
-            Simulator.More.Start ("\t\t\t---- System Admin Account Setup ----\n\n");
-            Simulator.Console.PromptSet = "Would you like to enter the basic configuration dialog (yes/no): ";
+        if (Console.Mode == "setup") {
+            More.Start ("\t\t\t---- System Admin Account Setup ----\n\n");
+            Console.PromptSet = "Would you like to enter the basic configuration dialog (yes/no): ";
         }
     }
 
@@ -243,7 +241,7 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Switch: S12", "3/38", "Switch: NX7", "3/38"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Switch: NX7", "3/38", "Switch: S12", "3/38"});
         
-        Simulator.Console.top = "Chapter 7";
+        Console.top = "Chapter 7";
         _devices = new  List<string>();
         _devices.Add("Switch: S12");
         _devices.Add("RA");
@@ -276,14 +274,14 @@ public class Topology
     {
         // The top label is set before the chapter builder runs. Some builders overwrite it, and it
         // is set again at the end so the requested name wins.
-        Simulator.Console.top = chapterName; // Dictates player preferences in the gameplay menu
+        Console.top = chapterName; // Dictates player preferences in the gameplay menu
         
-        Simulator.Console.clearDelayedPrints();
+        Console.clearDelayedPrints();
         
         // Telnet state from the previous lab is cleared before anything is built, so no session
         // points at a device from the old topology.
-        Simulator.RouterConfig.telnetRunningConfig = null;
-        Simulator.ConsoleCurrent.telnetConsoleOrRunning = null;
+        RouterConfig.telnetRunningConfig = null;
+        ConsoleCurrent.telnetConsoleOrRunning = null;
 
         if(labSet=="NXOS"){
             if(chapterName =="default"){
@@ -397,7 +395,7 @@ public class Topology
 
         // This is set again because the builders write their own chapter label to top. The saved
         // preference uses the name as requested.
-        Simulator.Console.top = chapterName; // Dictates player preferences in the gameplay menu
+        Console.top = chapterName; // Dictates player preferences in the gameplay menu
         PlayerPrefs.SetString("currentLab", chapterName);
     }
     
@@ -504,7 +502,7 @@ public class Topology
         
         connections = new  List<StringArray>();
         
-        Simulator.Console.top = "Chapter 6";
+        Console.top = "Chapter 6";
         _devices = new  List<string>();
         _devices.Add("Router: A");
         
@@ -512,17 +510,17 @@ public class Topology
         
         // A single-router lab has nothing to connect, so the router is left at its setup dialog
         // and saved with empty connections.
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: A";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig(Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent();
-        Simulator.Console.Command = string.Empty;
+        Console.device = Console.deviceCon = "Router: A";
+        RouterConfig.runningConfig = new RouterConfig(Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent();
+        Console.Command = string.Empty;
         // Setup must start from step 0 for every new device, because SetupIOS is shared across
         // devices.
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start();
+        SetupIOS.Step = 0;
+        SetupIOS.Start();
         // The config and console are both written, so switchConsole can load them later.
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
     }
     
     /// <summary>
@@ -538,7 +536,7 @@ public class Topology
         connections.Add(new string[5]{ ConnectionTypeFastEthernet, "Router: B", "0/0", "TFTP: 1", "0/0"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "TFTP: 1", "0/0", "Router: B", "0/0"});
         
-        Simulator.Console.top = "Chapter 7";
+        Console.top = "Chapter 7";
         _devices = new  List<string>();
         _devices.Add("Router: C");
         _devices.Add("Router: B");
@@ -551,43 +549,43 @@ public class Topology
         
         createTopologyTFTP ("172.16.30.2", "TFTP: 1");
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: C";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig(Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start();
+        Console.device = Console.deviceCon = "Router: C";
+        RouterConfig.runningConfig = new RouterConfig(Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start();
         // The pasted text starts with answers to the setup dialog and then configures the device.
         // Setup must have been started with Step 0 just above so the answers line up with its
         // questions.
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterC\nenable secret norvetro\ninterface serial 0/0\nip address 172.16.40.2 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\n";
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterC\nenable secret norvetro\ninterface serial 0/0\nip address 172.16.40.2 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\n";
         // The pasted commands run now, before saving. Without this call the saved config would
         // hold only the setup defaults.
-        Simulator.Console.forceProcessPasted();
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.forceProcessPasted();
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: A";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig(Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterA\nenable secret norvetro\ninterface serial 0/0\nip address 172.16.20.1 255.255.255.0\nno shutdown\ninterface serial 0/1\nip address 172.16.40.1 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted();
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: A";
+        RouterConfig.runningConfig = new RouterConfig(Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterA\nenable secret norvetro\ninterface serial 0/0\nip address 172.16.20.1 255.255.255.0\nno shutdown\ninterface serial 0/1\nip address 172.16.40.1 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\n";
+        Console.forceProcessPasted();
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: B";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig(Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterB\nenable secret norvetro\ninterface serial 0/0\nip address 172.16.20.2 255.255.255.0\nno shutdown\ninterface fastEthernet 0/0\nip address 172.16.30.1 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\ndisable\n";
-        Simulator.Console.forceProcessPasted();
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: B";
+        RouterConfig.runningConfig = new RouterConfig(Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterB\nenable secret norvetro\ninterface serial 0/0\nip address 172.16.20.2 255.255.255.0\nno shutdown\ninterface fastEthernet 0/0\nip address 172.16.30.1 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\ndisable\n";
+        Console.forceProcessPasted();
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
     }
     
     /// <summary>
@@ -605,7 +603,7 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Router: Lab_C", "0/0", "PC: 2", "0/0"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "PC: 2", "0/0", "Router: Lab_C", "0/0"});
         
-        Simulator.Console.top = "Chapter 8";
+        Console.top = "Chapter 8";
         _devices = new  List<string>();
         _devices.Add("Router: Lab_A");
         _devices.Add("Router: Lab_B");
@@ -618,87 +616,87 @@ public class Topology
         createTopologyPC("172.16.10.2", "PC: 1");
         createTopologyPC("172.16.40.2", "PC: 2");
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_C";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig(Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent();
+        Console.device = Console.deviceCon = "Router: Lab_C";
+        RouterConfig.runningConfig = new RouterConfig(Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent();
         // Here the console history is written directly, and the config fields below are set to
         // match. The transcript and the actual state must be kept in step by hand.
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_C\nLab_C(config)#enable secret norvetro\nLab_C(config)#interface serial 0/0\nLab_C(config-if)#ip address 172.16.30.2 255.255.255.0\nLab_C(config-if)#no shutdown\nLab_C(config-if)#interface fastEthernet 0/0\nLab_C(config-if)#ip address 172.16.40.1 255.255.255.0\nLab_C(config-if)#no shutdown\nLab_C(config-if)#line vty 0 4\nLab_C(config-line)#password norvetro\nLab_C(config-line)#login\nLab_C(config-line)#exit\nLab_C(config)#exit\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "Lab_C";
-        Simulator.RouterConfig.runningConfig._EnableSecret = "norvetro";
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_C\nLab_C(config)#enable secret norvetro\nLab_C(config)#interface serial 0/0\nLab_C(config-if)#ip address 172.16.30.2 255.255.255.0\nLab_C(config-if)#no shutdown\nLab_C(config-if)#interface fastEthernet 0/0\nLab_C(config-if)#ip address 172.16.40.1 255.255.255.0\nLab_C(config-if)#no shutdown\nLab_C(config-if)#line vty 0 4\nLab_C(config-line)#password norvetro\nLab_C(config-line)#login\nLab_C(config-line)#exit\nLab_C(config)#exit\n";
+        RouterConfig.runningConfig.Switchname = "Lab_C";
+        RouterConfig.runningConfig._EnableSecret = "norvetro";
         // getS takes a slot/port string, while getE takes an index. 0 here is the first Ethernet
         // interface.
-        Simulator.RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.30.2", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getS("0/0").NoShutdown();
-        Simulator.RouterConfig.runningConfig.getE(0).SetIPandMask("172.16.40.1", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getE(0).NoShutdown();
+        RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.30.2", "255.255.255.0");
+        RouterConfig.runningConfig.getS("0/0").NoShutdown();
+        RouterConfig.runningConfig.getE(0).SetIPandMask("172.16.40.1", "255.255.255.0");
+        RouterConfig.runningConfig.getE(0).NoShutdown();
         // Lines vty 0 to 4 are set one by one to match the "line vty 0 4" shown in the transcript.
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(0, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(1, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(2, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(3, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(4, "vty").Login = true;
         // The transcript ends after leaving global config, so the console is left in exec mode to
         // match.
-        Simulator.Console.Mode = "exec";
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon(); 
+        Console.Mode = "exec";
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon(); 
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_B";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig(Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_B\nLab_B(config)#enable secret norvetro\nLab_B(config)#interface serial 0/0\nLab_B(config-if)#ip address 172.16.20.2 255.255.255.0\nLab_B(config-if)#no shutdown\nLab_B(config-if)#interface serial 0/1\nLab_B(config-if)#ip address 172.16.30.1 255.255.255.0\nLab_B(config-if)#no shutdown\nLab_B(config-if)#line vty 0 4\nLab_B(config-line)#password norvetro\nLab_B(config-line)#login\nLab_B(config-line)#exit\nLab_B(config)#exit\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "Lab_B";
-        Simulator.RouterConfig.runningConfig._EnableSecret = "norvetro";
-        Simulator.RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.20.2", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getS("0/0").NoShutdown();
-        Simulator.RouterConfig.runningConfig.getS("0/1").SetIPandMask("172.16.30.1", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getS("0/1").NoShutdown();
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Login = true;
-        Simulator.Console.Mode = "exec";
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();    
+        Console.device = Console.deviceCon = "Router: Lab_B";
+        RouterConfig.runningConfig = new RouterConfig(Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_B\nLab_B(config)#enable secret norvetro\nLab_B(config)#interface serial 0/0\nLab_B(config-if)#ip address 172.16.20.2 255.255.255.0\nLab_B(config-if)#no shutdown\nLab_B(config-if)#interface serial 0/1\nLab_B(config-if)#ip address 172.16.30.1 255.255.255.0\nLab_B(config-if)#no shutdown\nLab_B(config-if)#line vty 0 4\nLab_B(config-line)#password norvetro\nLab_B(config-line)#login\nLab_B(config-line)#exit\nLab_B(config)#exit\n";
+        RouterConfig.runningConfig.Switchname = "Lab_B";
+        RouterConfig.runningConfig._EnableSecret = "norvetro";
+        RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.20.2", "255.255.255.0");
+        RouterConfig.runningConfig.getS("0/0").NoShutdown();
+        RouterConfig.runningConfig.getS("0/1").SetIPandMask("172.16.30.1", "255.255.255.0");
+        RouterConfig.runningConfig.getS("0/1").NoShutdown();
+        RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(0, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(1, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(2, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(3, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(4, "vty").Login = true;
+        Console.Mode = "exec";
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();    
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_A";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig(Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_A\nLab_A(config)#enable secret norvetro\nLab_A(config)#interface serial 0/0\nLab_A(config-if)#ip address 172.16.20.1 255.255.255.0\nLab_A(config-if)#no shutdown\nLab_A(config-if)#interface fastEthernet 0/0\nLab_A(config-if)#ip address 172.16.10.1 255.255.255.0\nLab_A(config-if)#no shutdown\nLab_A(config-if)#line vty 0 4\nLab_A(config-line)#password norvetro\nLab_A(config-line)#login\nLab_A(config-line)#exit\nLab_A(config)#exit\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "Lab_A";
-        Simulator.RouterConfig.runningConfig._EnableSecret = "norvetro";
-        Simulator.RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.20.1", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getS("0/0").NoShutdown();
-        Simulator.RouterConfig.runningConfig.getE(0).SetIPandMask("172.16.10.1", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getE(0).NoShutdown();
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Login = true;
-        Simulator.Console.Mode = "exec";
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon(); 
+        Console.device = Console.deviceCon = "Router: Lab_A";
+        RouterConfig.runningConfig = new RouterConfig(Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_A\nLab_A(config)#enable secret norvetro\nLab_A(config)#interface serial 0/0\nLab_A(config-if)#ip address 172.16.20.1 255.255.255.0\nLab_A(config-if)#no shutdown\nLab_A(config-if)#interface fastEthernet 0/0\nLab_A(config-if)#ip address 172.16.10.1 255.255.255.0\nLab_A(config-if)#no shutdown\nLab_A(config-if)#line vty 0 4\nLab_A(config-line)#password norvetro\nLab_A(config-line)#login\nLab_A(config-line)#exit\nLab_A(config)#exit\n";
+        RouterConfig.runningConfig.Switchname = "Lab_A";
+        RouterConfig.runningConfig._EnableSecret = "norvetro";
+        RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.20.1", "255.255.255.0");
+        RouterConfig.runningConfig.getS("0/0").NoShutdown();
+        RouterConfig.runningConfig.getE(0).SetIPandMask("172.16.10.1", "255.255.255.0");
+        RouterConfig.runningConfig.getE(0).NoShutdown();
+        RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(0, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(1, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(2, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(3, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(4, "vty").Login = true;
+        Console.Mode = "exec";
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon(); 
     }
     
     /// <summary>
@@ -716,7 +714,7 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Router: Lab_C", "0/0", "PC: 2", "0/0"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "PC: 2", "0/0", "Router: Lab_C", "0/0"});
         
-        Simulator.Console.top = "Chapter 9";
+        Console.top = "Chapter 9";
         _devices = new  List<string>();
         _devices.Add("Router: Lab_A");
         _devices.Add("Router: Lab_B");
@@ -729,80 +727,80 @@ public class Topology
         createTopologyPC("172.16.10.2", "PC: 1");
         createTopologyPC("172.16.40.2", "PC: 2");
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_C";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig(Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_C\nLab_C(config)#enable secret norvetro\nLab_C(config)#interface serial 0/0\nLab_C(config-if)#ip address 172.16.30.2 255.255.255.0\nLab_C(config-if)#no shutdown\nLab_C(config-if)#interface fastEthernet 0/0\nLab_C(config-if)#ip address 172.16.40.1 255.255.255.0\nLab_C(config-if)#no shutdown\nLab_C(config-if)#line vty 0 4\nLab_C(config-line)#password norvetro\nLab_C(config-line)#login\nLab_C(config-line)#exit\nLab_C(config)#exit\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "Lab_C";
-        Simulator.RouterConfig.runningConfig._EnableSecret = "norvetro";
-        Simulator.RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.30.2", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getS("0/0").NoShutdown();
-        Simulator.RouterConfig.runningConfig.getE(0).SetIPandMask("172.16.40.1", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getE(0).NoShutdown();
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Login = true;
-        Simulator.Console.Mode = "exec";
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon(); 
+        Console.device = Console.deviceCon = "Router: Lab_C";
+        RouterConfig.runningConfig = new RouterConfig(Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_C\nLab_C(config)#enable secret norvetro\nLab_C(config)#interface serial 0/0\nLab_C(config-if)#ip address 172.16.30.2 255.255.255.0\nLab_C(config-if)#no shutdown\nLab_C(config-if)#interface fastEthernet 0/0\nLab_C(config-if)#ip address 172.16.40.1 255.255.255.0\nLab_C(config-if)#no shutdown\nLab_C(config-if)#line vty 0 4\nLab_C(config-line)#password norvetro\nLab_C(config-line)#login\nLab_C(config-line)#exit\nLab_C(config)#exit\n";
+        RouterConfig.runningConfig.Switchname = "Lab_C";
+        RouterConfig.runningConfig._EnableSecret = "norvetro";
+        RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.30.2", "255.255.255.0");
+        RouterConfig.runningConfig.getS("0/0").NoShutdown();
+        RouterConfig.runningConfig.getE(0).SetIPandMask("172.16.40.1", "255.255.255.0");
+        RouterConfig.runningConfig.getE(0).NoShutdown();
+        RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(0, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(1, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(2, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(3, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(4, "vty").Login = true;
+        Console.Mode = "exec";
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon(); 
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_B";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig(Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_B\nLab_B(config)#enable secret norvetro\nLab_B(config)#interface serial 0/0\nLab_B(config-if)#ip address 172.16.20.2 255.255.255.0\nLab_B(config-if)#no shutdown\nLab_B(config-if)#interface serial 0/1\nLab_B(config-if)#ip address 172.16.30.1 255.255.255.0\nLab_B(config-if)#no shutdown\nLab_B(config-if)#line vty 0 4\nLab_B(config-line)#password norvetro\nLab_B(config-line)#login\nLab_B(config-line)#exit\nLab_B(config)#exit\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "Lab_B";
-        Simulator.RouterConfig.runningConfig._EnableSecret = "norvetro";
-        Simulator.RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.20.2", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getS("0/0").NoShutdown();
-        Simulator.RouterConfig.runningConfig.getS("0/1").SetIPandMask("172.16.30.1", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getS("0/1").NoShutdown();
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Login = true;
-        Simulator.Console.Mode = "exec";
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();    
+        Console.device = Console.deviceCon = "Router: Lab_B";
+        RouterConfig.runningConfig = new RouterConfig(Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_B\nLab_B(config)#enable secret norvetro\nLab_B(config)#interface serial 0/0\nLab_B(config-if)#ip address 172.16.20.2 255.255.255.0\nLab_B(config-if)#no shutdown\nLab_B(config-if)#interface serial 0/1\nLab_B(config-if)#ip address 172.16.30.1 255.255.255.0\nLab_B(config-if)#no shutdown\nLab_B(config-if)#line vty 0 4\nLab_B(config-line)#password norvetro\nLab_B(config-line)#login\nLab_B(config-line)#exit\nLab_B(config)#exit\n";
+        RouterConfig.runningConfig.Switchname = "Lab_B";
+        RouterConfig.runningConfig._EnableSecret = "norvetro";
+        RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.20.2", "255.255.255.0");
+        RouterConfig.runningConfig.getS("0/0").NoShutdown();
+        RouterConfig.runningConfig.getS("0/1").SetIPandMask("172.16.30.1", "255.255.255.0");
+        RouterConfig.runningConfig.getS("0/1").NoShutdown();
+        RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(0, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(1, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(2, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(3, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(4, "vty").Login = true;
+        Console.Mode = "exec";
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();    
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_A";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig(Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_A\nLab_A(config)#enable secret norvetro\nLab_A(config)#interface serial 0/0\nLab_A(config-if)#ip address 172.16.20.1 255.255.255.0\nLab_A(config-if)#no shutdown\nLab_A(config-if)#interface fastEthernet 0/0\nLab_A(config-if)#ip address 172.16.10.1 255.255.255.0\nLab_A(config-if)#no shutdown\nLab_A(config-if)#line vty 0 4\nLab_A(config-line)#password norvetro\nLab_A(config-line)#login\nLab_A(config-line)#exit\nLab_A(config)#exit\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "Lab_A";
-        Simulator.RouterConfig.runningConfig._EnableSecret = "norvetro";
-        Simulator.RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.20.1", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getS("0/0").NoShutdown();
-        Simulator.RouterConfig.runningConfig.getE(0).SetIPandMask("172.16.10.1", "255.255.255.0");
-        Simulator.RouterConfig.runningConfig.getE(0).NoShutdown();
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(0, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(1, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(2, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(3, "vty").Login = true;
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
-        Simulator.RouterConfig.runningConfig.getLine(4, "vty").Login = true;
-        Simulator.Console.Mode = "exec";
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon(); 
+        Console.device = Console.deviceCon = "Router: Lab_A";
+        RouterConfig.runningConfig = new RouterConfig(Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_A\nLab_A(config)#enable secret norvetro\nLab_A(config)#interface serial 0/0\nLab_A(config-if)#ip address 172.16.20.1 255.255.255.0\nLab_A(config-if)#no shutdown\nLab_A(config-if)#interface fastEthernet 0/0\nLab_A(config-if)#ip address 172.16.10.1 255.255.255.0\nLab_A(config-if)#no shutdown\nLab_A(config-if)#line vty 0 4\nLab_A(config-line)#password norvetro\nLab_A(config-line)#login\nLab_A(config-line)#exit\nLab_A(config)#exit\n";
+        RouterConfig.runningConfig.Switchname = "Lab_A";
+        RouterConfig.runningConfig._EnableSecret = "norvetro";
+        RouterConfig.runningConfig.getS("0/0").SetIPandMask("172.16.20.1", "255.255.255.0");
+        RouterConfig.runningConfig.getS("0/0").NoShutdown();
+        RouterConfig.runningConfig.getE(0).SetIPandMask("172.16.10.1", "255.255.255.0");
+        RouterConfig.runningConfig.getE(0).NoShutdown();
+        RouterConfig.runningConfig.getLine(0, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(0, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(1, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(1, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(2, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(2, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(3, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(3, "vty").Login = true;
+        RouterConfig.runningConfig.getLine(4, "vty").Password = "norvetro";
+        RouterConfig.runningConfig.getLine(4, "vty").Login = true;
+        Console.Mode = "exec";
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon(); 
     }
     
     /// <summary>
@@ -829,7 +827,7 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Switch: S3", "0/5", "Switch: S2", "0/5"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Switch: S3", "0/6", "Switch: S2", "0/6"});
         
-        Simulator.Console.top = "Chapter 10";
+        Console.top = "Chapter 10";
         _devices = new  List<string>();
         _devices.Add("Router: Router");
         _devices.Add("Switch: S1");
@@ -847,49 +845,49 @@ public class Topology
         createTopologyPC("10.10.10.102", "PC: 3");
         createTopologyPC("20.20.20.102", "PC: 4");
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Router";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nint f0/0\nno shut\nexit\nexit\ndisable\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon (); 
+        Console.device = Console.deviceCon = "Router: Router";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nint f0/0\nno shut\nexit\nexit\ndisable\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon (); 
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Switch: S3";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Switch);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon (); 
+        Console.device = Console.deviceCon = "Switch: S3";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Switch);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon (); 
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Switch: S2";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Switch);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon (); 
+        Console.device = Console.deviceCon = "Switch: S2";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Switch);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon (); 
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Switch: S1";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Switch);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon (); 
+        Console.device = Console.deviceCon = "Switch: S1";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Switch);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon (); 
     }
     
     /// <summary>
@@ -917,7 +915,7 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Switch: S3", "0/5", "Switch: S2", "0/5"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Switch: S3", "0/6", "Switch: S2", "0/6"});
 
-        Simulator.Console.top = "Chapter 11";
+        Console.top = "Chapter 11";
         _devices = new  List<string>();
         _devices.Add("Router: Router");
         _devices.Add("Switch: S1");
@@ -937,49 +935,49 @@ public class Topology
         createTopologyPC("10.10.10.102", "PC: 3");
         createTopologyPC("20.20.20.102", "PC: 4");
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Router";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nint f0/0\nno shut\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon ();
+        Console.device = Console.deviceCon = "Router: Router";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nint f0/0\nno shut\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon ();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Switch: S3";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Switch);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfig t\nhostname S3\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon (); 
+        Console.device = Console.deviceCon = "Switch: S3";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Switch);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfig t\nhostname S3\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon (); 
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Switch: S2";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Switch);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfig t\nhostname S2\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon (); 
+        Console.device = Console.deviceCon = "Switch: S2";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Switch);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfig t\nhostname S2\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon (); 
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Switch: S1";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Switch);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfig t\nhostname S1\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon (); 
+        Console.device = Console.deviceCon = "Switch: S1";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Switch);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfig t\nhostname S1\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon (); 
     }
 
     /// <summary>
@@ -999,7 +997,7 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Router: LA", "0/0", "PC: 2", "0/0"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Router: Corp", "0/0", "PC: 3", "0/0"});
 
-        Simulator.Console.top = "Chapter 12";
+        Console.top = "Chapter 12";
         _devices = new  List<string>();
         _devices.Add("Router: SF");
         _devices.Add("Router: LA");
@@ -1015,38 +1013,38 @@ public class Topology
         createTopologyPC("192.168.20.2", "PC: 2");
         createTopologyPC("10.10.10.2", "PC: 3");
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Corp";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname Corp\nenable secret norvetro\nip route 192.168.10.0 255.255.255.0 172.16.10.2\nip route 192.168.20.0 255.255.255.0 172.16.10.6\ninterface serial 0/0\nip address 172.16.10.1 255.255.255.252\nno shutdown\ninterface serial 0/1\nip address 172.16.10.5 255.255.255.252\nno shutdown\ninterface FastEthernet 0/0\nip address 10.10.10.1 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon ();
+        Console.device = Console.deviceCon = "Router: Corp";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname Corp\nenable secret norvetro\nip route 192.168.10.0 255.255.255.0 172.16.10.2\nip route 192.168.20.0 255.255.255.0 172.16.10.6\ninterface serial 0/0\nip address 172.16.10.1 255.255.255.252\nno shutdown\ninterface serial 0/1\nip address 172.16.10.5 255.255.255.252\nno shutdown\ninterface FastEthernet 0/0\nip address 10.10.10.1 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon ();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: SF";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname SF\nenable secret norvetro\nip route 192.168.20.0 255.255.255.0 172.16.10.1\nip route 172.16.10.4 255.255.255.252 172.16.10.1\ninterface serial 0/0\nip address 172.16.10.2 255.255.255.252\nno shutdown\ninterface FastEthernet 0/0\nip address 192.168.10.1 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon ();
+        Console.device = Console.deviceCon = "Router: SF";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname SF\nenable secret norvetro\nip route 192.168.20.0 255.255.255.0 172.16.10.1\nip route 172.16.10.4 255.255.255.252 172.16.10.1\ninterface serial 0/0\nip address 172.16.10.2 255.255.255.252\nno shutdown\ninterface FastEthernet 0/0\nip address 192.168.10.1 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon ();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: LA";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname LA\nenable secret norvetro\nip route 192.168.10.0 255.255.255.0 172.16.10.5\nip route 172.16.10.0 255.255.255.252 172.16.10.5\ninterface serial 0/0\nip address 172.16.10.6 255.255.255.252\nno shutdown\ninterface FastEthernet 0/0\nip address 192.168.20.1 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon ();
+        Console.device = Console.deviceCon = "Router: LA";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname LA\nenable secret norvetro\nip route 192.168.10.0 255.255.255.0 172.16.10.5\nip route 172.16.10.0 255.255.255.252 172.16.10.5\ninterface serial 0/0\nip address 172.16.10.6 255.255.255.252\nno shutdown\ninterface FastEthernet 0/0\nip address 192.168.20.1 255.255.255.0\nno shutdown\nline vty 0 4\npassword norvetro\nlogin\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon ();
     }
     
     /// <summary>
@@ -1063,7 +1061,7 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Router: Lab_B", "0/0", "Router: Lab_C", "0/0"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Router: Lab_C", "0/0", "Router: Lab_B", "0/0"});
 
-        Simulator.Console.top = "Chapter 13";
+        Console.top = "Chapter 13";
         _devices = new  List<string>();
         _devices.Add("Router: Lab_C");
         _devices.Add("Router: Lab_B");
@@ -1072,49 +1070,49 @@ public class Topology
 
         PathManager.RemoveConfigsDirectory(true);
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: ISP";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname ISP\nISP(config)#enable secret norvetro\nISP(config)#exit\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "ISP";
-        Simulator.RouterConfig.runningConfig._EnableSecret = "norvetro";
-        Simulator.Console.Mode = "exec";
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: ISP";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname ISP\nISP(config)#enable secret norvetro\nISP(config)#exit\n";
+        RouterConfig.runningConfig.Switchname = "ISP";
+        RouterConfig.runningConfig._EnableSecret = "norvetro";
+        Console.Mode = "exec";
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_C";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_C\nLab_C(config)#enable secret norvetro\nLab_C(config)#exit\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "Lab_C";
-        Simulator.RouterConfig.runningConfig._EnableSecret = "norvetro";
-        Simulator.Console.Mode = "exec";
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: Lab_C";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_C\nLab_C(config)#enable secret norvetro\nLab_C(config)#exit\n";
+        RouterConfig.runningConfig.Switchname = "Lab_C";
+        RouterConfig.runningConfig._EnableSecret = "norvetro";
+        Console.Mode = "exec";
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_B";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_B\nLab_B(config)#enable secret norvetro\nLab_B(config)#exit\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "Lab_B";
-        Simulator.RouterConfig.runningConfig._EnableSecret = "norvetro";
-        Simulator.Console.Mode = "exec";
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: Lab_B";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_B\nLab_B(config)#enable secret norvetro\nLab_B(config)#exit\n";
+        RouterConfig.runningConfig.Switchname = "Lab_B";
+        RouterConfig.runningConfig._EnableSecret = "norvetro";
+        Console.Mode = "exec";
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_A";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_A\nLab_A(config)#enable secret norvetro\nLab_A(config)#exit\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "Lab_A";
-        Simulator.RouterConfig.runningConfig._EnableSecret = "norvetro";
-        Simulator.Console.Mode = "exec";
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: Lab_A";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#hostname Lab_A\nLab_A(config)#enable secret norvetro\nLab_A(config)#exit\n";
+        RouterConfig.runningConfig.Switchname = "Lab_A";
+        RouterConfig.runningConfig._EnableSecret = "norvetro";
+        Console.Mode = "exec";
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
     }
     
     /// <summary>
@@ -1139,7 +1137,7 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Router: C", "0/1", "Router: D", "0/0"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Router: C", "0/1", "Router: E", "0/0"});
 
-        Simulator.Console.top = "Chapter 14";
+        Console.top = "Chapter 14";
         _devices = new  List<string>();
         _devices.Add("Router: E");
         _devices.Add("Router: D");
@@ -1149,68 +1147,68 @@ public class Topology
 
         PathManager.RemoveConfigsDirectory(true);
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: A";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
+        Console.device = Console.deviceCon = "Router: A";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
         // The transcript shows ports being enabled. The two NoShutdown calls below apply that
         // state to the config.
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#int fa0/0\nRouter(config-if)#no shut\nRouter(config-if)#int fa0/1\nRouter(config-if)#no shut\nRouter(config-if)#exit\nRouter(config)#hostname A\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "A";
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#int fa0/0\nRouter(config-if)#no shut\nRouter(config-if)#int fa0/1\nRouter(config-if)#no shut\nRouter(config-if)#exit\nRouter(config)#hostname A\n";
+        RouterConfig.runningConfig.Switchname = "A";
         // The transcript ends at the global config prompt, so the mode is set to global to match.
-        Simulator.Console.Mode = "global";
-        Simulator.RouterConfig.runningConfig.getE(0).NoShutdown();
-        Simulator.RouterConfig.runningConfig.getE(1).NoShutdown();
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();  
+        Console.Mode = "global";
+        RouterConfig.runningConfig.getE(0).NoShutdown();
+        RouterConfig.runningConfig.getE(1).NoShutdown();
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();  
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: B";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#int fa0/0\nRouter(config-if)#no shut\nRouter(config-if)#int fa0/1\nRouter(config-if)#no shut\nRouter(config-if)#exit\nRouter(config)#hostname B\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "B";
-        Simulator.Console.Mode = "global";
-        Simulator.RouterConfig.runningConfig.getE(0).NoShutdown();
-        Simulator.RouterConfig.runningConfig.getE(1).NoShutdown();
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: B";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#int fa0/0\nRouter(config-if)#no shut\nRouter(config-if)#int fa0/1\nRouter(config-if)#no shut\nRouter(config-if)#exit\nRouter(config)#hostname B\n";
+        RouterConfig.runningConfig.Switchname = "B";
+        Console.Mode = "global";
+        RouterConfig.runningConfig.getE(0).NoShutdown();
+        RouterConfig.runningConfig.getE(1).NoShutdown();
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: D";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#int fa0/0\nRouter(config-if)#no shut\nRouter(config-if)#int fa0/1\nRouter(config-if)#no shut\nRouter(config-if)#exit\nRouter(config)#hostname D\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "D";
-        Simulator.Console.Mode = "global";
-        Simulator.RouterConfig.runningConfig.getE(0).NoShutdown();
-        Simulator.RouterConfig.runningConfig.getE(1).NoShutdown();
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: D";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#int fa0/0\nRouter(config-if)#no shut\nRouter(config-if)#int fa0/1\nRouter(config-if)#no shut\nRouter(config-if)#exit\nRouter(config)#hostname D\n";
+        RouterConfig.runningConfig.Switchname = "D";
+        Console.Mode = "global";
+        RouterConfig.runningConfig.getE(0).NoShutdown();
+        RouterConfig.runningConfig.getE(1).NoShutdown();
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: E";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#int fa0/0\nRouter(config-if)#no shut\nRouter(config-if)#int fa0/1\nRouter(config-if)#no shut\nRouter(config-if)#exit\nRouter(config)#hostname E\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "E";
-        Simulator.Console.Mode = "global";
-        Simulator.RouterConfig.runningConfig.getE(0).NoShutdown();
-        Simulator.RouterConfig.runningConfig.getE(1).NoShutdown();
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: E";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#int fa0/0\nRouter(config-if)#no shut\nRouter(config-if)#int fa0/1\nRouter(config-if)#no shut\nRouter(config-if)#exit\nRouter(config)#hostname E\n";
+        RouterConfig.runningConfig.Switchname = "E";
+        Console.Mode = "global";
+        RouterConfig.runningConfig.getE(0).NoShutdown();
+        RouterConfig.runningConfig.getE(1).NoShutdown();
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: C";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#int fa0/0\nRouter(config-if)#no shut\nRouter(config-if)#int fa0/1\nRouter(config-if)#no shut\nRouter(config-if)#exit\nRouter(config)#hostname C\n";
-        Simulator.RouterConfig.runningConfig.Switchname = "C";
-        Simulator.Console.Mode = "global";
-        Simulator.RouterConfig.runningConfig.getE(0).NoShutdown();
-        Simulator.RouterConfig.runningConfig.getE(1).NoShutdown();
-        Simulator.Console.Command = string.Empty;
-        Simulator.RouterConfig.runningConfig.SaveRun();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: C";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.ConOut = "     ---- System Admin Account Setup ----\n\nWould you like to enter the basic configuration dialog (yes/no): no\n\nRouter> enable\nRouter#configure terminal\nEnter configuration commands, one per line. End with CNTL/Z.\nRouter(config)#int fa0/0\nRouter(config-if)#no shut\nRouter(config-if)#int fa0/1\nRouter(config-if)#no shut\nRouter(config-if)#exit\nRouter(config)#hostname C\n";
+        RouterConfig.runningConfig.Switchname = "C";
+        Console.Mode = "global";
+        RouterConfig.runningConfig.getE(0).NoShutdown();
+        RouterConfig.runningConfig.getE(1).NoShutdown();
+        Console.Command = string.Empty;
+        RouterConfig.runningConfig.SaveRun();
+        ConsoleCurrent.runningConsole.saveCon();
     }
     
     /// <summary>
@@ -1234,11 +1232,11 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Switch: S3", "0/2", "PC: 1", "0/0"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "PC: 1", "0/0", "Switch: S3", "0/2"});
 
-        Simulator.Console.top = "Chapter 1";
+        Console.top = "Chapter 1";
         // The same builder serves ICND2 and CCNA R/S. The label uses each set's own chapter
         // numbering.
-        if (Simulator.Console.labSet == "CCNA R/S") {
-            Simulator.Console.top = "Chapter 15";
+        if (Console.labSet == "CCNA R/S") {
+            Console.top = "Chapter 15";
         }
         _devices = new  List<string>();
         _devices.Add("Switch: S1");
@@ -1252,38 +1250,38 @@ public class Topology
         createTopologyPC("10.10.10.100", "PC: 1");
         createTopologyPC("10.10.10.101", "PC: 2");
 
-        Simulator.Console.device = Simulator.Console.deviceCon = "Switch: S1";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Switch);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname S1\nvlan 2\nvlan 3\ninterface range FastEthernet 0/1 - 2\nswitchport trunk encapsulation dot1Q\nswitchport mode trunk\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Switch: S1";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Switch);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname S1\nvlan 2\nvlan 3\ninterface range FastEthernet 0/1 - 2\nswitchport trunk encapsulation dot1Q\nswitchport mode trunk\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Switch: S2";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Switch);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname S2\nvlan 2\nvlan 3\ninterface range FastEthernet 0/1 - 2\nswitchport trunk encapsulation dot1Q\nswitchport mode trunk\ninterface range GigabitEthernet 1/1 - 2\nswitchport trunk encapsulation dot1Q\nswitchport mode trunk\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Switch: S2";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Switch);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname S2\nvlan 2\nvlan 3\ninterface range FastEthernet 0/1 - 2\nswitchport trunk encapsulation dot1Q\nswitchport mode trunk\ninterface range GigabitEthernet 1/1 - 2\nswitchport trunk encapsulation dot1Q\nswitchport mode trunk\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Switch: S3";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Switch);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname S3\nvlan 2\nvlan 3\ninterface range FastEthernet 0/1 - 2\nswitchport trunk encapsulation dot1Q\nswitchport mode trunk\ninterface range GigabitEthernet 1/1 - 2\nswitchport trunk encapsulation dot1Q\nswitchport mode trunk\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Switch: S3";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Switch);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname S3\nvlan 2\nvlan 3\ninterface range FastEthernet 0/1 - 2\nswitchport trunk encapsulation dot1Q\nswitchport mode trunk\ninterface range GigabitEthernet 1/1 - 2\nswitchport trunk encapsulation dot1Q\nswitchport mode trunk\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
     }
     
     /// <summary>
@@ -1297,9 +1295,9 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "Router: Router", "0/0", "TFTP: 1", "0/0"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "TFTP: 1", "0/0", "Router: Router", "0/0"});
 
-        Simulator.Console.top = "Chapter 2";
-        if (Simulator.Console.labSet == "CCNA R/S") {
-            Simulator.Console.top = "Chapter 16";
+        Console.top = "Chapter 2";
+        if (Console.labSet == "CCNA R/S") {
+            Console.top = "Chapter 16";
         }
         _devices = new  List<string>();
         _devices.Add("Router: Router");
@@ -1309,16 +1307,16 @@ public class Topology
         
         createTopologyTFTP ("10.10.10.10", "TFTP: 1");
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Router";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\ninterface FastEthernet 0/0\nip address 10.10.10.1 255.255.255.0\nno shut\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon ();
+        Console.device = Console.deviceCon = "Router: Router";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\ninterface FastEthernet 0/0\nip address 10.10.10.1 255.255.255.0\nno shut\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon ();
     }
     
     /// <summary>
@@ -1334,9 +1332,9 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeGigEthernet, "Router: RouterA", "0/0", "PC: 1", "0/0"});
         connections.Add(new string[5]{ConnectionTypeGigEthernet, "Router: RouterB", "0/0", "PC: 2", "0/0"});
         
-        Simulator.Console.top = "Chapter 5";
-        if (Simulator.Console.labSet == "CCNA R/S") {
-            Simulator.Console.top = "Chapter 19";
+        Console.top = "Chapter 5";
+        if (Console.labSet == "CCNA R/S") {
+            Console.top = "Chapter 19";
         }
         _devices = new  List<string>();
         _devices.Add("Router: RouterA");
@@ -1350,27 +1348,27 @@ public class Topology
         createTopologyPC ("10.1.1.2", "PC: 1", "2001:db8:3c4d:101::2/64");
         createTopologyPC ("10.2.2.2", "PC: 2", "2001:db8:3c4d:102::2/64");
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: RouterB";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterB\nipv6 unicast-routing\ninterface Serial 0/0\nipv6 address 2001:db8:3c4d:1::2/64\nip address 192.168.1.2 255.255.255.0\nno shut\ninterface GigabitEthernet 0/0\nipv6 address 2001:db8:3c4d:102::1/64\nip address 10.2.2.1 255.255.255.0\nno shut\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: RouterB";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterB\nipv6 unicast-routing\ninterface Serial 0/0\nipv6 address 2001:db8:3c4d:1::2/64\nip address 192.168.1.2 255.255.255.0\nno shut\ninterface GigabitEthernet 0/0\nipv6 address 2001:db8:3c4d:102::1/64\nip address 10.2.2.1 255.255.255.0\nno shut\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: RouterA";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterA\nipv6 unicast-routing\ninterface Serial 0/0\nipv6 address 2001:db8:3c4d:1::1/64\nip address 192.168.1.1 255.255.255.0\nno shut\ninterface GigabitEthernet 0/0\nipv6 address 2001:db8:3c4d:101::1/64\nip address 10.1.1.1 255.255.255.0\nno shut\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: RouterA";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterA\nipv6 unicast-routing\ninterface Serial 0/0\nipv6 address 2001:db8:3c4d:1::1/64\nip address 192.168.1.1 255.255.255.0\nno shut\ninterface GigabitEthernet 0/0\nipv6 address 2001:db8:3c4d:101::1/64\nip address 10.1.1.1 255.255.255.0\nno shut\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
     }
     
     /// <summary>
@@ -1387,9 +1385,9 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeGigEthernet, "Router: RouterA", "0/0", "Router: RouterHiddenA", "0/0"});
         connections.Add(new string[5]{ConnectionTypeGigEthernet, "Router: RouterB", "0/0", "Router: RouterHiddenB", "0/0"});
         
-        Simulator.Console.top = "Chapter 6";
-        if (Simulator.Console.labSet == "CCNA R/S") {
-            Simulator.Console.top = "Chapter 20";
+        Console.top = "Chapter 6";
+        if (Console.labSet == "CCNA R/S") {
+            Console.top = "Chapter 20";
         }
         _devices = new  List<string>();
         _devices.Add("Router: RouterA");
@@ -1402,49 +1400,49 @@ public class Topology
 
         // The hidden routers are built first. The last device built, RouterA, is where the console
         // ends up.
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: RouterHiddenA";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname HiddenRouterA\nipv6 unicast-routing\ninterface GigabitEthernet 0/0\nip address 10.1.1.2 255.255.255.0\nipv6 address 2001:db8:3c4d:13::2/64\nno shut\nipv6 ospf 1 area 0\nexit\nrouter ospf 11\nnetwork 192.168.1.0 0.0.0.255 area 0\nnetwork 10.0.0.0 0.255.255.255 area 0\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: RouterHiddenA";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname HiddenRouterA\nipv6 unicast-routing\ninterface GigabitEthernet 0/0\nip address 10.1.1.2 255.255.255.0\nipv6 address 2001:db8:3c4d:13::2/64\nno shut\nipv6 ospf 1 area 0\nexit\nrouter ospf 11\nnetwork 192.168.1.0 0.0.0.255 area 0\nnetwork 10.0.0.0 0.255.255.255 area 0\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: RouterHiddenB";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname HiddenRouterB\nipv6 unicast-routing\ninterface GigabitEthernet 0/0\nip address 10.2.2.2 255.255.255.0\nipv6 address 2001:db8:3c4d:15::2/64\nno shut\nipv6 ospf 1 area 1\nexit\nrouter ospf 12\nnetwork 10.0.0.0 0.255.255.255 area 1\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: RouterHiddenB";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname HiddenRouterB\nipv6 unicast-routing\ninterface GigabitEthernet 0/0\nip address 10.2.2.2 255.255.255.0\nipv6 address 2001:db8:3c4d:15::2/64\nno shut\nipv6 ospf 1 area 1\nexit\nrouter ospf 12\nnetwork 10.0.0.0 0.255.255.255 area 1\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
             
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: RouterB";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterB\nipv6 unicast-routing\ninterface Serial 0/0\nip address 192.168.1.2 255.255.255.0\nipv6 address 2001:db8:3c4d:14::2/64\nno shut\ninterface GigabitEthernet 0/0\nip address 10.2.2.1 255.255.255.0\nipv6 address 2001:db8:3c4d:15::1/64\nno shut\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: RouterB";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterB\nipv6 unicast-routing\ninterface Serial 0/0\nip address 192.168.1.2 255.255.255.0\nipv6 address 2001:db8:3c4d:14::2/64\nno shut\ninterface GigabitEthernet 0/0\nip address 10.2.2.1 255.255.255.0\nipv6 address 2001:db8:3c4d:15::1/64\nno shut\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: RouterA";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterA\nipv6 unicast-routing\ninterface Serial 0/0\nip address 192.168.1.1 255.255.255.0\nipv6 address 2001:db8:3c4d:14::1/64\nno shut\ninterface GigabitEthernet 0/0\nip address 10.1.1.1 255.255.255.0\nipv6 address 2001:db8:3c4d:13::1/64\nno shut\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: RouterA";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconfigure terminal\nhostname RouterA\nipv6 unicast-routing\ninterface Serial 0/0\nip address 192.168.1.1 255.255.255.0\nipv6 address 2001:db8:3c4d:14::1/64\nno shut\ninterface GigabitEthernet 0/0\nip address 10.1.1.1 255.255.255.0\nipv6 address 2001:db8:3c4d:13::1/64\nno shut\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
     }
     
     /// <summary>
@@ -1476,9 +1474,9 @@ public class Topology
         connections.Add(new string[5]{ ConnectionTypeFastEthernet, "Switch: SwitchC", "0/2", "PC: 5", "0/0"});
         connections.Add(new string[5]{ConnectionTypeFastEthernet, "PC: 5", "0/0", "Switch: SwitchC", "0/2"});
         
-        Simulator.Console.top = "Chapter 7.1-2";
-        if (Simulator.Console.labSet == "CCNA R/S") {
-            Simulator.Console.top = "Chapter 21.1-2";
+        Console.top = "Chapter 7.1-2";
+        if (Console.labSet == "CCNA R/S") {
+            Console.top = "Chapter 21.1-2";
         }
         _devices = new  List<string>();
         _devices.Add("Router: RouterA");
@@ -1501,40 +1499,40 @@ public class Topology
         createTopologyPC ("10.3.3.2", "PC: 4");
         createTopologyPC ("10.3.3.3", "PC: 5");
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: RouterC";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
+        Console.device = Console.deviceCon = "Router: RouterC";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
         // These routers are left at the enable prompt with no further config, for the user to
         // complete.
-        Simulator.Console.Command = "no\n\nenable\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.Command = "no\n\nenable\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
 
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: RouterB";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: RouterB";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: RouterA";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: RouterA";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
     }
     
     /// <summary>
@@ -1550,9 +1548,9 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeSerial, "Router: Lab_C", "0/0", "Router: Lab_B", "0/1"});
 
 
-        Simulator.Console.top = "Chapter 7.3";
-        if (Simulator.Console.labSet == "CCNA R/S") {
-            Simulator.Console.top = "Chapter 21.3";
+        Console.top = "Chapter 7.3";
+        if (Console.labSet == "CCNA R/S") {
+            Console.top = "Chapter 21.3";
         }
         _devices = new  List<string>();
         _devices.Add("Router: Lab_A");
@@ -1561,39 +1559,39 @@ public class Topology
 
         PathManager.RemoveConfigsDirectory(true);
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_C";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
+        Console.device = Console.deviceCon = "Router: Lab_C";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
         // Only the serial interfaces are brought up. Addresses are left for the user.
-        Simulator.Console.Command = "no\n\nenable\nconf t\nint s0/0\nno shut\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.Command = "no\n\nenable\nconf t\nint s0/0\nno shut\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_A";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconf t\nint s0/0\nno shut\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: Lab_A";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconf t\nint s0/0\nno shut\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Lab_B";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconf t\nint s0/0\nno shut\nint s0/1\nno shut\nexit\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: Lab_B";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconf t\nint s0/0\nno shut\nint s0/1\nno shut\nexit\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
     }
     
     /// <summary>
@@ -1606,9 +1604,9 @@ public class Topology
         connections.Add(new string[5]{ConnectionTypeSerial, "Router: Corp", "0/0", "Router: SF", "0/0"});
         connections.Add(new string[5]{ConnectionTypeSerial, "Router: SF", "0/0", "Router: Corp", "0/0"});
         
-        Simulator.Console.top = "Chapter 7.4";
-        if (Simulator.Console.labSet == "CCNA R/S") {
-            Simulator.Console.top = "Chapter 21.4";
+        Console.top = "Chapter 7.4";
+        if (Console.labSet == "CCNA R/S") {
+            Console.top = "Chapter 21.4";
         }
         _devices = new List<string>();
         _devices.Add("Router: Corp");
@@ -1616,28 +1614,28 @@ public class Topology
 
         PathManager.RemoveConfigsDirectory(true);
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: SF";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
+        Console.device = Console.deviceCon = "Router: SF";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
         // The SF paste ends inside global config, so the console stays in that mode.
-        Simulator.Console.Command = "no\n\nenable\nconf t\nhostname SF\nint s0/0\nno shut\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.Command = "no\n\nenable\nconf t\nhostname SF\nint s0/0\nno shut\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
         
-        Simulator.Console.device = Simulator.Console.deviceCon = "Router: Corp";
-        Simulator.RouterConfig.runningConfig = new Simulator.RouterConfig (Simulator.Console.deviceCon, Simulator.RouterConfig.NetworkDeviceType.Router);
-        Simulator.ConsoleCurrent.runningConsole = new Simulator.ConsoleCurrent ();
-        Simulator.Console.Command = string.Empty;
-        Simulator.SetupIOS.Step = 0;
-        Simulator.SetupIOS.Start ();
-        Simulator.Console.Command = "no\n\nenable\nconf t\nhostname Corp\nint s0/0\nno shut\nexit\n";
-        Simulator.Console.forceProcessPasted ();
-        Simulator.RouterConfig.runningConfig.SaveRun ();
-        Simulator.ConsoleCurrent.runningConsole.saveCon();
+        Console.device = Console.deviceCon = "Router: Corp";
+        RouterConfig.runningConfig = new RouterConfig (Console.deviceCon, RouterConfig.NetworkDeviceType.Router);
+        ConsoleCurrent.runningConsole = new ConsoleCurrent ();
+        Console.Command = string.Empty;
+        SetupIOS.Step = 0;
+        SetupIOS.Start ();
+        Console.Command = "no\n\nenable\nconf t\nhostname Corp\nint s0/0\nno shut\nexit\n";
+        Console.forceProcessPasted ();
+        RouterConfig.runningConfig.SaveRun ();
+        ConsoleCurrent.runningConsole.saveCon();
     }
 
     /// <summary>
@@ -1648,7 +1646,7 @@ public class Topology
         
         // Any pending delayed output belongs to the device being left, so it is dropped before
         // switching.
-        Simulator.Console.clearDelayedPrints();
+        Console.clearDelayedPrints();
         
         // The outgoing device's console and config are written before the new device's files are
         // loaded. Reversing the order would lose unsaved changes.
@@ -1801,7 +1799,7 @@ public class Topology
                 // lies on the same subnet the local device found. Owning the address is not
                 // enough, because the cabling check below must also pass.
                 if (!e.Shut && ipAddress == e.Ip.ToString() &&
-                    Simulator.SimHelper.SubnetID(e.Ip, e.Subnet).ToString() == targetSubnetID) {
+                    SimHelper.SubnetID(e.Ip, e.Subnet).ToString() == targetSubnetID) {
 
                     // Destination IP is equal to this device IP. Check connections
                     if (nextDevice == Console.deviceCon) {
@@ -1835,7 +1833,7 @@ public class Topology
             foreach (Serial s in RouterConfig.telnetRunningConfig.Serial) {
                 // The same exact-address and subnet checks as for Ethernet apply here.
                 if (!s.Shut && ipAddress == s.Ip.ToString() &&
-                    Simulator.SimHelper.SubnetID(s.Ip, s.Subnet).ToString() == targetSubnetID) {
+                    SimHelper.SubnetID(s.Ip, s.Subnet).ToString() == targetSubnetID) {
 
                     foreach (string[] l in connections) {
                         // Target IP is equal to this device IP. Check next conditions;
@@ -2230,13 +2228,13 @@ public class Topology
         
         // The pending command line is echoed before it is cleared, so the escape shows in the
         // scrollback.
-        Console.print(Simulator.Console.Prompt() + Console.Command + "\n");
+        Console.print(Console.Prompt() + Console.Command + "\n");
         Console.Command = string.Empty;
         
         // Saving the remote mode lets a later restore return to the same prompt.
         foreach (Session x in ConsoleCurrent.runningConsole._sessions) {
             if (x.Default) {
-                x.Mode = Simulator.Console.Mode;
+                x.Mode = Console.Mode;
             }
         }
         
@@ -2399,9 +2397,9 @@ public class Topology
         // Commands are pasted only after setup has started, because their first lines answer the
         // setup prompts.
         if(!string.IsNullOrEmpty(withCommands)){
-            Simulator.Console.Command = withCommands;
+            Console.Command = withCommands;
             // The pasted commands run at once, through the same path as user paste.
-            Simulator.Console.forceProcessPasted();
+            Console.forceProcessPasted();
         }
         // The save comes last so the file includes the effect of the pasted commands.
         RouterConfig.runningConfig.SaveRun ();

@@ -267,9 +267,9 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
                     global::ProtoBuf.ProtoWriter.WriteInt32(enumVal, dest); break; }
                 case global::RouterConfig.NetworkDeviceType.Router: { const int enumVal = 2;
                     global::ProtoBuf.ProtoWriter.WriteInt32(enumVal, dest); break; }
-                case global::RouterConfig.NetworkDeviceType.Server: { const int enumVal = 3;
+                case global::RouterConfig.NetworkDeviceType.PC: { const int enumVal = 3;
                     global::ProtoBuf.ProtoWriter.WriteInt32(enumVal, dest); break; }
-                case global::RouterConfig.NetworkDeviceType.Other: { const int enumVal = 4;
+                case global::RouterConfig.NetworkDeviceType.Unknown: { const int enumVal = 4;
                     global::ProtoBuf.ProtoWriter.WriteInt32(enumVal, dest); break; }
                 // Any value outside the four listed members throws, so adding an enum member
                 // without a case here makes every interface that uses it fail to save.

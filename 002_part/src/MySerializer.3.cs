@@ -4,7 +4,7 @@ using System.Net;
 using ClassExtensions;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using RouterConfig;
+using static RouterConfig;
 
 public sealed partial class MySerializer : TypeModel
 {
@@ -828,15 +828,15 @@ public sealed partial class MySerializer : TypeModel
                 }
                 else if (num == 2)
                 {
-                    networkDeviceType = NetworkDeviceType.Host;
+                    networkDeviceType = NetworkDeviceType.Switch;
                 }
                 else if (num == 3)
                 {
-                    networkDeviceType = NetworkDeviceType.Gateway;
+                    networkDeviceType = NetworkDeviceType.PC;
                 }
                 else if (num == 4)
                 {
-                    networkDeviceType = NetworkDeviceType.Phone;
+                    networkDeviceType = NetworkDeviceType.Unknown;
                 }
                 else
                 {

@@ -21,7 +21,7 @@ using System.Threading;
             int value = instance.Index;
             // Index, the two flags and stpPriority are written even when zero or false, so a load
             // always restores them instead of keeping constructor defaults.
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(value, writer);
             string value2 = instance.Name;
             // A null Name writes no field, and on load the property then keeps whatever value the
@@ -38,15 +38,15 @@ using System.Threading;
                 ProtoBuf.ProtoWriter.WriteString(value3, writer);
             }
             bool value4 = instance.exists;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteBoolean(value4, writer);
             bool value5 = instance.logicalExists;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteBoolean(value5, writer);
             // stpPriority goes out as an unsigned varint and must be read back with ReadUInt32
             // under the same field number 6.
             uint value6 = instance.stpPriority;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteUInt32(value6, writer);
         }
         
@@ -288,10 +288,10 @@ using System.Threading;
             // Number and NumberTrue are stored separately under fields 1 and 2 and restored
             // independently, so neither one is derived from the other on load.
             int value = instance.Number;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(value, writer);
             int value2 = instance.NumberTrue;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(value2, writer);
             string value3 = instance.Type;
             if (value3 != null)
@@ -306,21 +306,21 @@ using System.Threading;
                 ProtoBuf.ProtoWriter.WriteString(value4, writer);
             }
             bool value5 = instance.logSync;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteBoolean(value5, writer);
             // Timeout is written as a 64-bit varint, so Read must use ReadInt64 to avoid
             // truncating values beyond the int range.
             long value6 = instance.Timeout;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt64(value6, writer);
             bool value7 = instance.login;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteBoolean(value7, writer);
             bool value8 = instance.inUse;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteBoolean(value8, writer);
             bool value9 = instance.on;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteBoolean(value9, writer);
         }
         
@@ -669,7 +669,7 @@ using System.Threading;
             // initialized is always written, even when false, so a load never keeps the AuxLine
             // default for it.
             bool value = instance.initialized;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteBoolean(value, writer);
         }
         
@@ -770,7 +770,7 @@ using System.Threading;
             // Overload is always written, so false is restored explicitly instead of left to the
             // default.
             bool value7 = instance.Overload;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteBoolean(value7, writer);
         }
         

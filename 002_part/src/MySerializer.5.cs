@@ -460,10 +460,10 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel
         {
             // The enum is stored as its underlying integer value, so changing the numeric value of
             // an existing member changes how older saves are read.
-            case RouterConfig.NetworkDeviceType.router: ProtoWriter.WriteInt32((int)RouterConfig.NetworkDeviceType.router, dest); break;
-            case RouterConfig.NetworkDeviceType.l2switch: ProtoWriter.WriteInt32((int)RouterConfig.NetworkDeviceType.l2switch, dest); break;
-            case RouterConfig.NetworkDeviceType.l3switch: ProtoWriter.WriteInt32((int)RouterConfig.NetworkDeviceType.l3switch, dest); break;
-            case RouterConfig.NetworkDeviceType.timeServer: ProtoWriter.WriteInt32((int)RouterConfig.NetworkDeviceType.timeServer, dest); break;
+            case RouterConfig.NetworkDeviceType.Router: ProtoWriter.WriteInt32((int)RouterConfig.NetworkDeviceType.Router, dest); break;
+            case RouterConfig.NetworkDeviceType.Switch: ProtoWriter.WriteInt32((int)RouterConfig.NetworkDeviceType.Switch, dest); break;
+            case RouterConfig.NetworkDeviceType.PC: ProtoWriter.WriteInt32((int)RouterConfig.NetworkDeviceType.PC, dest); break;
+            case RouterConfig.NetworkDeviceType.Unknown: ProtoWriter.WriteInt32((int)RouterConfig.NetworkDeviceType.Unknown, dest); break;
             default: ProtoWriter.ThrowEnumException(dest, _networkDeviceType); break;
         }
         // Features are written through the SimCommandObject base writer, which is responsible for

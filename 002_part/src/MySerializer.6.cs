@@ -934,19 +934,19 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 					int num9 = reader.ReadInt32();
 					if (num9 == 1)
 					{
-						deviceType = RouterConfig.NetworkDeviceType.Rooter;
+						deviceType = RouterConfig.NetworkDeviceType.Router;
 					}
 					else if (num9 == 2)
 					{
-						deviceType = RouterConfig.NetworkDeviceType.Swtch;
+						deviceType = RouterConfig.NetworkDeviceType.Switch;
 					}
 					else if (num9 == 3)
 					{
-						deviceType = RouterConfig.NetworkDeviceType.StaticC;
+						deviceType = RouterConfig.NetworkDeviceType.PC;
 					}
 					else if (num9 == 4)
 					{
-						deviceType = RouterConfig.NetworkDeviceType.AutoR;
+						deviceType = RouterConfig.NetworkDeviceType.Unknown;
 					}
 					else
 					{

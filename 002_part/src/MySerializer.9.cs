@@ -749,13 +749,13 @@ public sealed partial class MySerializer : TypeModel {
         if (networkDeviceType == RouterConfig.NetworkDeviceType.Router) {
             ProtoWriter.WriteInt32(1, protoWriter);
         }
-        else if (networkDeviceType == RouterConfig.NetworkDeviceType.L3Switch) {
+        else if (networkDeviceType == RouterConfig.NetworkDeviceType.Switch) {
             ProtoWriter.WriteInt32(2, protoWriter);
         }
-        else if (networkDeviceType == RouterConfig.NetworkDeviceType.L2Switch) {
+        else if (networkDeviceType == RouterConfig.NetworkDeviceType.PC) {
             ProtoWriter.WriteInt32(3, protoWriter);
         }
-        else if (networkDeviceType == RouterConfig.NetworkDeviceType.Firewall) {
+        else if (networkDeviceType == RouterConfig.NetworkDeviceType.Unknown) {
             ProtoWriter.WriteInt32(4, protoWriter);
         }
         else {
@@ -773,13 +773,13 @@ public sealed partial class MySerializer : TypeModel {
             result = RouterConfig.NetworkDeviceType.Router;
         }
         else if (num == 2) {
-            result = RouterConfig.NetworkDeviceType.L3Switch;
+            result = RouterConfig.NetworkDeviceType.Switch;
         }
         else if (num == 3) {
-            result = RouterConfig.NetworkDeviceType.L2Switch;
+            result = RouterConfig.NetworkDeviceType.PC;
         }
         else if (num == 4) {
-            result = RouterConfig.NetworkDeviceType.Firewall;
+            result = RouterConfig.NetworkDeviceType.Unknown;
         }
         else {
             protoReader.ThrowEnumException(typeof(RouterConfig.NetworkDeviceType), num);
