@@ -620,7 +620,7 @@ public abstract class Interface
                 return false;
             }
         }
-        Ipv6.Add(IPAddress.Parse(address));
+        Ipv6.Add(IPAddress.Parse(address.Split('/')[0]));
         // Ipv6 and Ipv6Slash are parallel lists: entry i of Ipv6Slash is the prefix length of
         // Ipv6[i]. Every add and remove must touch both.
         Ipv6Slash.Add(int.Parse(Regex.Match(address, Rex.ipv6Slash).ToString()));
@@ -631,7 +631,7 @@ public abstract class Interface
     {
         for (int i = 0; i < Ipv6.Count; i++)
         {
-            if (Ipv6[i].ToString() == IPAddress.Parse(address).ToString())
+            if (Ipv6[i].ToString() == IPAddress.Parse(address.Split('/')[0]).ToString())
             {
                 if (Ipv6Slash[i].ToString() == Regex.Match(address, Rex.ipv6Slash).ToString())
                 {

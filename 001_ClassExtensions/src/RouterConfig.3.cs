@@ -2080,7 +2080,7 @@ public class RouterConfig
         // The address is reduced to its network ID, then re-parsed and printed in its standard
         // compact form with the prefix length reattached. For example, "2001:db8::5/64" becomes
         // "2001:db8::/64".
-        string correctedIP = System.Net.IPAddress.Parse(SimHelper.SubnetIDv6(System.Net.IPAddress.Parse(ipv6Address), int.Parse(Regex.Match(ipv6Address, Rex.ipv6Slash).ToString())) + "::").ToString() + "/" + Regex.Match(ipv6Address, Rex.ipv6Slash).ToString();
+        string correctedIP = System.Net.IPAddress.Parse(SimHelper.SubnetIDv6(System.Net.IPAddress.Parse(ipv6Address.Split('/')[0]), int.Parse(Regex.Match(ipv6Address, Rex.ipv6Slash).ToString())) + "::").ToString() + "/" + Regex.Match(ipv6Address, Rex.ipv6Slash).ToString();
 		           
         if (SimulatorInfo.CurrentSimulator().isIOS)
         {
@@ -2105,7 +2105,7 @@ public class RouterConfig
 	
 	public bool deleteRoute6(string ipv6Address, string interfaceType, string interfaceNumber)
 	{
-        string correctedIP = System.Net.IPAddress.Parse(SimHelper.SubnetIDv6(System.Net.IPAddress.Parse(ipv6Address), int.Parse(Regex.Match(ipv6Address, Rex.ipv6Slash).ToString())) + "::").ToString() + "/" + Regex.Match(ipv6Address, Rex.ipv6Slash).ToString();
+        string correctedIP = System.Net.IPAddress.Parse(SimHelper.SubnetIDv6(System.Net.IPAddress.Parse(ipv6Address.Split('/')[0]), int.Parse(Regex.Match(ipv6Address, Rex.ipv6Slash).ToString())) + "::").ToString() + "/" + Regex.Match(ipv6Address, Rex.ipv6Slash).ToString();
         
         if (SimulatorInfo.CurrentSimulator().isIOS)
         {
