@@ -24,9 +24,10 @@ public static class Program
 	}
 
 	/// <summary>
-	/// What the console shows since the last call: the new transcript text, then the prompt. The
-	/// transcript's echo of the typed line is left out, since the terminal shows the typing; typed
-	/// input that does not come from a terminal is echoed unless it was masked.
+	/// What the console shows since the last call: the new transcript text, then the prompt and the
+	/// input kept for more typing. The transcript's echo of the typed line is left out, since the
+	/// terminal already shows the prompt and the typing; typed input that does not come from a
+	/// terminal is echoed unless it was masked.
 	/// </summary>
 	public static string Screen(ref string shown, ref string prompt, string typed, bool masked)
 	{
@@ -34,13 +35,15 @@ public static class Program
 		string text = conOut.StartsWith(shown) ? conOut.Substring(shown.Length) : "\n" + conOut;
 		if (typed != null)
 		{
-			if (text.StartsWith(prompt + typed + "\n"))
-				text = text.Substring(prompt.Length + typed.Length + 1);
+			// The echo is the line that begins as the prompt's last line did.
+			string promptLine = prompt.Substring(prompt.LastIndexOf('\n') + 1).TrimEnd();
+			if (promptLine.Length > 0 && text.StartsWith(promptLine) && text.Contains("\n"))
+				text = text.Substring(text.IndexOf('\n') + 1);
 			if (System.Console.IsInputRedirected)
 				text = (masked ? string.Empty : typed) + "\n" + text;
 		}
 		shown = conOut;
-		prompt = Console.Prompt();
+		prompt = Console.Prompt() + (Console.Pass ? string.Empty : Console.Command);
 		return text + prompt;
 	}
 
@@ -53,7 +56,7 @@ public static class Program
 		while ((line = System.Console.ReadLine()) != null)
 		{
 			bool masked = Console.Pass;
-			Console.Command = line;
+			Console.Command += line;
 			Console.Enter();
 			System.Console.Write(Screen(ref shown, ref prompt, line, masked));
 		}

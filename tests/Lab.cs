@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
+using SimpleSQL;
 
 // The scripts keep the console and the configs in static state, so tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -12,16 +14,45 @@ static class Lab
 {
 	static bool sceneLoaded;
 
-	public static void Start()
+	/// <summary>
+	/// The scene on the given system's database ("IOS" or "NXOS"), as the start points it. The
+	/// simulator row is cached for the process, so a change of system drops that cache.
+	/// </summary>
+	public static void Use(string operatingSystem)
 	{
 		if (!sceneLoaded)
 		{
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "RouterSimTests-" + Guid.NewGuid().ToString("N"));
 			Debug.output = TextWriter.Null;
-			Program.LoadScene("IOS");
+			Program.LoadScene(operatingSystem);
 			sceneLoaded = true;
 		}
+		SimpleSQLManager db = SQLManager.sharedSQLManager().dbManager;
+		if (db.workingName != operatingSystem + ".db")
+		{
+			db.workingName = operatingSystem + ".db";
+			db.databaseFile = Path.Combine("Database", operatingSystem);
+			typeof(SimulatorInfo).GetField("_cSimulator", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+	}
+
+	/// <summary>
+	/// The default lab, as the start loads it.
+	/// </summary>
+	public static void Start()
+	{
+		Use("IOS");
 		Topology.TopologySetup();
+	}
+
+	/// <summary>
+	/// A lab of the menu, on the console of one of its devices.
+	/// </summary>
+	public static void Load(string labSet, string chapter, string device)
+	{
+		Use(labSet == "NXOS" ? "NXOS" : "IOS");
+		Topology.LoadChapter(labSet, chapter);
+		Topology.switchConsole(device);
 	}
 
 	/// <summary>
@@ -30,7 +61,7 @@ static class Lab
 	public static string Type(string line)
 	{
 		string before = Console.ConOut;
-		Console.Command = line;
+		Console.Command += line;
 		Console.Enter();
 		return Console.ConOut.StartsWith(before) ? Console.ConOut.Substring(before.Length) : Console.ConOut;
 	}

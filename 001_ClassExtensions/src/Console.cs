@@ -339,12 +339,76 @@ public static class Console
         if (!Pass && mode != "setup" && mode != "login" && mode != "copy" && mode != "banner" && mode != "more")
         {
             print(Prompt() + typed + "\n");
+            if (typed.EndsWith("?") && mode != "erase" && mode != "reload" && mode != "configure")
+            {
+                Help(typed.Substring(0, typed.Length - 1));
+                return;
+            }
         }
         if (Commands.Execute())
         {
             History.Add(mode, string.Join(" ", typed.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)));
         }
         Command = string.Empty;
+    }
+
+    /// <summary>
+    /// The "?" key. Right after a word it lists the words that begin so; after a space, or on an
+    /// empty line, it lists the words that may come next with their descriptions, and <cr> when
+    /// the line is already a command. The line stays in Command for more typing.
+    /// </summary>
+    public static void Help(string typed)
+    {
+        SQLManager sql = SQLManager.sharedSQLManager();
+        string line = string.Join(" ", typed.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+        SimCommandObjectDerived sim = line.Length == 0 ? null : sql.processFullCommand(Mode, line, true, typed.EndsWith(" "));
+        List<SimCommandObjectDerived> words;
+        if (sim == null)
+        {
+            words = sql.possibleCommandsForMode(Mode);
+        }
+        else if (!sim.doesCommandExist() || !sim.hasValidExpression() || (typed.EndsWith(" ") && sim.isAmbiguous()))
+        {
+            print("% Unrecognized command\n");
+            Command = typed;
+            return;
+        }
+        else
+        {
+            words = typed.EndsWith(" ") ? sim.getNextCommands() : sim.getAmbiguities();
+        }
+        words = words ?? new List<SimCommandObjectDerived>();
+        // A word whose command this device does not support has no info row here.
+        words.RemoveAll(word => word.currentCommandInfo() == null);
+        words.Sort((a, b) => string.Compare(a.command, b.command, StringComparison.OrdinalIgnoreCase));
+
+        int width = 0;
+        foreach (SimCommandObjectDerived word in words)
+        {
+            width = Math.Max(width, word.command.Length);
+        }
+        if (sim != null && !typed.EndsWith(" "))
+        {
+            string[] cells = new string[words.Count];
+            for (int i = 0; i < cells.Length; i++)
+            {
+                cells[i] = words[i].command.PadRight(width + 2);
+            }
+            print(cells.Length == 0 ? string.Empty : string.Concat(SimHelper.OrderArray(cells, SimHelper.RowsToColumns(cells.Length, width + 2))).TrimEnd() + "\n");
+        }
+        else
+        {
+            foreach (SimCommandObjectDerived word in words)
+            {
+                print("  " + word.command.PadRight(width) + "  " + word.getCommandDescription() + "\n");
+            }
+            if (sim != null && sim.isValidCommand())
+            {
+                print("  <cr>\n");
+            }
+        }
+        print("\n");
+        Command = typed;
     }
 
     /// <summary>

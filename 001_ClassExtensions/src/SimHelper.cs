@@ -1479,13 +1479,11 @@ public class SimHelper {
                     // The search continues from the last match position, in newBuffer, which
                     // shrinks as matched lines are replaced.
                     passedLength = newBuffer.IndexOf(filter, passedLength, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
-                    if (passedLength > 0) {
+                    if (passedLength >= 0) {
                         int index = newBuffer.Substring(0, passedLength).LastIndexOf("\n", StringComparison.OrdinalIgnoreCase);
-                        if (index < 0) {
-                            index = 0;
-                        }
-                        // index points at the "\n" before the line, so index + 1 is the line's
-                        // first character. The line keeps its own trailing "\n".
+                        // index points at the "\n" before the line (-1 on the first line), so
+                        // index + 1 is the line's first character. The line keeps its own
+                        // trailing "\n".
                         string line = newBuffer.Substring(index + 1);
                         line = line.Substring(0, line.IndexOf("\n", StringComparison.OrdinalIgnoreCase) + 1);
                         excludeOutput += line;
@@ -1494,11 +1492,11 @@ public class SimHelper {
                         // its header.
                         if (filterType == filterTypeSection) {
                             int indentation1 = line.Length - line.TrimStart().Length;
-                            int pluso = passedLength + line.Length;
-                            while (pluso > 0) {
+                            int pluso = index + 1 + line.Length;
+                            while (pluso > 0 && pluso < newBuffer.Length) {
                                 int io = newBuffer.Substring(pluso).IndexOf("\n", StringComparison.OrdinalIgnoreCase);
                                 string lineo = newBuffer.Substring(pluso, io);
-                                pluso += lineo.Length;
+                                pluso += lineo.Length + 1;
                                 int indentation2 = lineo.Length - lineo.TrimStart().Length;
                                 if (indentation2 > indentation1) {
                                     excludeOutput += lineo + "\n";
@@ -1511,6 +1509,7 @@ public class SimHelper {
                         // cannot find the same line again. In exclude mode, this remaining text is
                         // the result.
                         newBuffer = newBuffer.Replace(line, "\n");
+                        passedLength = index + 1;
                     } else {
                         break;
                     }
