@@ -674,8 +674,8 @@ public class CommandFunctionManager
     //Used to resolve any erase mode prompts
     public static void EraseConfirm( string response )
     {
-        // On IOS any answer leaves the configuration intact, since only NX-OS "y" erases. Both
-        // platforms then go back to exec.
+        // NX-OS erases on "y"; IOS [confirm] is accepted by an empty line. Both platforms then go
+        // back to exec.
         if (SimulatorInfo.CurrentSimulator().isNXOS)
         {
             if (string.Compare(response, "y", StringComparison.CurrentCultureIgnoreCase) == 0)
@@ -683,6 +683,11 @@ public class CommandFunctionManager
                 RouterConfig.runningConfig.writeErase();
             }
            
+        }
+        else if (string.IsNullOrEmpty(response))
+        {
+            RouterConfig.runningConfig.writeErase();
+            Console.print("[OK]\nErase of nvram: complete\n");
         }
         
         Console.Mode = "exec";

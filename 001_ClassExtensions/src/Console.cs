@@ -335,6 +335,14 @@ public static class Console
         string typed = Command;
         string mode = Mode;
 
+        // The escape sequence (Ctrl-Shift-6, then x) suspends a telnet session.
+        if (typed.Contains("\u001e") && !string.IsNullOrEmpty(telnetInto[0]))
+        {
+            Command = typed.Substring(0, typed.IndexOf('\u001e'));
+            Topology.TelnetSwitchback();
+            return;
+        }
+
         // The dialogs of these modes, and the password prompts, echo the answer themselves.
         if (!Pass && mode != "setup" && mode != "login" && mode != "copy" && mode != "banner" && mode != "more")
         {

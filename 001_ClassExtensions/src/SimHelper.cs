@@ -2634,7 +2634,7 @@ public class SimHelper {
 
                     RouterConfig runningConfig2 = RouterConfig.Load("RunningConfig_" + user.Device.Replace(": ", "_")
                         + ".cjc", false);
-                    ConsoleCurrent cur = ConsoleCurrent.Load("Console_" + user.Device.Replace(": ", "_") + ".cjc");
+                    ConsoleCurrent cur = ConsoleCurrent.Load("console_" + user.Device.Replace(": ", "_") + ".cjc");
                     cur._command = string.Empty;
                     Session replaceDefault = new Session();
                     foreach (Session s in cur._sessions) {
@@ -2649,7 +2649,7 @@ public class SimHelper {
                     // telnetInto is kept as four empty entries rather than an empty array.
                     cur._telnetInto = new string[] { string.Empty, string.Empty, string.Empty, string.Empty };
                     runningConfig2.Save("RunningConfig_" + user.Device.Replace(": ", "_") + ".cjc");
-                    cur.Save("Console_" + user.Device.Replace(": ", "_") + ".cjc");
+                    cur.Save("console_" + user.Device.Replace(": ", "_") + ".cjc");
                 }
             }
         }
