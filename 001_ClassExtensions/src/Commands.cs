@@ -201,7 +201,8 @@ public static class Commands
         bool nxos = SimulatorInfo.CurrentSimulator().isNXOS;
         string marker = new string(' ', Console.Prompt().Length + sim.validPortionOfCommand.Length) + "^\n";
 
-        if (!sim.doesCommandExist() || !sim.hasValidExpression())
+        // Words that this device's table rows do not cover are invalid here, not incomplete.
+        if (!sim.doesCommandExist() || !sim.hasValidExpression() || sim.currentCommandInfo() == null)
         {
             Console.print(marker + (nxos ? "% Invalid command at '^' marker.\n" : "% Invalid input detected at '^' marker.\n"));
         }

@@ -1,0 +1,139 @@
+using Xunit;
+
+public class DeviceOperationTests
+{
+	static void Configure(string device, params string[] lines)
+	{
+		Topology.switchConsole(device);
+		if (Console.Mode == "user")
+		{
+			Lab.Type("enable");
+			Lab.Type("norvetro");
+		}
+		Lab.Type("configure terminal");
+		foreach (string line in lines)
+			Lab.Type(line);
+		Lab.Type("end");
+	}
+
+	/// <summary>
+	/// Chapter 8 with static routes between Lab_A's and Lab_C's networks, Lab_C's way back last.
+	/// </summary>
+	static void RoutedChapter8(bool withReturnRoute)
+	{
+		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
+		Configure("Router: Lab_A", "ip route 172.16.30.0 255.255.255.0 172.16.20.2", "ip route 172.16.40.0 255.255.255.0 172.16.20.2");
+		Configure("Router: Lab_B", "ip route 172.16.10.0 255.255.255.0 172.16.20.1", "ip route 172.16.40.0 255.255.255.0 172.16.30.2");
+		if (withReturnRoute)
+			Configure("Router: Lab_C", "ip route 172.16.10.0 255.255.255.0 172.16.30.1", "ip route 172.16.20.0 255.255.255.0 172.16.30.1");
+		Topology.switchConsole("Router: Lab_A");
+	}
+
+	[Fact]
+	public void PingAnswersWhenTheRouteExistsBothWays()
+	{
+		RoutedChapter8(false);
+		Assert.Contains(".....\nSuccess rate is 0 percent (0/5)", Lab.Type("ping 172.16.40.2"));
+
+		RoutedChapter8(true);
+		Assert.Contains("!!!!!\nSuccess rate is 100 percent (5/5)", Lab.Type("ping 172.16.40.2"));
+		Assert.Contains("% Unknown command or computer name", Lab.Type("ping nowhere"));
+	}
+
+	[Fact]
+	public void PcConsoleShowsItsAddressAndPings()
+	{
+		RoutedChapter8(true);
+		Topology.switchConsole("PC: 1");
+
+		Assert.Contains("IP Address . . . . . . . . : 172.16.10.2", Console.ConOut);
+		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
+		Assert.Contains("% Invalid input", Lab.Type("show running-config"));
+	}
+
+	[Fact]
+	public void TelnetReachesTheRemotePromptAndComesBack()
+	{
+		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
+
+		Assert.Contains("Trying 172.16.20.2 ... Open", Lab.Type("telnet 172.16.20.2"));
+		Lab.Type("norvetro");
+		Assert.Equal("Lab_B>", Console.Prompt());
+
+		Lab.Type("\u001ex");
+		Assert.Equal("Lab_A#", Console.Prompt());
+		Assert.Contains("172.16.20.2", Lab.Type("show sessions"));
+		Lab.Type("resume 1");
+		Assert.Equal("Lab_B>", Console.Prompt());
+
+		Assert.Contains("[Connection to 172.16.20.2 closed by foreign host]", Lab.Type("exit"));
+		Assert.Equal("Lab_A#", Console.Prompt());
+	}
+
+	[Fact]
+	public void ClearLineClosesTheSessionOnTheClientConsole()
+	{
+		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
+		Lab.Type("telnet 172.16.20.2");
+		Lab.Type("norvetro");
+		Lab.Type("\u001ex");
+		Topology.switchConsole("Router: Lab_B");
+
+		Lab.Type("clear line 65");
+		Topology.switchConsole("Router: Lab_A");
+
+		Assert.EndsWith("[Connection to 172.16.20.2 closed by foreign host]\n", Console.ConOut);
+		Assert.Contains("% No connections open", Lab.Type("show sessions"));
+	}
+
+	[Fact]
+	public void CopyRunningConfigToTftpLeavesItOnTheServer()
+	{
+		Lab.Load("CCENT", "Chapter 7", "Router: B");
+		Lab.Type("enable");
+		Lab.Type("norvetro");
+		Lab.Type("copy running-config tftp");
+		Lab.Type("172.16.30.2");
+
+		Assert.Contains("940 bytes copied", Lab.Type("router-b-confg"));
+		PC server = (PC)RouterConfig.Load("RunningConfig_TFTP_1.cjc");
+		Assert.Equal("RouterB", server.savedRunningConfigs[0].Switchname);
+	}
+
+	[Fact]
+	public void SetupFromExecAndClearCliHistory()
+	{
+		Lab.Load("NXOS", "default", "RA");
+		Assert.Contains("hostname RA", Lab.Type("show cli history | include hostname"));
+
+		Lab.Type("clear cli history");
+		Assert.DoesNotContain("hostname RA", Lab.Type("show cli history | include hostname"));
+
+		Lab.Type("setup");
+		Assert.Equal("setup", Console.Mode);
+	}
+
+	[Fact]
+	public void AccessListDenyBlocksTheMatchingSource()
+	{
+		RoutedChapter8(true);
+		Configure("Router: Lab_A", "access-list 101 deny ip 172.16.10.0 0.0.0.255 any", "access-list 101 permit ip any any", "interface serial 0/0", "ip access-group 101 out");
+
+		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
+		Topology.switchConsole("PC: 1");
+		Assert.Contains(".....", Lab.Type("ping 172.16.40.2"));
+	}
+
+	[Fact]
+	public void NatTranslatesTheTelnetClientOnTheWayOut()
+	{
+		RoutedChapter8(true);
+		Configure("Router: Lab_B", "ip nat pool OUT 172.16.30.100 172.16.30.110 netmask 255.255.255.0", "access-list 1 permit 172.16.20.0 0.0.0.255", "ip nat inside source list 1 pool OUT", "interface serial 0/0", "ip nat inside", "interface serial 0/1", "ip nat outside");
+		Topology.switchConsole("Router: Lab_A");
+
+		Lab.Type("telnet 172.16.30.2");
+		Lab.Type("norvetro");
+
+		Assert.Contains("172.16.30.100", Lab.Type("show users"));
+	}
+}
