@@ -69,15 +69,16 @@ public class AccessList
 		int num = 1;
 
 		/* Standard Inbound ACL check: */
-		if (SimulatorInfo.CurrentSimulator().isIOS)
+		int number;
+		if (SimulatorInfo.CurrentSimulator().isIOS && int.TryParse(this.Name, out number))
 		{
-			// On IOS the name must parse as an integer or this throws; 1-99 is labelled Standard,
-			// 100-199 Extended, anything else gets no label.
-			if (int.Parse(this.Name) > 0 && int.Parse(this.Name) < 100)
+			// On IOS 1-99 is labelled Standard, 100-199 Extended; other numbers and names get no
+			// label.
+			if (number > 0 && number < 100)
 			{
 				ret += "Standard ";
 			}
-			else if (int.Parse(this.Name) > 99 && int.Parse(this.Name) < 200)
+			else if (number > 99 && number < 200)
 			{
 				ret += "Extended ";
 			}

@@ -208,7 +208,7 @@ public class CommandFunctionManager
 	{
         // Stays silent while Setup.Step is 50.
         if (Setup.Step!=50)
-		    Console.print("This command is not available in the simulator.");
+		    Console.print("This command is not available in the simulator.\n");
 	}
 
     //Used respond to exiting a configuration mode

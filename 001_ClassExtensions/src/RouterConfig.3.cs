@@ -1691,7 +1691,7 @@ public class RouterConfig
 			More.Start ("Error:Overriding system defined values not permitted\n");
 		else
 		{
-			foreach(string[] alias in runningConfig.Alias)
+			foreach(ClassExtensions.StringArray alias in runningConfig.Alias)
 			{
 				if(string.Compare(a, alias[0].ToString(), StringComparison.OrdinalIgnoreCase) == 0)
 				{
@@ -1714,7 +1714,7 @@ public class RouterConfig
 			More.Start ("Error:Overriding system defined values not permitted\n");
 		else
 		{
-			foreach(string[] alias in runningConfig.Alias)
+			foreach(ClassExtensions.StringArray alias in runningConfig.Alias)
 			{
 				if(string.Compare(name, alias[0].ToString(), StringComparison.OrdinalIgnoreCase) == 0)
 				{
