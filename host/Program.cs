@@ -60,6 +60,8 @@ public static class Program
 			Console.Enter();
 			System.Console.Write(Screen(ref shown, ref prompt, line, masked));
 		}
+		// At the end of input the application quits, which writes the configs to their files.
+		ConfigManager.applicationWillQuit();
 		System.Console.WriteLine();
 	}
 }

@@ -156,7 +156,7 @@ public class ConsoleCurrent
     /// <summary>
     /// Always four slots. Index 0 is the active telnet target.
     /// </summary>
-    [ProtoMember(33, IsRequired = true)]
+    [ProtoMember(33, IsRequired = true, OverwriteList = true)]
     public string[] _telnetInto = new string[] { string.Empty, string.Empty, string.Empty, string.Empty };
     [ProtoMember(34, IsRequired = true)]
     public string _tftpFilename = string.Empty;

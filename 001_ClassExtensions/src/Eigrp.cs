@@ -22,6 +22,8 @@ public class Eigrp : Router
 
     public bool AutoSummary = true;
 
+    public Eigrp() { }
+
     public Eigrp(string name)
         : base(name)
     {

@@ -9,6 +9,8 @@ using ClassExtensions;
 [ProtoBuf.ProtoContract]
 public class Eigrpv6 : Router
 {
+    public Eigrpv6() { }
+
     public Eigrpv6(string name): base(name)
     {
         this.Type = "eigrpv6";

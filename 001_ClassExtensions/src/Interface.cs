@@ -146,7 +146,7 @@ public abstract class Interface
     public bool CdpEnable { get; set; }
     [ProtoMember(42, IsRequired = true)]
     public string ipNat { get; set; }
-    [ProtoMember(43, IsRequired = true)]
+    [ProtoMember(43, IsRequired = true, OverwriteList = true)]
     public string[] ospfv3 = new string[2] { string.Empty, string.Empty };
     [ProtoMember(44, IsRequired = true)]
     public string eigrpv6 { get; set; }//<--Kept for old save migration.

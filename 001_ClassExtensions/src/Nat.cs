@@ -39,7 +39,7 @@ public class Nat
 		}
 	}
 
-	public Nat(){}
+	public Nat(){Translations = new List<ClassExtensions.StringArray>();}
 
 	public Nat(string name, string start, string end, string netmask, string device)
 	{

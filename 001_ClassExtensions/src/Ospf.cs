@@ -19,6 +19,8 @@ public class Ospf : Router
     [ProtoMember(3, IsRequired = true)]
     public string NeighborhoodID { get; set; }
 
+    public Ospf() { }
+
     public Ospf(string name)
         : base(name)
     {

@@ -11,6 +11,8 @@ using ClassExtensions;
 [ProtoBuf.ProtoContract]
 public class Ospfv3 : Router
 {
+    public Ospfv3() { }
+
     public Ospfv3(string name): base(name)
     {
         Type = "ospfv3";

@@ -24,6 +24,8 @@ public class Rip : Router
     [ProtoMember(4, IsRequired = true, OverwriteList = true)]
     public List<string> passive = new List<string>();
 
+    public Rip() { }
+
     public Rip(string name)
         : base(name)
     {

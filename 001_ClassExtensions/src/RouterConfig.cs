@@ -221,7 +221,7 @@ public class ProtobufHelper
     public ProtobufHelper()
     {
     }
-    private static RuntimeTypeModel _currentModel = null;
+    private static TypeModel _currentModel = null;
     /// <summary>
     /// Builds the type model once and caches it. It first tries a precompiled serializer from
     /// another assembly and falls back to building the model at run time through reflection.
@@ -237,26 +237,20 @@ public class ProtobufHelper
         System.Type t = System.Type.GetType("MySerializer, SolridexSimSerializer");
         if (t != null)
         {
-            MethodInfo method = t.GetMethod("Create", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
-            if(method != null)
-            {
-                // Auto-compile is turned off for the loaded model because it is already compiled
-                // code.
-                _currentModel = (RuntimeTypeModel)method.Invoke(null, null);
-                _currentModel.AllowParseableTypes = true;
-                _currentModel.AutoCompile = false;
-                Debug.Log("MySerializer loaded...");
-                return _currentModel;
-            }
+            // The precompiled serializer is already compiled code, so it is used as it is.
+            _currentModel = (TypeModel)System.Activator.CreateInstance(t);
+            Debug.Log("MySerializer loaded...");
+            return _currentModel;
         }
         Debug.LogError("Unable to load 'SolridexSimSerializer' dynamically, reverting to old way.. :(");
       
         // Otherwise revert back to dynamic!
         ProtobufHelper ph = new ProtobufHelper();
-        _currentModel = ph.dynamiclyConfiguredTypeModel();
+        RuntimeTypeModel model = ph.dynamiclyConfiguredTypeModel();
         // The runtime-built model is compiled in place so later serialization does not pay that
         // cost each time.
-        _currentModel.CompileInPlace();
+        model.CompileInPlace();
+        _currentModel = model;
         return _currentModel;
     }
 
@@ -302,17 +296,13 @@ public class ProtobufHelper
     }
 
     /// <summary>
-    /// Compiles the current model in memory; this runtime cannot write it out as the assembly that
+    /// Compiles the run-time model in memory; this runtime cannot write it out as the assembly that
     /// the dynamic load in solridexSimTypeModel looks for.
     /// </summary>
     public static void compileCurrentTypeModel()
     {
-        if(_currentModel == null)
-        {
-            solridexSimTypeModel();
-        }
         Debug.Log("Saving current RuntimeTypeModel...");
-        _currentModel.Compile(new RuntimeTypeModel.CompilerOptions { TypeName = "MySerializer" });
+        new ProtobufHelper().dynamiclyConfiguredTypeModel().Compile(new RuntimeTypeModel.CompilerOptions { TypeName = "MySerializer" });
     }
 
     private void addTypePropertiesToModel(RuntimeTypeModel typeModel, System.Type type)

@@ -263,9 +263,9 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
             const int fieldNum = 46;
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(fieldNum, global::ProtoBuf.WireType.Variant, dest);
             switch(val) {
-                case global::RouterConfig.NetworkDeviceType.Switch: { const int enumVal = 1;
+                case global::RouterConfig.NetworkDeviceType.Router: { const int enumVal = 1;
                     global::ProtoBuf.ProtoWriter.WriteInt32(enumVal, dest); break; }
-                case global::RouterConfig.NetworkDeviceType.Router: { const int enumVal = 2;
+                case global::RouterConfig.NetworkDeviceType.Switch: { const int enumVal = 2;
                     global::ProtoBuf.ProtoWriter.WriteInt32(enumVal, dest); break; }
                 case global::RouterConfig.NetworkDeviceType.PC: { const int enumVal = 3;
                     global::ProtoBuf.ProtoWriter.WriteInt32(enumVal, dest); break; }

@@ -730,10 +730,9 @@ public sealed partial class MySerializer : TypeModel
                     ((Interface) null).OnDeserializing();
                     instance = null;
                 }
-                // Field 43 appends to whatever ospfv3 already holds instead of replacing it. If
-                // the array has 2 entries and 3 strings are read, the result has 5 entries, with
-                // the old ones first.
-                strArray = instance.ospfv3;
+                // Field 43 replaces what ospfv3 already holds, so nothing is kept in front of the
+                // strings read.
+                strArray = null;
 		list4 = null;
 		if (list4 == null)
 		{

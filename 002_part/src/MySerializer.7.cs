@@ -258,14 +258,13 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
                 obj.AD = number;
                 continue;
             }
-            // Subtype readers never construct; they only fill an instance passed in. If obj is
-            // still null here, Read(Rip) receives null and throws on its first field or at its
-            // end, so a Rip can be loaded only into an existing Rip. A non-null obj of another
-            // type throws before the nested block is read.
+            // Subtype readers never construct; they only fill an instance passed in, so a new one
+            // is made here when obj is still null. A non-null obj of another type throws before
+            // the nested block is read.
             if (field == 508) {
                 if (((object) obj != null) && !(obj is Rip)) { Router previous = obj; ProtoBuf.Meta.TypeModel.ThrowCannotCreateInstance(typeof(Rip));
                     obj = (Router)global::ProtoBuf.ProtoReader.Merge(reader, previous, null);}
-                { Rip existing = (Rip)obj;
+                { Rip existing = (Rip)obj ?? new Rip();
                     global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                     Rip result = Read(existing, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
@@ -275,7 +274,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
             if (field == 509) {
                 if (((object) obj != null) && !(obj is Eigrp)) { Router previous = obj; ProtoBuf.Meta.TypeModel.ThrowCannotCreateInstance(typeof(Eigrp));
                     obj = (Router)global::ProtoBuf.ProtoReader.Merge(reader, previous, null);}
-                { Eigrp existing = (Eigrp)obj;
+                { Eigrp existing = (Eigrp)obj ?? new Eigrp();
                     global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                     Eigrp result = Read(existing, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
@@ -285,7 +284,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
             if (field == 510) {
                 if (((object) obj != null) && !(obj is Eigrpv6)) { Router previous = obj; ProtoBuf.Meta.TypeModel.ThrowCannotCreateInstance(typeof(Eigrpv6));
                     obj = (Router)global::ProtoBuf.ProtoReader.Merge(reader, previous, null);}
-                { Eigrpv6 existing = (Eigrpv6)obj;
+                { Eigrpv6 existing = (Eigrpv6)obj ?? new Eigrpv6();
                     global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                     Eigrpv6 result = Read(existing, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
@@ -295,7 +294,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
             if (field == 511) {
                 if (((object) obj != null) && !(obj is Ospf)) { Router previous = obj; ProtoBuf.Meta.TypeModel.ThrowCannotCreateInstance(typeof(Ospf));
                     obj = (Router)global::ProtoBuf.ProtoReader.Merge(reader, previous, null);}
-                { Ospf existing = (Ospf)obj;
+                { Ospf existing = (Ospf)obj ?? new Ospf();
                     global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                     Ospf result = Read(existing, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
@@ -305,7 +304,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
             if (field == 512) {
                 if (((object) obj != null) && !(obj is Ospfv3)) { Router previous = obj; ProtoBuf.Meta.TypeModel.ThrowCannotCreateInstance(typeof(Ospfv3));
                     obj = (Router)global::ProtoBuf.ProtoReader.Merge(reader, previous, null);}
-                { Ospfv3 existing = (Ospfv3)obj;
+                { Ospfv3 existing = (Ospfv3)obj ?? new Ospfv3();
                     global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                     Ospfv3 result = Read(existing, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(token, reader);

@@ -662,23 +662,18 @@ public sealed partial class MySerializer : ProtoBuf.Meta.TypeModel {
                         ProtoBuf.ProtoReader.NoteObject(z, b);
                         a = z;
                     }
-                    // Unlike the list fields, the array is appended to, not replaced. Its current
-                    // contents, if any, are kept in front of the newly read strings.
-                    string[] fasl = a._telnetInto;
+                    // Like the list fields, the array is replaced, so the constructor's empty
+                    // entries are not kept in front of the newly read strings.
+                    string[] fasl = null;
                     List<string> fsl_ = new List<string>();
                     int num2 = b.FieldNumber;
                     do {
                         fsl_.Add(b.ReadString());
                     } while (b.TryReadFieldHeader(num2));
                     string[] obj_0 = fasl;
-                    // Worked example: an existing array of 2 and a run of 3 strings gives a new
-                    // array of 5. Copying puts the old 2 at indexes 0 to 1 and the new 3 at
-                    // indexes 2 to 4.
                     int num3 = (obj_0 == null ? 0 : obj_0.Length);
                     num2 = num3;
                     string[] obj_1 = fasl = new string[num3 + fsl_.Count];
-                    // The old array is copied only when it had elements. When _telnetInto was null
-                    // its length counts as 0, and the new strings start at index 0.
                     if (num2 != 0) Array.Copy(obj_0, 0, obj_1, 0, num3);
                     fsl_.CopyTo(fasl, num2);
                     if (fasl != null) a._telnetInto = fasl;
