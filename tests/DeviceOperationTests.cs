@@ -87,6 +87,31 @@ public class DeviceOperationTests
 	}
 
 	[Fact]
+	public void ReloadBringsBackTheSavedConfigOrSetupWhenErased()
+	{
+		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
+		Lab.Type("copy running-config startup-config");
+		Lab.Type("");
+		Configure("Router: Lab_A", "hostname Changed");
+
+		Lab.Type("reload");
+		Lab.Type("no");
+		Lab.Type("");
+		Assert.Equal("login", Console.Mode);
+		Assert.Equal("Lab_A", RouterConfig.runningConfig.Switchname);
+
+		Lab.Type("");
+		Lab.Type("enable");
+		Lab.Type("norvetro");
+		Lab.Type("erase startup-config");
+		Assert.Contains("Erase of nvram: complete", Lab.Type(""));
+		Lab.Type("reload");
+		Lab.Type("no");
+		Lab.Type("");
+		Assert.Equal("setup", Console.Mode);
+	}
+
+	[Fact]
 	public void CopyRunningConfigToTftpLeavesItOnTheServer()
 	{
 		Lab.Load("CCENT", "Chapter 7", "Router: B");

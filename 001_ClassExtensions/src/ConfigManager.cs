@@ -61,7 +61,9 @@ public class ConfigManager
 				routerConfigsInMemory.Remove(filename);
 			}
 
-			routerConfigsInMemory.Add(filename, c);
+			// A startup config is kept as a copy, as NVRAM keeps it, so later changes to the running
+			// config do not reach it; running configs stay live objects that other devices read.
+			routerConfigsInMemory.Add(filename, filename.StartsWith("StartupConfig_") ? (RouterConfig)ProtobufHelper.solridexSimTypeModel().DeepClone(c) : c);
 		}
 	}
 
@@ -139,7 +141,7 @@ public class ConfigManager
 
 		if (routerConfigsInMemory.ContainsKey(filename))
 		{
-			return routerConfigsInMemory[filename];
+			return filename.StartsWith("StartupConfig_") ? (RouterConfig)ProtobufHelper.solridexSimTypeModel().DeepClone(routerConfigsInMemory[filename]) : routerConfigsInMemory[filename];
 		}
 
 		string path = PathManager.FilePathForConfigsWithFilename(filename);
