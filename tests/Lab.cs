@@ -37,11 +37,16 @@ static class Lab
 	}
 
 	/// <summary>
-	/// The default lab, as the start loads it.
+	/// The default three-router lab (Topology.TopologySetup) as in a new run: the configs and
+	/// consoles that earlier tests left in memory, and the console in use, are dropped first.
 	/// </summary>
 	public static void Start()
 	{
 		Use("IOS");
+		foreach (string cache in new[] { "routerConfigsInMemory", "consoleCurrentsInMemory" })
+			((System.Collections.IDictionary)typeof(ConfigManager).GetField(cache, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		RouterConfig.runningConfig = new RouterConfig();
+		ConsoleCurrent.runningConsole = new ConsoleCurrent();
 		Topology.TopologySetup();
 	}
 

@@ -2,9 +2,10 @@ public class SimulatorInfo
 {
     /// <summary>
     /// The cached instance is loaded once on first call and reused afterwards, so a change to the
-    /// stored row is not seen until the process restarts.
+    /// stored row is not seen until the process restarts. SplashTab drops it when it points the
+    /// scene at another database.
     /// </summary>
-    static SimulatorInfo _cSimulator = null;
+    internal static SimulatorInfo _cSimulator = null;
     public SimulatorInfo()
     {
     }

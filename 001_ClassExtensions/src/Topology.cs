@@ -188,8 +188,9 @@ public class Topology
     /// </summary>
     public static void TopologySetup(){
         
-        // The device list is rebuilt before the old config files are removed. Everything in the
-        // default lab is created afresh.
+        // The device list and the connections are rebuilt before the old config files are removed.
+        // Everything in the default lab is created afresh.
+        connections = new  List<StringArray>();
         _devices = new  List<string>();
         _devices.Add("router1");
         _devices.Add("router2");
@@ -199,13 +200,8 @@ public class Topology
         // would start with stale settings.
         PathManager.RemoveConfigsDirectory(true);
                 
+        // switchConsole starts the setup dialog, which shows its own banner and question.
         switchConsole ("router1");
-        // The setup banner and prompt are shown only if switchConsole put the device into setup
-        // mode, which happens when it has no config.
-        if (Console.Mode == "setup") {
-            More.Start ("\t\t\t---- System Admin Account Setup ----\n\n");
-            Console.PromptSet = "Would you like to enter the basic configuration dialog (yes/no): ";
-        }
     }
 
     /// <summary>
@@ -1697,6 +1693,9 @@ public class Topology
                 
                 // Default aliases
                 RouterConfig.runningConfig.Alias.Add(new string[2] { "alias", "show cli alias" });
+                
+                // The fresh config takes the device's name, so it is saved as this device's.
+                RouterConfig.runningConfig._DeviceName = deviceName;
                 
                 // No config at all
                 Console.CurrentUser = "admin";
