@@ -92,8 +92,9 @@ public class CommandFunctionManager
 		//now perform filter on the string
 		List<string> extraFilterParameters = new List<string>{ "invalidfilter", "begin", "end", "section", "exclude", "include" };
 		// Index 0 is a placeholder, so an unknown keyword (-1) or the placeholder itself fails the
-		// check below and the output passes through unfiltered.
-		int thirdStringFilterIndex = extraFilterParameters.IndexOf(filterCommandStartString);
+		// check below and the output passes through unfiltered. An abbreviation ("inc") counts as
+		// the last keyword it begins.
+		int thirdStringFilterIndex = extraFilterParameters.FindLastIndex(p => p.StartsWith(filterCommandStartString));
 		 	
 		//check for ignore and match
 		if ( extraFilterArguments.Length > 0 && thirdStringFilterIndex > 0 && thirdStringFilterIndex < 6 )

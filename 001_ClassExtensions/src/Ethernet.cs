@@ -126,10 +126,15 @@ public class Ethernet : Interface
 
     public override string Show()
     {
+        // NX-OS ports use the NX-OS text of Interface.Show.
+        if (SimulatorInfo.CurrentSimulator().isNXOS)
+        {
+            return base.Show();
+        }
 
         // Line protocol is up only when the port is not shut down and the link is connected; the
         // address line appears only with both ip and subnet set and the port up.
-        return this.Type + this.slot + "/" + this.port + " is " + (!this.shutdown ? "up" : "administratively down") + ", " + "line protocol is " + ((!this.shutdown && this.LinkConnected) ? "up" : "down") + @"
+        return this.Type + this.slot + "/" + this.port + " is " + (!this.shutdown ? "up" : "administratively down") + ", " + "line protocol is " + (this.Up ? "up" : "down") + @"
   Hardware is Lance, address is " + this.mac + "(bia " + this.mac + ")\n" +
   (this.ip != null && this.Subnet != null && !this.shutdown ? ("  Internet address is " + this.ip + "/" + SimHelper.ConvertIPToSlash(this.Subnet) + "\n") : string.Empty) +
   @"  MTU 1500 bytes, BW " + (this.Type == "GigabitEthernet" ? "1000000" : "100000") + @" Kbit, DLY 100 usec,
@@ -144,7 +149,6 @@ public class Ethernet : Interface
   5 minute input rate 0 bits/sec, 0 packets/sec
   5 minute output rate 0 bits/sec, 0 packets/sec
      0 packets input, 0 bytes, 0 no buffer
-     0 packets input, 0 bytes, 0 no buffer
      Received 0 broadcasts, 0 runts, 0 giants, 0 throttles
      0 input errors, 0 CRC, 0 frame, 0 overrun, 0 ignored, 0 abort
      0 input packets with dribble condition detected
@@ -152,6 +156,7 @@ public class Ethernet : Interface
      0 output errors, 0 collisions, 1 interface resets
      0 babbles, 0 late collision, 0 deferred
      0 lost carrier, 0 no carrier
-     0 output buffer failures, 0 output buffers swapped out";
+     0 output buffer failures, 0 output buffers swapped out
+";
     }
 }

@@ -811,7 +811,7 @@ public abstract class Interface
         }
         else
         {
-            outString += Type + slot + "/" + port + " is " + (!shutdown && LinkConnected ? "up" : "down") + (shutdown ? " (Administratively down)" : string.Empty) + (!shutdown && !LinkConnected ? " (Link not connected)" : string.Empty) + "\n";
+            outString += Type + slot + "/" + port + " is " + (Up ? "up" : "down") + (shutdown ? " (Administratively down)" : string.Empty) + (!shutdown && !Up ? " (Link not connected)" : string.Empty) + "\n";
         }
         outString += "admin state is " + (shutdown ? "down" : "up") + ", Dedicated Interface\n\tHardware: "
             + (isMgmtInt ? Type + ", address: 4055.3925.8c18 (bia 4055.3925.8c18)\n" : "10/100/1000 Ethernet, address: 0026.9823.7c41 (bia f866.f23e." + (port + 4035).ToString("x").PadLeft(4, '0') + ")\n");
@@ -947,7 +947,7 @@ public abstract class Interface
             }
             if (Vlan != 1)
             {
-                outString += "\tswitchport access vlan " + Vlan + "\n";
+                outString += " switchport access vlan " + Vlan + "\n";
             }
             if (SwitchportMode == "trunk")
             {
@@ -1161,7 +1161,7 @@ public abstract class Interface
         if (SimulatorInfo.CurrentSimulator().isIOS && CdpEnable)
         {
             // Line protocol is up only when the interface is not shut and its link is connected.
-            return Type + slot + "/" + port + " is " + (!shutdown ? "up" : "administratively down") + ", line protocol is " + ((!shutdown && LinkConnected) ? "up" : "down")
+            return Type + slot + "/" + port + " is " + (!shutdown ? "up" : "administratively down") + ", line protocol is " + (Up ? "up" : "down")
             + "\n  Encapsulation " + encapsulation + "\n  Sending CDP packets every " + RouterConfig.runningConfig.CdpTimer + " seconds\n  Holdtime is " + RouterConfig.runningConfig.CdpHoldtime + " seconds\n";
         }
         return string.Empty;

@@ -1607,13 +1607,13 @@ public class RouteSimulator
                     {
                         IPAddress network = null;
                         // For each IPv6 address the network prefix is turned into a C route with
-                        // its length and an L route of length 128; L is left out for the EIGRP
-                        // topology format.
+                        // its length and the address into an L route of length 128; L is left out
+                        // for the EIGRP topology format.
                         if (IPAddress.TryParse(SimHelper.SubnetIDv6(curInt.Ipv6[i], curInt.Ipv6Slash[i]) + "::", out network))
                         {
                             result.Add(new IPRoute(currentDevice, network, curInt.Ipv6Slash[i], curInt, null, "C", 0, format));
                             if(format!= "show ipv6 eigrp topology")
-                                result.Add(new IPRoute(currentDevice, network, 128, curInt, null, "L", 0, format));
+                                result.Add(new IPRoute(currentDevice, curInt.Ipv6[i], 128, curInt, null, "L", 0, format));
                         }
                     }
                     if (curInt.Ipv6LocalLink != null)

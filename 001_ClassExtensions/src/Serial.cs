@@ -132,17 +132,19 @@ public class Serial : Interface
     #region methods
     /// <summary>
     /// The first line reports the admin state as up only when the port is not shut down. The line
-    /// protocol is up only when the port is also link connected. Of the figures below, only
-    /// Available Bandwidth follows the Bandwidth field: 1544 * .75 prints 1158.
+    /// protocol is up only when the port is Up, i.e. a connected peer port is not shut either. Of
+    /// the figures below, only Available Bandwidth follows the Bandwidth field: 1544 * .75 prints
+    /// 1158.
     /// </summary>
     public override string Show()
     {
         string text = string.Empty;
         text += Type + slot + "/" + port + " is " +
             (!this.shutdown ? "up" : "administratively down") +
-            ", line protocol is " + ((!this.shutdown && LinkConnected) ? "up" : "down") +
+            ", line protocol is " + (this.Up ? "up" : "down") +
             "\n" +
             "  Hardware is GT96K Serial\n" +
+            (this.ip != null && this.Subnet != null && !this.shutdown ? ("  Internet address is " + this.ip + "/" + SimHelper.ConvertIPToSlash(this.Subnet) + "\n") : string.Empty) +
             "  MTU 1500 bytes, BW 1544 Kbit/sec, DLY 20000 usec,\n" +
             "     reliability 255/255, txload 1/255, rxload 1/255\n" +
             "  Encapsulation " + encapsulation + ", loopback not set\n" +
@@ -266,7 +268,7 @@ public class Serial : Interface
         {
             text += Type + slot + "/" + port + " is " +
                 (!this.shutdown ? "up" : "administratively down") +
-                ", line protocol is " + ((!this.shutdown && LinkConnected) ? "up" : "down") + 
+                ", line protocol is " + (this.Up ? "up" : "down") + 
                 "\n" +
                 "  Encapsulation " + Encapsulation + "\n"
                 + "  Sending CDP packets every " + RouterConfig.runningConfig.CdpTimer + " seconds" + "\n"

@@ -566,7 +566,7 @@ public class SimCommandObjectDerived : SimCommandObject
 
             if (vaildExpression != null)
                 retObj = vaildExpression;
-            else if (allExpressions)
+            else if (allExpressions || choices.Count == 1)
                 retObj = firstObject;
         }
 

@@ -149,13 +149,10 @@ public class SimHelper {
         int counter = 0;
         string[] octets = ip.ToString().Split('.');
         foreach (string octet in octets) {
-            int inner = 1, intOctet = Convert.ToInt32(octet);
-            for(; inner > 0 && inner <= 8;inner++) {
-                if (Math.Pow(intOctet+1, 1 / inner) == 2) {
-                    break;
-                }
+            int intOctet = Convert.ToInt32(octet);
+            for (int rest = intOctet; rest > 0; rest = (rest << 1) & 255) {
+                counter++;
             }
-            counter += (intOctet > 0) ? inner-1 : 0;
             if (intOctet == 0) {
                 break;
             }
@@ -664,6 +661,7 @@ public class SimHelper {
                     previousDestination = entry.getClassfulSubnet();
                     numOfSubnets = 0;
                     lowestSlash = 32;
+                    allSubnets = string.Empty;
                 }
                 numOfSubnets++;
                 if (!allSubnets.Contains(entry.subnetSlashMask() + ",")) {
@@ -849,7 +847,8 @@ public class SimHelper {
             Interface remoteInterface = RouterConfig.runningConfig.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[2] : conn[4], conn[0]);
             // Both ends must be up and have the same value at index 1 of OSPFv3. Then, each pair
             // of IPv6 addresses on a shared prefix produces one line.
-            if (!localInterface.Shut && !remoteInterface.Shut && localInterface.OSPFv3[1] == remoteInterface.OSPFv3[1]) {
+            // A PC on a Gigabit link has no interface of that type, so it is passed over.
+            if (localInterface != null && !localInterface.Shut && !remoteInterface.Shut && localInterface.OSPFv3[1] == remoteInterface.OSPFv3[1]) {
                 for (int i = 0; i < localInterface.Ipv6AddressList.Count; i++) {
                     for (int j = 0; j < remoteInterface.Ipv6AddressList.Count; j++) {
                         if (SubnetIDv6(localInterface.Ipv6AddressList[i], localInterface.Ipv6SlashList[i]) == SubnetIDv6(remoteInterface.Ipv6AddressList[j], remoteInterface.Ipv6SlashList[j])) {
@@ -876,7 +875,8 @@ public class SimHelper {
             RouterConfig runningConfigThere = RouterConfig.Load("RunningConfig_" + deviceName.Replace(": ", "_") + ".cjc", false);
             Interface localInterface = runningConfigThere.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[4] : conn[2], conn[0]);
             Interface remoteInterface = RouterConfig.runningConfig.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[2] : conn[4], conn[0]);
-            if (!localInterface.Shut && !remoteInterface.Shut && localInterface.OSPFv3[1] == remoteInterface.OSPFv3[1]) {
+            // A PC on a Gigabit link has no interface of that type, so it is passed over.
+            if (localInterface != null && !localInterface.Shut && !remoteInterface.Shut && localInterface.OSPFv3[1] == remoteInterface.OSPFv3[1]) {
                 for (int i = 0; i < localInterface.Ipv6AddressList.Count; i++) {
                     for (int j = 0; j < remoteInterface.Ipv6AddressList.Count; j++) {
                         if (SubnetIDv6(localInterface.Ipv6AddressList[i], localInterface.Ipv6SlashList[i]) == SubnetIDv6(remoteInterface.Ipv6AddressList[j], remoteInterface.Ipv6SlashList[j])) {
@@ -1458,10 +1458,7 @@ public class SimHelper {
                 // Backs up to the newline before the match so that the output starts on a whole
                 // line. If the match is on the first line, the output starts at 0.
                 index = buffer.Substring(0, index).LastIndexOf("\n", StringComparison.OrdinalIgnoreCase);
-                if (index < 0) {
-                    index = 0;
-                }
-                buffer = buffer.Substring(index);
+                buffer = buffer.Substring(index + 1);
                 return buffer;
             } else if (filterType == filterTypeEnd) {
                 int index = buffer.Length;
@@ -1472,7 +1469,7 @@ public class SimHelper {
                 buffer = buffer.Substring(0, index);
                 return buffer;
             } else if (filterType == filterTypeExclude || filterType == filterTypeInclude || filterType == filterTypeSection) {
-                string newBuffer = buffer,
+                string newBuffer = buffer.EndsWith("\n") ? buffer : buffer + "\n",
                        excludeOutput = string.Empty;
                 int passedLength = 0;
                 while (!string.IsNullOrEmpty(newBuffer)) {
@@ -1490,9 +1487,10 @@ public class SimHelper {
                         // Section mode also takes the lines that follow, as long as they are
                         // indented more deeply than the matching line, like a config block under
                         // its header.
+                        int sectionEnd = index + 1 + line.Length;
                         if (filterType == filterTypeSection) {
                             int indentation1 = line.Length - line.TrimStart().Length;
-                            int pluso = index + 1 + line.Length;
+                            int pluso = sectionEnd;
                             while (pluso > 0 && pluso < newBuffer.Length) {
                                 int io = newBuffer.Substring(pluso).IndexOf("\n", StringComparison.OrdinalIgnoreCase);
                                 string lineo = newBuffer.Substring(pluso, io);
@@ -1500,15 +1498,15 @@ public class SimHelper {
                                 int indentation2 = lineo.Length - lineo.TrimStart().Length;
                                 if (indentation2 > indentation1) {
                                     excludeOutput += lineo + "\n";
+                                    sectionEnd = pluso;
                                 } else {
                                     break;
                                 }
                             }
                         }
-                        // Replacing the matched line with a bare newline means the next search
-                        // cannot find the same line again. In exclude mode, this remaining text is
-                        // the result.
-                        newBuffer = newBuffer.Replace(line, "\n");
+                        // Removing the matched line (and a section's block) means the next search
+                        // cannot find it again. In exclude mode, this remaining text is the result.
+                        newBuffer = newBuffer.Remove(index + 1, sectionEnd - index - 1);
                         passedLength = index + 1;
                     } else {
                         break;

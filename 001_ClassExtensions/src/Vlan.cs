@@ -878,7 +878,7 @@ public class Vlan : Interface
 
 		// Determine the spanning tree output
 		returnString = 
-			Name +"\n"+
+			"VLAN" + Index.ToString("D4") +"\n"+
 			"  Spanning tree enabled protocol " + Protocol + "\n"+
 			"  Root ID    Priority    " + (bridgePriority + Index).ToString() +"\n"+
 			"             Address     " + containerSwitch._Mac +"\n"+
@@ -958,7 +958,7 @@ public class Vlan : Interface
 		{
 			// Summary mode returns a single row of counters plus their total and drops the
 			// detailed table built above. "root" follows only when this switch won the election.
-			return Name.PadRight(23, ' ') + stpCounters[0].ToString().PadLeft(7, ' ') + "  "
+			return ("VLAN" + Index.ToString("D4")).PadRight(23, ' ') + stpCounters[0].ToString().PadLeft(7, ' ') + "  "
 						+ stpCounters[1].ToString().PadLeft(8, ' ') + "  "
 						+ stpCounters[2].ToString().PadLeft(7, ' ') + "  "
 						+ stpCounters[3].ToString().PadLeft(9, ' ') + "  "
