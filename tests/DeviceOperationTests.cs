@@ -2,30 +2,16 @@ using Xunit;
 
 public class DeviceOperationTests
 {
-	static void Configure(string device, params string[] lines)
-	{
-		Topology.switchConsole(device);
-		if (Console.Mode == "user")
-		{
-			Lab.Type("enable");
-			Lab.Type("norvetro");
-		}
-		Lab.Type("configure terminal");
-		foreach (string line in lines)
-			Lab.Type(line);
-		Lab.Type("end");
-	}
-
 	/// <summary>
 	/// Chapter 8 with static routes between Lab_A's and Lab_C's networks, Lab_C's way back last.
 	/// </summary>
 	static void RoutedChapter8(bool withReturnRoute)
 	{
 		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
-		Configure("Router: Lab_A", "ip route 172.16.30.0 255.255.255.0 172.16.20.2", "ip route 172.16.40.0 255.255.255.0 172.16.20.2");
-		Configure("Router: Lab_B", "ip route 172.16.10.0 255.255.255.0 172.16.20.1", "ip route 172.16.40.0 255.255.255.0 172.16.30.2");
+		Lab.Configure("Router: Lab_A", "ip route 172.16.30.0 255.255.255.0 172.16.20.2", "ip route 172.16.40.0 255.255.255.0 172.16.20.2");
+		Lab.Configure("Router: Lab_B", "ip route 172.16.10.0 255.255.255.0 172.16.20.1", "ip route 172.16.40.0 255.255.255.0 172.16.30.2");
 		if (withReturnRoute)
-			Configure("Router: Lab_C", "ip route 172.16.10.0 255.255.255.0 172.16.30.1", "ip route 172.16.20.0 255.255.255.0 172.16.30.1");
+			Lab.Configure("Router: Lab_C", "ip route 172.16.10.0 255.255.255.0 172.16.30.1", "ip route 172.16.20.0 255.255.255.0 172.16.30.1");
 		Topology.switchConsole("Router: Lab_A");
 	}
 
@@ -92,7 +78,7 @@ public class DeviceOperationTests
 		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
 		Lab.Type("copy running-config startup-config");
 		Lab.Type("");
-		Configure("Router: Lab_A", "hostname Changed");
+		Lab.Configure("Router: Lab_A", "hostname Changed");
 
 		Lab.Type("reload");
 		Lab.Type("no");
@@ -142,7 +128,7 @@ public class DeviceOperationTests
 	public void AccessListDenyBlocksTheMatchingSource()
 	{
 		RoutedChapter8(true);
-		Configure("Router: Lab_A", "access-list 101 deny ip 172.16.10.0 0.0.0.255 any", "access-list 101 permit ip any any", "interface serial 0/0", "ip access-group 101 out");
+		Lab.Configure("Router: Lab_A", "access-list 101 deny ip 172.16.10.0 0.0.0.255 any", "access-list 101 permit ip any any", "interface serial 0/0", "ip access-group 101 out");
 
 		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
 		Topology.switchConsole("PC: 1");
@@ -153,7 +139,7 @@ public class DeviceOperationTests
 	public void NatTranslatesTheTelnetClientOnTheWayOut()
 	{
 		RoutedChapter8(true);
-		Configure("Router: Lab_B", "ip nat pool OUT 172.16.30.100 172.16.30.110 netmask 255.255.255.0", "access-list 1 permit 172.16.20.0 0.0.0.255", "ip nat inside source list 1 pool OUT", "interface serial 0/0", "ip nat inside", "interface serial 0/1", "ip nat outside");
+		Lab.Configure("Router: Lab_B", "ip nat pool OUT 172.16.30.100 172.16.30.110 netmask 255.255.255.0", "access-list 1 permit 172.16.20.0 0.0.0.255", "ip nat inside source list 1 pool OUT", "interface serial 0/0", "ip nat inside", "interface serial 0/1", "ip nat outside");
 		Topology.switchConsole("Router: Lab_A");
 
 		Lab.Type("telnet 172.16.30.2");

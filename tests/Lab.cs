@@ -70,4 +70,22 @@ static class Lab
 		Console.Enter();
 		return Console.ConOut.StartsWith(before) ? Console.ConOut.Substring(before.Length) : Console.ConOut;
 	}
+
+	/// <summary>
+	/// Takes a device's console and types lines in its configuration mode, enabling first where
+	/// the console is at the user prompt.
+	/// </summary>
+	public static void Configure(string device, params string[] lines)
+	{
+		Topology.switchConsole(device);
+		if (Console.Mode == "user")
+		{
+			Type("enable");
+			Type("norvetro");
+		}
+		Type("configure terminal");
+		foreach (string line in lines)
+			Type(line);
+		Type("end");
+	}
 }

@@ -13,15 +13,6 @@ public class ShowTests
 		return output;
 	}
 
-	static void Configure(string device, params string[] lines)
-	{
-		Topology.switchConsole(device);
-		Lab.Type("configure terminal");
-		foreach (string line in lines)
-			Lab.Type(line);
-		Lab.Type("end");
-	}
-
 	[Fact]
 	public void RunningAndStartupConfigHoldTheLabSettings()
 	{
@@ -98,9 +89,9 @@ public class ShowTests
 	public void RoutingViewsShowRoutesLearntFromTheNeighbours()
 	{
 		Lab.Load("CCENT", "Chapter 9", "Router: Lab_A");
-		Configure("Router: Lab_A", "router ospf 1", "network 172.16.10.0 0.0.0.255 area 0", "network 172.16.20.0 0.0.0.255 area 0");
-		Configure("Router: Lab_B", "router ospf 1", "network 172.16.20.0 0.0.0.255 area 0", "network 172.16.30.0 0.0.0.255 area 0");
-		Configure("Router: Lab_C", "router ospf 1", "network 172.16.30.0 0.0.0.255 area 0", "network 172.16.40.0 0.0.0.255 area 0");
+		Lab.Configure("Router: Lab_A", "router ospf 1", "network 172.16.10.0 0.0.0.255 area 0", "network 172.16.20.0 0.0.0.255 area 0");
+		Lab.Configure("Router: Lab_B", "router ospf 1", "network 172.16.20.0 0.0.0.255 area 0", "network 172.16.30.0 0.0.0.255 area 0");
+		Lab.Configure("Router: Lab_C", "router ospf 1", "network 172.16.30.0 0.0.0.255 area 0", "network 172.16.40.0 0.0.0.255 area 0");
 
 		string routes = Lab.Type("show ip route");
 		Assert.Contains("\n     172.16.0.0/24 is subnetted, 4 subnets  \n", routes);
@@ -132,12 +123,12 @@ public class ShowTests
 	{
 		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
 		foreach (string router in new string[] { "Router: Lab_A", "Router: Lab_B", "Router: Lab_C" })
-			Configure(router, "router rip", "network 172.16.0.0");
+			Lab.Configure(router, "router rip", "network 172.16.0.0");
 		Assert.Equal("R       172.16.10.0 [120/1] via 172.16.30.1, 00:00:03, Serial0/0\nR       172.16.20.0 [120/1] via 172.16.30.1, 00:00:03, Serial0/0\n", Lab.Type("show ip route rip").Substring("Lab_C#show ip route rip\n".Length));
 
 		Lab.Load("ICND2", "Chapter 5", "Router: RouterA");
 		for (int i = 1; i <= 2; i++)
-			Configure(i == 1 ? "Router: RouterA" : "Router: RouterB", "router eigrp 10", "no auto-summary", "network 10.0.0.0", "network 192.168.1.0", "exit",
+			Lab.Configure(i == 1 ? "Router: RouterA" : "Router: RouterB", "router eigrp 10", "no auto-summary", "network 10.0.0.0", "network 192.168.1.0", "exit",
 				"ipv6 router eigrp 10", "no shutdown", "router-id " + i + "." + i + "." + i + "." + i, "exit", "interface serial 0/0", "ipv6 eigrp 10", "interface gigabitEthernet 0/0", "ipv6 eigrp 10");
 		Assert.Contains("\nD       10.1.1.0 [90/156160] via 192.168.1.1, 00:00:03, Serial0/0\n", Lab.Type("show ip route"));
 		Assert.Contains("\nD    2001:DB8:3C4D:101::/64 [90/2170112]\n     via FE80::20D:BDFF:FEB0:41B1, Serial0/0\n", Lab.Type("show ipv6 route eigrp"));
