@@ -64,12 +64,6 @@ namespace UnityEngine
     {
         static readonly List<Coroutine> running = new List<Coroutine>();
 
-        /// <summary>Number of coroutines that have not ended yet.</summary>
-        public static int runningCoroutineCount
-        {
-            get { return running.Count; }
-        }
-
         /// <summary>
         /// Runs the coroutine at once up to its first yield, as Unity does, then keeps it for StepCoroutines.
         /// A yielded WWW or Coroutine is waited for; a yielded IEnumerator runs as a nested coroutine;
@@ -602,19 +596,15 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A web request that is never sent: the stand-in makes no network call. It is done at once, with an error.
+    /// A web request that is never sent: the stand-in makes no network call. It is done at once.
     /// </summary>
     public sealed class WWW
     {
         public WWW(string url)
         {
-            this.url = url;
         }
 
-        public string url { get; }
         public bool isDone { get { return true; } }
-        public string error { get { return "offline stand-in: no server is called"; } }
-        public string text { get { return string.Empty; } }
 
         public static string EscapeURL(string s)
         {
@@ -630,11 +620,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Write(string.Empty, message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Write("Warning: ", message);
         }
 
         public static void LogError(object message)
