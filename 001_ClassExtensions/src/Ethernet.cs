@@ -132,8 +132,8 @@ public class Ethernet : Interface
             return base.Show();
         }
 
-        // Line protocol is up only when the port is not shut down and the link is connected; the
-        // address line appears only with both ip and subnet set and the port up.
+        // Line protocol follows Up, as show ip interface brief does; the address line appears only
+        // with both ip and subnet set and the port up.
         return this.Type + this.slot + "/" + this.port + " is " + (!this.shutdown ? "up" : "administratively down") + ", " + "line protocol is " + (this.Up ? "up" : "down") + @"
   Hardware is Lance, address is " + this.mac + "(bia " + this.mac + ")\n" +
   (this.ip != null && this.Subnet != null && !this.shutdown ? ("  Internet address is " + this.ip + "/" + SimHelper.ConvertIPToSlash(this.Subnet) + "\n") : string.Empty) +
