@@ -147,4 +147,66 @@ public class DeviceOperationTests
 
 		Assert.Contains("172.16.30.100", Lab.Type("show users"));
 	}
+
+	/// <summary>
+	/// A chain of routers R1 to Rn, each link a FastEthernet network 10.0.i.0/24, all running RIP,
+	/// built the way the chapter builders build their devices; the console is left on R1.
+	/// </summary>
+	static void RipChain(int routers)
+	{
+		Lab.Use("IOS");
+		Topology.connections = new System.Collections.Generic.List<ClassExtensions.StringArray>();
+		Topology._devices = new System.Collections.Generic.List<string>();
+		PathManager.RemoveConfigsDirectory(true);
+		for (int i = routers; i >= 1; i--)
+		{
+			string name = "Router: R" + i;
+			Topology._devices.Add(name);
+			if (i < routers)
+			{
+				Topology.connections.Add(new string[5] { Topology.ConnectionTypeFastEthernet, name, "0/1", "Router: R" + (i + 1), "0/0" });
+				Topology.connections.Add(new string[5] { Topology.ConnectionTypeFastEthernet, "Router: R" + (i + 1), "0/0", name, "0/1" });
+			}
+			Console.device = Console.deviceCon = name;
+			RouterConfig.runningConfig = new RouterConfig(name, RouterConfig.NetworkDeviceType.Router);
+			ConsoleCurrent.runningConsole = new ConsoleCurrent();
+			Console.Mode = "global";
+			if (i > 1)
+			{
+				Lab.Type("interface fastEthernet 0/0");
+				Lab.Type("ip address 10.0." + (i - 1) + ".2 255.255.255.0");
+				Lab.Type("no shutdown");
+			}
+			if (i < routers)
+			{
+				Lab.Type("interface fastEthernet 0/1");
+				Lab.Type("ip address 10.0." + i + ".1 255.255.255.0");
+				Lab.Type("no shutdown");
+			}
+			Lab.Type("router rip");
+			Lab.Type("network 10.0.0.0");
+			Lab.Type("end");
+			RouterConfig.runningConfig.SaveRun();
+			ConsoleCurrent.runningConsole.saveCon();
+		}
+	}
+
+	[Fact]
+	public void RipReachesANetworkFifteenHopsAwayAndNoFurther()
+	{
+		RipChain(18);
+
+		Assert.Contains("!!!!!", Lab.Type("ping 10.0.16.2"));
+		Assert.Contains(".....", Lab.Type("ping 10.0.17.2"));
+	}
+
+	[Fact]
+	public void StaticRoutesCarryTrafficWhereRipCannotReach()
+	{
+		RipChain(18);
+		Lab.Configure("Router: R18", "ip route 10.0.1.0 255.255.255.0 10.0.17.1");
+		Lab.Configure("Router: R1", "ip route 10.0.17.0 255.255.255.0 10.0.1.2");
+
+		Assert.Contains("!!!!!", Lab.Type("ping 10.0.17.2"));
+	}
 }
