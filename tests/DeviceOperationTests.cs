@@ -76,8 +76,7 @@ public class DeviceOperationTests
 	public void ReloadBringsBackTheSavedConfigOrSetupWhenErased()
 	{
 		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
-		Lab.Type("copy running-config startup-config");
-		Lab.Type("");
+		Assert.Contains("[OK]", Lab.Type("write memory"));
 		Lab.Configure("Router: Lab_A", "hostname Changed");
 
 		Lab.Type("reload");
