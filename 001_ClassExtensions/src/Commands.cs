@@ -199,10 +199,14 @@ public static class Commands
     private static void PrintError(SimCommandObjectDerived sim, string line)
     {
         bool nxos = SimulatorInfo.CurrentSimulator().isNXOS;
-        string marker = new string(' ', Console.Prompt().Length + sim.validPortionOfCommand.Length) + "^\n";
+        // After a filterable show the pipe row matches any word (SQL.sql_outputFilters); a word
+        // that is not the pipe is invalid there, and the marker goes under it.
+        bool notAPipe = sim.command == "|" && sim.searchCommand != "|";
+        int valid = sim.validPortionOfCommand.Length - (notAPipe ? sim.searchCommand.Length + 1 : 0);
+        string marker = new string(' ', Console.Prompt().Length + valid) + "^\n";
 
         // Words that this device's table rows do not cover are invalid here, not incomplete.
-        if (!sim.doesCommandExist() || !sim.hasValidExpression() || sim.currentCommandInfo() == null)
+        if (!sim.doesCommandExist() || !sim.hasValidExpression() || sim.currentCommandInfo() == null || notAPipe)
         {
             Console.print(marker + (nxos ? "% Invalid command at '^' marker.\n" : "% Invalid input detected at '^' marker.\n"));
         }
