@@ -37,8 +37,9 @@ static class Lab
 	}
 
 	/// <summary>
-	/// The default three-router lab (Topology.TopologySetup) as in a new run: the configs and
-	/// consoles that earlier tests left in memory, and the console in use, are dropped first.
+	/// The default three-router lab (Topology.TopologySetup), started from the menu's IOS tab as in
+	/// a new run: the configs and consoles that earlier tests left in memory, and the console in
+	/// use, are dropped first.
 	/// </summary>
 	public static void Start()
 	{
@@ -47,7 +48,10 @@ static class Lab
 			((System.Collections.IDictionary)typeof(ConfigManager).GetField(cache, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		RouterConfig.runningConfig = new RouterConfig();
 		ConsoleCurrent.runningConsole = new ConsoleCurrent();
-		Topology.TopologySetup();
+		GameObject.Find("Splash").GetComponent<SplashTab>().showTabMenu();
+		Program.Type("[IOS]");
+		Program.Type("[default]");
+		Program.Type("[Start]");
 	}
 
 	/// <summary>

@@ -8,6 +8,7 @@ public class StartTests
 	public void DefaultLabStartsInSetupAndNoReachesTheUserPrompt()
 	{
 		Lab.Start();
+		Assert.Contains("[router1] [router2] [router3] [Labs]", Program.Gui());
 		Assert.Equal("setup", Console.Mode);
 		Assert.Equal("Would you like to enter the basic configuration dialog (yes/no): ", Console.Prompt());
 
@@ -116,10 +117,14 @@ public class StartTests
 	}
 
 	[Fact]
-	public void NxosLabRunsOnTheNxosTableAndADeviceButtonTakesItsConsole()
+	public void BackToTheMenuAnNxosLabRunsOnTheNxosTableAndADeviceButtonTakesItsConsoleThenIosAgain()
 	{
 		Lab.Use("IOS");
 		GameObject.Find("Splash").GetComponent<SplashTab>().showTabMenu();
+		Program.Type("[CCENT]");
+		Program.Type("[Chapter 8]");
+		Program.Type("[Start]");
+		Program.Type("[Labs]");
 		Program.Type("[NXOS]");
 		Program.Type("[default]");
 		Program.Type("[Start]");
@@ -130,6 +135,13 @@ public class StartTests
 
 		Assert.Equal("RA", Console.deviceCon);
 		Assert.Equal("RA# ", Console.Prompt());
+		Assert.Contains("ospfv3                1         disabled", Lab.Type("show feature"));
+
+		Program.Type("[Labs]");
+		Program.Type("[CCENT]");
+		Program.Type("[Chapter 8]");
+		Program.Type("[Start]");
+		Assert.Contains("IOS (tm) C2600 Software", Lab.Type("show version"));
 	}
 
 	[Fact]

@@ -13,9 +13,9 @@ using iGUI;
 public class SplashTab : MonoBehaviour
 {
 	/// <summary>
-	/// The tabs: the lab sets that Topology.LoadChapter builds.
+	/// The tabs: the lab sets that Topology.LoadChapter builds, and IOS for the default lab.
 	/// </summary>
-	static string[] labSets = { "CCENT", "CCNA R/S", "ICND2", "MOBILE", "NXOS" };
+	static string[] labSets = { "IOS", "CCENT", "CCNA R/S", "ICND2", "MOBILE", "NXOS" };
 
 	iGUIWindow _window;
 	string labSet;
@@ -57,8 +57,8 @@ public class SplashTab : MonoBehaviour
 		if (labSet != null)
 		{
 			addLabel(window, labSet + ":");
-			// The NX-OS set has no chapter list; its one lab is "default".
-			List<string> chapters = labSet == "NXOS" ? new List<string> { "default" } : Topology.getChaptersForLabset(labSet);
+			// The NX-OS and IOS sets have no chapter list; their one lab is "default".
+			List<string> chapters = labSet == "NXOS" || labSet == "IOS" ? new List<string> { "default" } : Topology.getChaptersForLabset(labSet);
 			foreach (string name in chapters)
 			{
 				addButton(window, name, name, chooseChapter);
@@ -87,8 +87,8 @@ public class SplashTab : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Loads the chosen lab on its database, lists its devices and starts the intro, at whose end
-	/// the camera activates the console.
+	/// Loads the chosen lab on its database, lists its devices and the way back to the menu, and
+	/// starts the intro, at whose end the camera activates the console.
 	/// </summary>
 	void startLab(iGUIElement caller)
 	{
@@ -102,6 +102,7 @@ public class SplashTab : MonoBehaviour
 		{
 			addButton(window, device, Topology.cleanDeviceName(device), takeConsole);
 		}
+		addButton(window, "Labs", null, caller => showTabMenu());
 		CameraController.startAnimating();
 	}
 

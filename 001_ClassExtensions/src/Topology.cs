@@ -283,6 +283,10 @@ public class Topology
             if(chapterName =="default"){
                 nexusSetup();
             }
+        }else if(labSet=="IOS"){
+            if(chapterName =="default"){
+                TopologySetup();
+            }
         }else if(labSet == "MOBILE"){
             if (chapterName == "Lab 1\nTopology") {
                 // The mobile lab names map to the same builders as the book chapters.
