@@ -165,9 +165,10 @@ public static class Program
 		string text = conOut.StartsWith(shown) ? conOut.Substring(shown.Length) : "\n" + conOut;
 		if (typed != null)
 		{
-			// The echo is the line that begins as the prompt's last line did.
+			// The echo is the line that begins as the prompt's last line did; with no prompt, as in
+			// banner mode, it is the typed line itself.
 			string promptLine = prompt.Substring(prompt.LastIndexOf('\n') + 1).TrimEnd();
-			if (promptLine.Length > 0 && text.StartsWith(promptLine) && text.Contains("\n"))
+			if (text.StartsWith(promptLine.Length > 0 ? promptLine : typed + "\n") && text.Contains("\n"))
 				text = text.Substring(text.IndexOf('\n') + 1);
 			if (System.Console.IsInputRedirected)
 				text = (masked ? string.Empty : typed) + "\n" + text;
