@@ -74,7 +74,7 @@ public class Login
 					// with no password and login on.
 					if((Console.line == "con0" && string.IsNullOrEmpty(RouterConfig.runningConfig.getLine(0,"con").Password) && !RouterConfig.runningConfig.getLine(0,"con").Login) || (Console.line.StartsWith("vty") && string.IsNullOrEmpty(RouterConfig.runningConfig.getLine(int.Parse(Console.line.TrimStart(new char[]{'v','t','y'})),"vty").Password) && RouterConfig.runningConfig.getLine(int.Parse(Console.line.TrimStart(new char[]{'v','t','y'})),"vty").Login))
 					{
-						Console.print(RouterConfig.runningConfig._Motd);
+						Console.print(RouterConfig.runningConfig._Motd+"\n");
 						Console.Mode = "user";
 						Console.Pass = false;
 						Console.Command = string.Empty;

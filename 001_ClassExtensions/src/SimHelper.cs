@@ -1720,7 +1720,7 @@ public class SimHelper {
             } else if ("memory".StartsWith(Console.Command, StringComparison.OrdinalIgnoreCase)
                 || "network".StartsWith(Console.Command, StringComparison.OrdinalIgnoreCase)) {
                 Console.Mode = Console.PMode;
-                Console.print("Not available in Demo version.");
+                Console.print("Not available in Demo version.\n");
             } else {
                 Console.Mode = Console.PMode;
                 More.Start("?Must be \"terminal\", \"memory\" or \"network\"\n");
