@@ -1,4 +1,4 @@
-// Stand-in for the SimpleSQL Unity plug-in: only the types and members this project calls (GAPS.md section 3),
+// Stand-in for the SimpleSQL Unity plug-in: only the types and members this project calls,
 // handed on to sqlite-net (sqlite-net-pcl). Not the plug-in.
 //
 // Where the databases are:

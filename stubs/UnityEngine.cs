@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine namespace: only the members this project calls (GAPS.md section 1),
+// Stand-in for the Unity engine's UnityEngine namespace: only the members this project calls,
 // with plain behaviour so the scripts run on .NET without Unity. Not the engine.
 //
 // What a host has to drive, since there is no engine loop:

@@ -1,5 +1,5 @@
 // Stand-in for the iGUI user-interface package: only the types and members this project calls (all in
-// EmailCollection.cs, GAPS.md section 4). Nothing is drawn: elements form a tree of text a host can show,
+// EmailCollection.cs and SplashTab.cs). Nothing is drawn: elements form a tree of text a host can show,
 // and a host presses a button with iGUIButton.click(). Not the package.
 using System.Collections.Generic;
 using UnityEngine;
