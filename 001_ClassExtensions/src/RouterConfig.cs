@@ -73,7 +73,7 @@ public class PortChannel : Interface
         List<ClassExtensions.StringArray> downInts = new List<ClassExtensions.StringArray>();
         List<ClassExtensions.StringArray> invalidInts = new List<ClassExtensions.StringArray>();
         List<ClassExtensions.StringArray> allInts = Interfaces();
-        foreach (string[] i in allInts)
+        foreach (ClassExtensions.StringArray i in allInts)
         {
             // Connection rows are {type, deviceA, portA, deviceB, portB}; the local device may sit
             // on either side, so the peer is taken from whichever side is not this device.
@@ -177,7 +177,7 @@ public class PortChannel : Interface
                 ret = Index.ToString().PadRight(7, ' ') + ("Po" + Index.ToString() + "(S" + (pChannelInts.Count > 0 ? "U)" : "D)")).PadRight(16, ' ') +
                     ((pChannelInts.Count > 0) || (downInts.Count > 0) || (invalidInts.Count > 0) ? "PAgP      " : " -        ");
                 int j=0;
-                foreach (string[] i in allInts)
+                foreach (ClassExtensions.StringArray i in allInts)
                 {
                     // Starts a continuation line after every third port, indented so the list
                     // stays in the ports column.

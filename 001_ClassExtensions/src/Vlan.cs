@@ -296,7 +296,7 @@ public class Vlan : Interface
 		// 'exists makes sense for vlan0
 		if(exists)
 		{
-			returnString += "Vlan1 is " + (shutdown ? "administratively down, line protocol is down\n" : "up, line protocol is up\n");
+			returnString += "Vlan" + Index.ToString() + " is " + (shutdown ? "administratively down, line protocol is down\n" : "up, line protocol is up\n");
 			returnString += "  Hardware is CPU Interface, address is 0001.c9d8.5690 (bia 0001.c9d8.5690)\n";
 			returnString += (Ip == null ? string.Empty : "  Internet address is " + Ip.ToString() + "\n");
 			returnString += "  MTU 1500 bytes, BW 100000 Kbit, DLY 1000000 usec,\n     reliability 255/255, txload 1/255, rxload 1/255\n";
