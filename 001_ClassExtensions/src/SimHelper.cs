@@ -762,7 +762,7 @@ public class SimHelper {
                                 // The neighbour must have an EIGRP process that lists its own
                                 // side's subnet. Only the first matching process adds a line.
                                 if (eigrp2.Networks.Contains(SubnetID(interfaceThere.Ip, interfaceThere.Subnet))) {
-                                    output += (num++).ToString().PadRight(4, ' ') + interfaceThere.Ip.ToString().PadRight(16, ' ') + interfaceThere.Type.Remove(2) + interfaceThere.slotPortString(false).PadRight(13, ' ') + "14   00:00:07  40     1000  0   40\n";
+                                    output += (num++).ToString().PadRight(4, ' ') + interfaceThere.Ip.ToString().PadRight(16, ' ') + inter.Type.Remove(2) + inter.slotPortString(false).PadRight(13, ' ') + "14   00:00:07  40     1000  0   40\n";
                                     break;
                                 }
                             }
@@ -913,9 +913,9 @@ public class SimHelper {
                 foreach (Ethernet eth in RouterConfig.runningConfig.E) {
                     if (!eth.Shut && !string.IsNullOrEmpty(eth.Ip.ToString()) && !string.IsNullOrEmpty(eth.Subnet.ToString())) {
                         foreach (IPAddress network in rip.Networks) {
-                            // An interface is listed under RIP when its network, taken from the
-                            // interface mask, equals one of the configured networks.
-                            if (baseIP(eth.Ip.ToString(), int.Parse(ConvertIPToSlash(eth.Subnet))) == network.ToString()) {
+                            // An interface is listed under RIP when its classful network is one of
+                            // the configured networks.
+                            if (SubnetIDclassful(eth.Ip).Equals(network)) {
                                 protocolInfo += "    FastEthernet" + eth.slotPortString(false) + "       1     1 2\n";
                             }
                         }
@@ -924,7 +924,7 @@ public class SimHelper {
                 foreach (Serial ser in RouterConfig.runningConfig.Serial) {
                     if (!ser.Shut && !string.IsNullOrEmpty(ser.Ip.ToString()) && !string.IsNullOrEmpty(ser.Subnet.ToString())) {
                         foreach (IPAddress network in rip.Networks) {
-                            if (baseIP(ser.Ip.ToString(), int.Parse(ConvertIPToSlash(ser.Subnet))) == network.ToString()) {
+                            if (SubnetIDclassful(ser.Ip).Equals(network)) {
                                 protocolInfo += "    Serial" + ser.slotPortString(false) + "             1     1 2\n";
                             }
                         }
