@@ -589,6 +589,7 @@ public abstract class Interface
             {
                 ip = inIP;
                 Subnet = inSubnet;
+                Updated = RouterConfig.runningConfig.Now();
             }
             else
             {
@@ -601,6 +602,7 @@ public abstract class Interface
                 {
                     ip = inIP;
                     Subnet = inSubnet;
+                    Updated = RouterConfig.runningConfig.Now();
                 }
             }
         }
@@ -1065,7 +1067,7 @@ public abstract class Interface
             // address, as IPv6 defines it. Leading zeros of byte 14 are trimmed.
             outString += "FF02::FF" + ip.GetAddressBytes()[13].ToString("X2") + ":" + ip.GetAddressBytes()[14].ToString("X").TrimStart(new char[] { '0' }) + ip.GetAddressBytes()[15].ToString("X") + "\n";
         }
-        outString += "FF02::FF" + ipv6LocalLink.GetAddressBytes()[13].ToString("X2") + ":" + ipv6LocalLink.GetAddressBytes()[14].ToString("X").TrimStart(new char[] { '0' }) + ipv6LocalLink.GetAddressBytes()[15].ToString("X") + "\nMTU is 1500 bytes\nICMP error messages limited to one every 100 milliseconds\nICMP redirects are enabled\nICMP unreachables are sent\nND DAD is enabled, number of DAD attempts: 1\nND reachable time is 30000 milliseconds\nND advertised reachable time is 0 milliseconds\nND advertised retransmit interval is 0 milliseconds\nND router advertisements are sent every 200 seconds\nND router advertisements live for 1800 seconds\nND advertised default router preference is Medium\nHosts use stateless autoconfig for addresses.";
+        outString += "FF02::FF" + ipv6LocalLink.GetAddressBytes()[13].ToString("X2") + ":" + ipv6LocalLink.GetAddressBytes()[14].ToString("X").TrimStart(new char[] { '0' }) + ipv6LocalLink.GetAddressBytes()[15].ToString("X") + "\nMTU is 1500 bytes\nICMP error messages limited to one every 100 milliseconds\nICMP redirects are enabled\nICMP unreachables are sent\nND DAD is enabled, number of DAD attempts: 1\nND reachable time is 30000 milliseconds\nND advertised reachable time is 0 milliseconds\nND advertised retransmit interval is 0 milliseconds\nND router advertisements are sent every 200 seconds\nND router advertisements live for 1800 seconds\nND advertised default router preference is Medium\nHosts use stateless autoconfig for addresses.\n";
         return outString;
     }
 

@@ -611,7 +611,7 @@ public class SimHelper {
         if (filter == "ospf") {
             filter = "ospfv3";
         }
-        List<IPRoute> routingTable = RouteSimulator.getIPV6RoutingTable(RouterConfig.runningConfig, filter == "connected" || filter == "all", filter == "all", filter + ",", null, null, null, null, "show ipv6 route");
+        List<IPRoute> routingTable = RouteSimulator.getIPV6RoutingTable(RouterConfig.runningConfig, filter == "connected" || filter == "all", filter == "static" || filter == "all", filter + ",", null, null, null, null, "show ipv6 route");
         string codes    = "IPv6 Routing Table - " + routingTable.Count + " entries\nCodes: C - Connected, L - Local, S - Static, R - RIP, B - BGP\n       U - Per-user Static route\n       I1 - ISIS L1, I2 - ISIS L2, IA - ISIS interarea, IS - ISIS summary\n       O - OSPF intra, OI - OSPF inter, OE1 - OSPF ext 1, OE2 - OSPF ext 2\n       ON1 - OSPF NSSA ext 1, ON2 - OSPF NSSA ext 2\n       D - EIGRP, EX - EIGRP external\n";
         codes                   += routesArrayListToString(routingTable, "show ip route", true);
         return codes;
@@ -723,7 +723,7 @@ public class SimHelper {
         return shIpEigrpTopology(false);
     }
     public static string shIpEigrpTopology(bool ipv6) {
-        if (RouterConfig.runningConfig._RoutingProtocols.OfType(typeof(Eigrp)).Count <= 0) {
+        if (RouterConfig.runningConfig._RoutingProtocols.OfType(ipv6 ? typeof(Eigrpv6) : typeof(Eigrp)).Count <= 0) {
             return string.Empty;
         }
         string output = "IP-EIGRP Topology Table for AS\nCodes: P - Passive, A - Active, U - Update, Q - Query, R - Reply,\nr - Reply status\n\n";
@@ -845,10 +845,10 @@ public class SimHelper {
             // remoteInterface is read from this device.
             Interface localInterface = runningConfigThere.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[4] : conn[2], conn[0]);
             Interface remoteInterface = RouterConfig.runningConfig.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[2] : conn[4], conn[0]);
-            // Both ends must be up and have the same value at index 1 of OSPFv3. Then, each pair
+            // Both ends must be up and have the same, set area at index 1 of OSPFv3. Then, each pair
             // of IPv6 addresses on a shared prefix produces one line.
             // A PC on a Gigabit link has no interface of that type, so it is passed over.
-            if (localInterface != null && !localInterface.Shut && !remoteInterface.Shut && localInterface.OSPFv3[1] == remoteInterface.OSPFv3[1]) {
+            if (localInterface != null && !localInterface.Shut && !remoteInterface.Shut && !string.IsNullOrEmpty(remoteInterface.OSPFv3[1]) && localInterface.OSPFv3[1] == remoteInterface.OSPFv3[1]) {
                 for (int i = 0; i < localInterface.Ipv6AddressList.Count; i++) {
                     for (int j = 0; j < remoteInterface.Ipv6AddressList.Count; j++) {
                         if (SubnetIDv6(localInterface.Ipv6AddressList[i], localInterface.Ipv6SlashList[i]) == SubnetIDv6(remoteInterface.Ipv6AddressList[j], remoteInterface.Ipv6SlashList[j])) {
@@ -1137,7 +1137,7 @@ public class SimHelper {
         }
         string output = string.Empty;
         foreach (Eigrpv6 eigrp in router._RoutingProtocols.OfType(typeof(Eigrpv6))) {
-            output += "ipv6 eigrp " + eigrp.Name + "\n"
+            output += "ipv6 router eigrp " + eigrp.Name + "\n"
                     + " " + (eigrp.Shutdown ? string.Empty : "no ") + "shutdown\n"
                     + (eigrp.RouterId != null ? " router-id " + eigrp.RouterId.ToString() + "\n" : string.Empty);
             output += "!\n";
