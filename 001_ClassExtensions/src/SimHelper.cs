@@ -2104,7 +2104,7 @@ public class SimHelper {
 
         foreach (User user in RouterConfig.runningConfig._ConnectedUsers) {
             // A "*" marks the user on the line that this console is using.
-            if (user.Lin.Type + user.Lin.Number == ConsoleCurrent.telnetConsoleOrRunning._line) {
+            if (user.Lin.Type + user.Lin.Number == Console.line) {
                 output += "*";
             } else {
                 output += " ";
