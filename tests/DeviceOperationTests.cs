@@ -57,6 +57,21 @@ public class DeviceOperationTests
 	}
 
 	[Fact]
+	public void TelnetUsersMarkTheVtyInUse()
+	{
+		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
+		Lab.Type("telnet 172.16.20.2");
+		Lab.Type("norvetro");
+
+		string users = Lab.Type("show users");
+		Assert.Contains("\n   0 con 0  ", users);
+		Assert.Contains("\n* 65 vty 0  ", users);
+		Lab.Type("enable");
+		Lab.Type("norvetro");
+		Assert.Contains("% Not allowed to clear current line", Lab.Type("clear line 65"));
+	}
+
+	[Fact]
 	public void ClearLineClosesTheSessionOnTheClientConsole()
 	{
 		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");

@@ -154,4 +154,43 @@ public class ShowTests
 		Assert.Equal("RouterC#show running-config | inc shutdown\n shutdown\n shutdown\n shutdown\n shutdown\n shutdown\n shutdown\n", Lab.Type("show running-config | inc shutdown"));
 		Assert.Equal("RouterC#show running-config | begin line\nline con 0\nline aux 0\nline vty 0 4\n password norvetro\n login\n!\nend\n", Lab.Type("show running-config | begin line"));
 	}
+
+	[Fact]
+	public void RoutingViewsNameTheRightPortsAndInterfaces()
+	{
+		Lab.Load("CCENT", "Chapter 9", "Router: Lab_A");
+		Lab.Configure("Router: Lab_A", "router eigrp 10", "network 172.16.10.0 0.0.0.255", "network 172.16.20.0 0.0.0.255");
+		Lab.Configure("Router: Lab_C", "router eigrp 10", "network 172.16.30.0 0.0.0.255", "network 172.16.40.0 0.0.0.255");
+		Lab.Configure("Router: Lab_B", "router eigrp 10", "network 172.16.20.0 0.0.0.255", "network 172.16.30.0 0.0.0.255", "router rip", "network 172.16.0.0");
+		Assert.Contains("\n1   172.16.30.2     Se0/1          14 ", Lab.Type("show ip eigrp neighbors"));
+		Assert.Contains("Key-chain\n    Serial0/0             1     1 2\n    Serial0/1             1     1 2\n", Lab.Type("show ip protocols"));
+
+		Lab.Load("NXOS", "default", "RB");
+		Assert.Contains("\t*via 172.16.20.2, Eth3/20, [0/0], 00:00:0", Lab.Type("show ip route"));
+	}
+
+	[Fact]
+	public void Ipv6ViewsFollowTheTypedConfiguration()
+	{
+		Lab.Load("ICND2", "Chapter 5", "Router: RouterA");
+		Assert.Equal("RouterA#show ipv6 ospf neighbor\n", Lab.Type("show ipv6 ospf neighbor"));
+		Assert.Contains("for addresses.\nSerial0/0 is up, line protocol is up\n", TypeAll("show ipv6 interface"));
+
+		Lab.Configure("Router: RouterA", "ipv6 route 2001:db8:3c4d:102::/64 serial 0/0", "ipv6 router eigrp 10", "no shutdown", "router-id 1.1.1.1", "exit", "interface serial 0/0", "ipv6 eigrp 10");
+		Assert.Contains("\nS    2001:DB8:3C4D:102::/64 [1/0]\n     via ::, Serial0/0\n", Lab.Type("show ipv6 route static"));
+		Assert.Contains("\nP 2001:DB8:3C4D:1::/64, 1 successors, FD is 28160 [0/0]\n", Lab.Type("show ipv6 eigrp topology"));
+		Assert.Contains("\nipv6 router eigrp 10\n no shutdown\n router-id 1.1.1.1\n", TypeAll("show running-config"));
+	}
+
+	[Fact]
+	public void SwitchViewsShowVlansChannelsAndPriorities()
+	{
+		Lab.Load("CCENT", "Chapter 10", "Switch: S1");
+		Lab.Configure("Switch: S2", "interface range fastEthernet 0/1 - 2", "channel-group 4 mode active", "exit", "vlan 20", "exit", "interface vlan 20", "no shutdown");
+		Assert.StartsWith("Vlan20 is up, line protocol is up\n", Lab.Type("show interfaces vlan 20").Substring("Switch#show interfaces vlan 20\n".Length));
+
+		Lab.Configure("Switch: S1", "interface range fastEthernet 0/17 - 18", "channel-group 4 mode active", "exit", "spanning-tree vlan 1 priority 4096");
+		Assert.Contains("\n4      Po4(SU)         PAgP      Fa0/17(P)    Fa0/18(P)    \n", Lab.Type("show etherchannel summary"));
+		Assert.Equal("Switch#show running-config | include spanning\nspanning-tree vlan 1 priority 4096\n", Lab.Type("show running-config | include spanning"));
+	}
 }
