@@ -611,7 +611,7 @@ public class SimHelper {
         if (filter == "ospf") {
             filter = "ospfv3";
         }
-        List<IPRoute> routingTable = RouteSimulator.getIPV6RoutingTable(RouterConfig.runningConfig, filter == "connected" || filter == "all", filter == "all", filter + ",", null, null, null, null, "show ipv6 route");
+        List<IPRoute> routingTable = RouteSimulator.getIPV6RoutingTable(RouterConfig.runningConfig, filter == "connected" || filter == "all", filter == "static" || filter == "all", filter + ",", null, null, null, null, "show ipv6 route");
         string codes    = "IPv6 Routing Table - " + routingTable.Count + " entries\nCodes: C - Connected, L - Local, S - Static, R - RIP, B - BGP\n       U - Per-user Static route\n       I1 - ISIS L1, I2 - ISIS L2, IA - ISIS interarea, IS - ISIS summary\n       O - OSPF intra, OI - OSPF inter, OE1 - OSPF ext 1, OE2 - OSPF ext 2\n       ON1 - OSPF NSSA ext 1, ON2 - OSPF NSSA ext 2\n       D - EIGRP, EX - EIGRP external\n";
         codes                   += routesArrayListToString(routingTable, "show ip route", true);
         return codes;
@@ -723,7 +723,7 @@ public class SimHelper {
         return shIpEigrpTopology(false);
     }
     public static string shIpEigrpTopology(bool ipv6) {
-        if (RouterConfig.runningConfig._RoutingProtocols.OfType(typeof(Eigrp)).Count <= 0) {
+        if (RouterConfig.runningConfig._RoutingProtocols.OfType(ipv6 ? typeof(Eigrpv6) : typeof(Eigrp)).Count <= 0) {
             return string.Empty;
         }
         string output = "IP-EIGRP Topology Table for AS\nCodes: P - Passive, A - Active, U - Update, Q - Query, R - Reply,\nr - Reply status\n\n";
@@ -762,7 +762,7 @@ public class SimHelper {
                                 // The neighbour must have an EIGRP process that lists its own
                                 // side's subnet. Only the first matching process adds a line.
                                 if (eigrp2.Networks.Contains(SubnetID(interfaceThere.Ip, interfaceThere.Subnet))) {
-                                    output += (num++).ToString().PadRight(4, ' ') + interfaceThere.Ip.ToString().PadRight(16, ' ') + interfaceThere.Type.Remove(2) + interfaceThere.slotPortString(false).PadRight(13, ' ') + "14   00:00:07  40     1000  0   40\n";
+                                    output += (num++).ToString().PadRight(4, ' ') + interfaceThere.Ip.ToString().PadRight(16, ' ') + inter.Type.Remove(2) + inter.slotPortString(false).PadRight(13, ' ') + "14   00:00:07  40     1000  0   40\n";
                                     break;
                                 }
                             }
@@ -845,10 +845,10 @@ public class SimHelper {
             // remoteInterface is read from this device.
             Interface localInterface = runningConfigThere.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[4] : conn[2], conn[0]);
             Interface remoteInterface = RouterConfig.runningConfig.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[2] : conn[4], conn[0]);
-            // Both ends must be up and have the same value at index 1 of OSPFv3. Then, each pair
+            // Both ends must be up and have the same, set area at index 1 of OSPFv3. Then, each pair
             // of IPv6 addresses on a shared prefix produces one line.
             // A PC on a Gigabit link has no interface of that type, so it is passed over.
-            if (localInterface != null && !localInterface.Shut && !remoteInterface.Shut && localInterface.OSPFv3[1] == remoteInterface.OSPFv3[1]) {
+            if (localInterface != null && !localInterface.Shut && !remoteInterface.Shut && !string.IsNullOrEmpty(remoteInterface.OSPFv3[1]) && localInterface.OSPFv3[1] == remoteInterface.OSPFv3[1]) {
                 for (int i = 0; i < localInterface.Ipv6AddressList.Count; i++) {
                     for (int j = 0; j < remoteInterface.Ipv6AddressList.Count; j++) {
                         if (SubnetIDv6(localInterface.Ipv6AddressList[i], localInterface.Ipv6SlashList[i]) == SubnetIDv6(remoteInterface.Ipv6AddressList[j], remoteInterface.Ipv6SlashList[j])) {
@@ -913,9 +913,9 @@ public class SimHelper {
                 foreach (Ethernet eth in RouterConfig.runningConfig.E) {
                     if (!eth.Shut && !string.IsNullOrEmpty(eth.Ip.ToString()) && !string.IsNullOrEmpty(eth.Subnet.ToString())) {
                         foreach (IPAddress network in rip.Networks) {
-                            // An interface is listed under RIP when its network, taken from the
-                            // interface mask, equals one of the configured networks.
-                            if (baseIP(eth.Ip.ToString(), int.Parse(ConvertIPToSlash(eth.Subnet))) == network.ToString()) {
+                            // An interface is listed under RIP when its classful network is one of
+                            // the configured networks.
+                            if (SubnetIDclassful(eth.Ip).Equals(network)) {
                                 protocolInfo += "    FastEthernet" + eth.slotPortString(false) + "       1     1 2\n";
                             }
                         }
@@ -924,7 +924,7 @@ public class SimHelper {
                 foreach (Serial ser in RouterConfig.runningConfig.Serial) {
                     if (!ser.Shut && !string.IsNullOrEmpty(ser.Ip.ToString()) && !string.IsNullOrEmpty(ser.Subnet.ToString())) {
                         foreach (IPAddress network in rip.Networks) {
-                            if (baseIP(ser.Ip.ToString(), int.Parse(ConvertIPToSlash(ser.Subnet))) == network.ToString()) {
+                            if (SubnetIDclassful(ser.Ip).Equals(network)) {
                                 protocolInfo += "    Serial" + ser.slotPortString(false) + "             1     1 2\n";
                             }
                         }
@@ -1137,7 +1137,7 @@ public class SimHelper {
         }
         string output = string.Empty;
         foreach (Eigrpv6 eigrp in router._RoutingProtocols.OfType(typeof(Eigrpv6))) {
-            output += "ipv6 eigrp " + eigrp.Name + "\n"
+            output += "ipv6 router eigrp " + eigrp.Name + "\n"
                     + " " + (eigrp.Shutdown ? string.Empty : "no ") + "shutdown\n"
                     + (eigrp.RouterId != null ? " router-id " + eigrp.RouterId.ToString() + "\n" : string.Empty);
             output += "!\n";
@@ -2104,7 +2104,7 @@ public class SimHelper {
 
         foreach (User user in RouterConfig.runningConfig._ConnectedUsers) {
             // A "*" marks the user on the line that this console is using.
-            if (user.Lin.Type + user.Lin.Number == ConsoleCurrent.telnetConsoleOrRunning._line) {
+            if (user.Lin.Type + user.Lin.Number == Console.line) {
                 output += "*";
             } else {
                 output += " ";
