@@ -793,7 +793,7 @@ public class SimHelper {
                                 if (eigrpTwo.Name == interfaceThere.eigrpv6) {
                                     // New neighbours are placed in front of the earlier ones, so
                                     // the list comes out in reverse order of discovery.
-                                    neighbors = (num++).ToString().PadRight(4, ' ') + "Link-local address:     " + interfaceThere.Type.Remove(2) + interfaceThere.slotPortString(false).PadRight(13, ' ') + "14   00:00:07  40     1000  0   40\n    " + interfaceThere.Ipv6LocalLink.ToString() + "\n" + neighbors;
+                                    neighbors = (num++).ToString().PadRight(4, ' ') + "Link-local address:     " + inter.Type.Remove(2) + inter.slotPortString(false).PadRight(13, ' ') + "14   00:00:07  40     1000  0   40\n    " + interfaceThere.Ipv6LocalLink.ToString() + "\n" + neighbors;
                                     break;
                                 }
                             }
