@@ -120,6 +120,33 @@ public class CommandTableTests
 	}
 
 	[Fact]
+	public void TerminalHistorySizeAndWidthTakeEffect()
+	{
+		Lab.Load("CCENT", "Chapter 7", "Router: C");
+		for (int i = 0; i < 6; i++)
+		{
+			Lab.Type("show clock");
+			Lab.Type("show users");
+		}
+		Assert.Equal(12, Lab.Type("show history").Split('\n').Length);
+		Lab.Type("terminal history size 3");
+		Assert.Equal("RouterC#show history\n  show users\n  show history\n  terminal history size 3\n", Lab.Type("show history"));
+		Lab.Type("terminal history size 10");
+
+		try
+		{
+			Lab.Type("terminal width 0");
+			Assert.EndsWith("\nSerial0/0              172.16.40.2     YES manual up                    up\n", Lab.Type("show ip interface brief | include Serial0/0"));
+			Assert.Equal("RouterC#co?\nconfigure  copy\n\n", Lab.Type("co?"));
+		}
+		finally
+		{
+			More.width = 80;
+			Console.Command = string.Empty;
+		}
+	}
+
+	[Fact]
 	public void AddFullCommandTeachesTheTableALine()
 	{
 		Lab.Load("CCENT", "Chapter 7", "Router: C");

@@ -203,7 +203,7 @@ public class History
             }
             if (total > maxHistory)
             {
-                foreach (string[] c in list)
+                foreach (StringArray c in list)
                 {
                     if (c[2] == firstNumber.ToString())
                     {
@@ -350,7 +350,7 @@ public class History
         {
             while (int.Parse(c[1]) > this.maxHistory)
             {
-                foreach (string[] d in list)
+                foreach (StringArray d in list)
                 {
                     if (d[0] == c[0])
                     {

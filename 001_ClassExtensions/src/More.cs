@@ -46,8 +46,8 @@ public class More
 
 	/// <summary>
 	/// Prints up to linesPerPage lines from buffer and returns true if text remains. A line longer
-	/// than _width is cut into _width pieces, each extra piece counting as a line, so a page can
-	/// run slightly past the limit.
+	/// than _width (0 wraps nothing) is cut into _width pieces, each extra piece counting as a line,
+	/// so a page can run slightly past the limit.
 	/// </summary>
 	private static bool hasMoreAfterOutputLines(int linesPerPage = 24)
 	{
@@ -65,7 +65,7 @@ public class More
 
 			// Take the substring from 0 to pos (a new line if it exists, or the entire thing if not)
 			string line = buffer.Substring(0, pos);
-			if (line.TrimEnd('\n').Length <= _width)
+			if (_width == 0 || line.TrimEnd('\n').Length <= _width)
 				msg += line;
 			else
 			{

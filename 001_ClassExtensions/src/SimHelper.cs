@@ -1619,7 +1619,8 @@ public class SimHelper {
     /// width 76 and maxSize 20 give floor(80 / 20) = 4 columns.
     /// </summary>
     public static int[] RowsToColumns(int length, int maxSize) {
-        int columns = (int)Math.Floor(((decimal)More.width + 4) / maxSize);
+        // Width 0 does not wrap, so every entry shares one row; a narrow width still gets one column.
+        int columns = More.width == 0 ? length : Math.Max(1, (int)Math.Floor(((decimal)More.width + 4) / maxSize));
         int solidColumn = (int)Math.Ceiling((decimal)length / columns);
         // This is how many columns get the full solidColumn height. When length divides evenly,
         // every column is full height, which is handled below.
