@@ -77,6 +77,9 @@ public class CommandTableTests
 		Assert.Equal("RouterC#s\n% Ambiguous command:  \"s\"\n", Lab.Type("s"));
 		Assert.Equal("RouterC#show ip\n% Incomplete command.\n", Lab.Type("show ip"));
 		Assert.Equal("RouterC#! a comment\n", Lab.Type("! a comment"));
+		Lab.Type("configure terminal");
+		Assert.Equal("RouterC(config)#do show ip intx brief\n                           ^\n% Invalid input detected at '^' marker.\n", Lab.Type("do show ip intx brief"));
+		Assert.Equal("global", Console.Mode);
 	}
 
 	[Fact]
@@ -86,6 +89,10 @@ public class CommandTableTests
 
 		Assert.Equal("RA# show foo\n         ^\n% Invalid command at '^' marker.\n", Lab.Type("show foo"));
 		Assert.EndsWith("% Incomplete command at '^' marker.\n", Lab.Type("show ip"));
+		Lab.Type("configure terminal");
+		Assert.Equal("RA(config)# do show ip intx brief\n                       ^\n% Invalid command at '^' marker.\n", Lab.Type("do show ip intx brief"));
+		Assert.Equal("RA(config)# interface ethernet 9/1\n                                 ^\n% Invalid command at '^' marker.\n", Lab.Type("interface ethernet 9/1"));
+		Lab.Type("end");
 	}
 
 	[Fact]

@@ -203,7 +203,7 @@ public static class Commands
         // that is not the pipe is invalid there, and the marker goes under it.
         bool notAPipe = sim.command == "|" && sim.searchCommand != "|";
         int valid = sim.validPortionOfCommand.Length - (notAPipe ? sim.searchCommand.Length + 1 : 0);
-        string marker = new string(' ', Console.Prompt().Length + valid) + "^\n";
+        string marker = new string(' ', Console.EchoedPrompt().Length + valid) + "^\n";
 
         // Words that this device's table rows do not cover are invalid here, not incomplete.
         if (!sim.doesCommandExist() || !sim.hasValidExpression() || sim.currentCommandInfo() == null || notAPipe)

@@ -322,6 +322,23 @@ public static class Console
         return host + "(config-" + mode + ")" + end;
     }
 
+    /// <summary>
+    /// What stood before the command on its echoed line, where error markers are measured from:
+    /// the prompt, or under "do" the prompt of the mode it was typed in and the word itself.
+    /// </summary>
+    public static string EchoedPrompt()
+    {
+        if (!doing)
+        {
+            return Prompt();
+        }
+        string mode = Mode;
+        Mode = PMode;
+        string shown = Prompt() + "do ";
+        Mode = mode;
+        return shown;
+    }
+
     #endregion
 
     #region input

@@ -279,7 +279,7 @@ public class RouterConfig
 	{
 		// The error marker position is taken from the raw text as typed, before thinning, so it
 		// points at the end of the argument in the command line.
-		Console.errorMarkerLength = Console.Prompt().Length + Console.Command.IndexOf(chassisPortString) + chassisPortString.Length - 1;
+		Console.errorMarkerLength = Console.EchoedPrompt().Length + Console.Command.IndexOf(chassisPortString) + chassisPortString.Length - 1;
         chassisPortString = SimHelper.thinChasisPort(chassisPortString);
 		
 		string leftoverPortString;
@@ -298,7 +298,7 @@ public class RouterConfig
 
 	public static bool validateGEPort(string chassisPortString)
 	{
-		Console.errorMarkerLength = Console.Prompt().Length + Console.Command.IndexOf(chassisPortString) + chassisPortString.Length - 1;
+		Console.errorMarkerLength = Console.EchoedPrompt().Length + Console.Command.IndexOf(chassisPortString) + chassisPortString.Length - 1;
         chassisPortString = SimHelper.thinChasisPort(chassisPortString);
 		
 		string leftoverPortString;
@@ -323,7 +323,7 @@ public class RouterConfig
 	public static bool validateSubPort(string chassisPortSubString) //en s/p.sp
 	{
 		string checkPortSubString = chassisPortSubString;
-		Console.errorMarkerLength = Console.Prompt().Length + Console.Command.IndexOf(chassisPortSubString) + chassisPortSubString.Length - 1;
+		Console.errorMarkerLength = Console.EchoedPrompt().Length + Console.Command.IndexOf(chassisPortSubString) + chassisPortSubString.Length - 1;
 
 		chassisPortSubString = SimHelper.thinChasisPort(chassisPortSubString);
 		
@@ -373,7 +373,7 @@ public class RouterConfig
 
 	public static bool validateSerialPort(string chassisPortString)
 	{
-		Console.errorMarkerLength = Console.Prompt().Length + Console.Command.IndexOf(chassisPortString) + chassisPortString.Length - 1;
+		Console.errorMarkerLength = Console.EchoedPrompt().Length + Console.Command.IndexOf(chassisPortString) + chassisPortString.Length - 1;
 		chassisPortString = SimHelper.thinChasisPort(chassisPortString);
 		
 		string leftoverPortString;
@@ -393,7 +393,7 @@ public class RouterConfig
 	public static bool validateSerialSubPort(string chassisPortSubString) //en s/p.sp
 	{
 		string checkPortSubString = chassisPortSubString;
-		Console.errorMarkerLength = Console.Prompt().Length + Console.Command.IndexOf(chassisPortSubString) + chassisPortSubString.Length - 1;
+		Console.errorMarkerLength = Console.EchoedPrompt().Length + Console.Command.IndexOf(chassisPortSubString) + chassisPortSubString.Length - 1;
 		
 		string leftoverPortString;
 		
