@@ -124,6 +124,13 @@ public class CommandTableTests
 		Assert.Equal("RouterC#conf?\nconfigure\n\n", Lab.Type("conf?"));
 		Console.Command = string.Empty;
 		Assert.Contains("  <cr>\n", Lab.Type("show running-config ?"));
+
+		Console.Command = string.Empty;
+		Lab.Configure("Router: C", "alias exec sib show ip interface brief");
+		Assert.Equal("RouterC#s?\nsetup  show   sib\n\n", Lab.Type("s?"));
+		Console.Command = string.Empty;
+		Assert.Contains("  show       Show running system information\n  sib        aliased to 'show ip interface brief'\n", Lab.Type("?"));
+		Console.Command = string.Empty;
 	}
 
 	[Fact]

@@ -387,12 +387,20 @@ public static class Console
         SQLManager sql = SQLManager.sharedSQLManager();
         string line = string.Join(" ", typed.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
         SimCommandObjectDerived sim = line.Length == 0 ? null : sql.processFullCommand(Mode, line, true, typed.EndsWith(" "));
+        // In user and exec mode a first word may also name an alias (Commands.ExpandAlias); the
+        // built-in "alias" stands for the NX-OS show cli alias, which IOS lacks.
+        List<SimCommandObjectDerived> aliases = new List<SimCommandObjectDerived>();
+        if ((Mode == "user" || Mode == "exec") && !line.Contains(" ") && (sim == null || !typed.EndsWith(" ")))
+        {
+            aliases = SQLManager.getValidAliasCommands(RouterConfig.runningConfig.Alias, Mode, line) ?? aliases;
+            aliases.RemoveAll(alias => alias.command == "alias" && SimulatorInfo.CurrentSimulator().isIOS);
+        }
         List<SimCommandObjectDerived> words;
         if (sim == null)
         {
             words = sql.possibleCommandsForMode(Mode);
         }
-        else if (!sim.doesCommandExist() || !sim.hasValidExpression() || (typed.EndsWith(" ") && sim.isAmbiguous()))
+        else if ((!sim.doesCommandExist() || !sim.hasValidExpression() || (typed.EndsWith(" ") && sim.isAmbiguous())) && aliases.Count == 0)
         {
             print("% Unrecognized command\n");
             Command = typed;
@@ -405,6 +413,7 @@ public static class Console
         words = words ?? new List<SimCommandObjectDerived>();
         // A word whose command this device does not support has no info row here.
         words.RemoveAll(word => word.currentCommandInfo() == null);
+        words.AddRange(aliases);
         words.Sort((a, b) => string.Compare(a.command, b.command, StringComparison.OrdinalIgnoreCase));
 
         int width = 0;
