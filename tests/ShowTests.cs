@@ -86,6 +86,23 @@ public class ShowTests
 	}
 
 	[Fact]
+	public void ShowOfAPortTheDeviceLacksIsRefused()
+	{
+		Lab.Load("CCENT", "Chapter 7", "Router: C");
+		Assert.Equal("RouterC#show interfaces fastEthernet 0/9\n                                       ^\n% Invalid input detected at '^' marker.\n", Lab.Type("show interfaces fastEthernet 0/9"));
+		Assert.EndsWith("^\n% Invalid input detected at '^' marker.\n", Lab.Type("show interfaces serial 0/5"));
+
+		Lab.Load("ICND2", "Chapter 1", "Switch: S1");
+		Lab.Type("enable");
+		Lab.Type("norvetro");
+		Assert.EndsWith("^\n% Invalid input detected at '^' marker.\n", Lab.Type("show port-security interface fa0/30"));
+		Assert.EndsWith("#show interfaces vlan 4000\n%Interface Vlan4000 does not exist.\n", Lab.Type("show interfaces vlan 4000"));
+
+		Lab.Load("NXOS", "default", "RB");
+		Assert.EndsWith("^\n% Invalid command at '^' marker.\n", Lab.Type("show interface ethernet 9/1"));
+	}
+
+	[Fact]
 	public void RoutingViewsShowRoutesLearntFromTheNeighbours()
 	{
 		Lab.Load("CCENT", "Chapter 9", "Router: Lab_A");
