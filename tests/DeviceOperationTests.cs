@@ -108,6 +108,12 @@ public class DeviceOperationTests
 		Assert.Contains("940 bytes copied", Lab.Type("router-b-confg"));
 		PC server = (PC)RouterConfig.Load("RunningConfig_TFTP_1.cjc");
 		Assert.Equal("RouterB", server.savedRunningConfigs[0].Switchname);
+
+		Lab.Type("configure terminal");
+		Lab.Type("do copy running-config tftp");
+		Lab.Type("172.16.30.2");
+		Assert.EndsWith("bytes/sec)\n", Lab.Type("router-b-confg"));
+		Assert.Equal("RouterB(config)#", Console.Prompt());
 	}
 
 	[Fact]
