@@ -138,6 +138,23 @@ public class DeviceOperationTests
 		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
 		Topology.switchConsole("PC: 1");
 		Assert.Contains(".....", Lab.Type("ping 172.16.40.2"));
+
+		Lab.Configure("Router: Lab_A", "interface serial 0/0", "no ip access-group 101 out");
+		Topology.switchConsole("PC: 1");
+		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
+	}
+
+	[Fact]
+	public void Ospfv3OnTheSerialLinkCarriesIpv6AcrossIt()
+	{
+		Lab.Load("ICND2", "Chapter 6", "Router: RouterA");
+		Lab.Configure("Router: RouterA", "interface serial 0/0", "ipv6 ospf 1 area 0", "interface g0/0", "ipv6 ospf 1 area 0");
+		Assert.Contains(" ipv6 ospf 1 area 0\n", Lab.Type("show running-config | section Serial0/0"));
+		Assert.Contains(".....", Lab.Type("ping 2001:db8:3c4d:15::2"));
+
+		Lab.Configure("Router: RouterB", "interface serial 0/0", "ipv6 ospf 1 area 0", "interface g0/0", "ipv6 ospf 1 area 1");
+		Topology.switchConsole("Router: RouterA");
+		Assert.Contains("!!!!!", Lab.Type("ping 2001:db8:3c4d:15::2"));
 	}
 
 	[Fact]

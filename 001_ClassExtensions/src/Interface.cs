@@ -668,9 +668,10 @@ public abstract class Interface
         // addRoutingProtocol may change the console name and mode. Both are put back so the user
         // stays in interface configuration.
         string tmp = Console.Name;
+        string mode = Console.Mode;
         RouterConfig.runningConfig.addRoutingProtocol("ospfv3", processId);
         Console.Name = tmp;
-        Console.Mode = "ethernet";
+        Console.Mode = mode;
         ospfv3 = new string[2] { processId, area };
         return true;
     }

@@ -75,11 +75,9 @@ public class Ospfv3 : Router
             return false;
         }
 
-        // Only Ethernet entries in d.E are checked; an interface counts once both its instance and
-        // area fields are set.
-        for (int xx = 0; xx < d.E.Count; xx++)
+        // An interface counts once both its instance and area fields are set.
+        foreach (Interface e in d.Interfaces)
         {
-            Ethernet e = d.E[xx];
             // Index 0 holds the instance name, index 1 the area.
             if (String.IsNullOrEmpty(e.ospfv3[0]) || String.IsNullOrEmpty(e.ospfv3[1]))
                 continue;
@@ -99,24 +97,15 @@ public class Ospfv3 : Router
 
         //We recieved a packet on an interface, check to see if this interface supports OSPFv3
         // and if it does, is it in area 0?
-        if (i.GetType() == typeof(Ethernet))
-        {
-            Ethernet e = (Ethernet)i;
 
-            //Fail if instance or area are missing
-            if (String.IsNullOrEmpty(e.ospfv3[0]) || String.IsNullOrEmpty(e.ospfv3[1]))
-                return false;
+        //Fail if instance or area are missing
+        if (String.IsNullOrEmpty(i.ospfv3[0]) || String.IsNullOrEmpty(i.ospfv3[1]))
+            return false;
 
-            //Test the area.  Must match our current area (supplied)
-            int ifaceArea = -1;
-            // A non-numeric area never matches, so it returns false rather than throwing.
-            if (Int32.TryParse(e.ospfv3[1], out ifaceArea) && ifaceArea == area)
-            {
-                return true;
-            }
-        }
-
-        return false;
+        //Test the area.  Must match our current area (supplied)
+        int ifaceArea = -1;
+        // A non-numeric area never matches, so it returns false rather than throwing.
+        return Int32.TryParse(i.ospfv3[1], out ifaceArea) && ifaceArea == area;
     }
 
     public int areaForInterface(Interface i)

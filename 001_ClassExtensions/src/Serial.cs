@@ -203,6 +203,10 @@ public class Serial : Interface
         {
             text += " ipv6 eigrp " + eigrpv6 + '\n';
         }
+        if (!String.IsNullOrEmpty(OSPFv3[0]))
+        {
+            text += " ipv6 ospf " + OSPFv3[0] + " area " + OSPFv3[1] + '\n';
+        }
         if (!String.IsNullOrEmpty(encapsulation) && encapsulation != "HDLC")
         {
             text += " encapsulation " + encapsulation + '\n';
