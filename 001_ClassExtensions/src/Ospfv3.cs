@@ -97,7 +97,6 @@ public class Ospfv3 : Router
 
         //We recieved a packet on an interface, check to see if this interface supports OSPFv3
         // and if it does, is it in area 0?
-
         //Fail if instance or area are missing
         if (String.IsNullOrEmpty(i.ospfv3[0]) || String.IsNullOrEmpty(i.ospfv3[1]))
             return false;
