@@ -174,6 +174,20 @@ public class CommandTableTests
 		SimCommandObjectDerived learnt = sql.processFullCommand("exec", "show widgets now");
 		Assert.Equal(1, learnt.totalMatches);
 		Assert.Equal("now", learnt.command);
+
+		// "ip" has a first-word row and the row that follows show; the line goes under the first.
+		Commands.isAddMode = true;
+		sql.addFullCommand("global", "ip gadget on");
+		Commands.isAddMode = false;
+		sql.dbManager.Execute("INSERT INTO SimCommandInfoObject (command_trail, description, function_name, function_parameters) VALUES (?, ?, ?, ?)",
+			sql.processFullCommand("global", "ip gadget on").currentCommandTrail, "Turn the gadget on", "ProcessCommandNoOutput", "[!SET:RouterConfig.runningConfig.Switchname=\"Gadget\"!]");
+		Lab.Configure("Router: C", "ip gadget on", "ip route 10.60.0.0 255.255.0.0 s0/0");
+		Assert.Equal("Gadget", RouterConfig.runningConfig.Switchname);
+		Assert.Contains("ip route 10.60.0.0 255.255.0.0 Serial 0/0", RouterConfig.runningConfig.getRouteRun());
+		Assert.Contains("  route      IP routing table\n", Lab.Type("show ip ?"));
+		Console.Command = string.Empty;
+		Topology.LoadChapter("CCENT", "Chapter 12");
+		Assert.Empty(ErrorLinesOfEveryDevice());
 	}
 
 	[Fact]

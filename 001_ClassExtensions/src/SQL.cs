@@ -79,6 +79,11 @@ public class SQL
     /// the database.
     /// </summary>
     public static string sql_cmd_pr_any = "SELECT *, count(*) as totalMatches FROM SimCommandObject WHERE command = ?";
+    /// <summary>
+    /// As sql_cmd_pr_any, among the rows of one kind: linked as a first word (trails LIKE the
+    /// bound root pattern) or not, as the second value says.
+    /// </summary>
+    public static string sql_cmd_pr_any_kind = sql_cmd_pr_any + " AND (linkedCommandTrails LIKE ?) = ?";
 
 
 

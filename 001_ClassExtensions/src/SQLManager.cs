@@ -278,7 +278,7 @@ public class SQLManager : MonoBehaviour
         List<SimCommandObjectDerived> _results;
         if (findAny)
         {
-            _results = new List<SimCommandObjectDerived>(dbManager.Query<SimCommandObjectDerived>(SQL.sql_cmd_pr_any, command));
+            _results = new List<SimCommandObjectDerived>(dbManager.Query<SimCommandObjectDerived>(SQL.sql_cmd_pr_any_kind, command, "%," + SQL.COMMAND_START_ID + ",%", currentCMDTrail == SQL.COMMAND_START_ID));
         }
         else
         {
@@ -464,7 +464,11 @@ public class SQLManager : MonoBehaviour
         }
 
         //See if this is a valid command given the previous command objects.
-        SimCommandObjectDerived sim_Command = processSingleCommand(string.Empty, command, string.Empty, false, true, true, string.Empty);
+        // One row a word where the table can: a word may have a first-word row (its modes, linked
+        // at the root) and a row for later positions (ALL modes). The row of this position's kind
+        // is reused, since linking the other would make the word a first word in every mode, or
+        // give a first word a new mode; a word without a row of that kind gets one.
+        SimCommandObjectDerived sim_Command = processSingleCommand(string.Empty, command, currentCMDTrail, false, true, true, string.Empty);
 
         if (sim_Command != null && sim_Command.command != null)
         {
