@@ -323,20 +323,16 @@ public static class Console
     }
 
     /// <summary>
-    /// What stood before the command on its echoed line, where error markers are measured from:
-    /// the prompt, or under "do" the prompt of the mode it was typed in and the word itself.
+    /// Set by SimHelper.doExec while it runs its line: the prompt that line was typed at and "do ".
+    /// </summary>
+    public static string doPrompt;
+
+    /// <summary>
+    /// What stood before the command on its echoed line, where error markers are measured from.
     /// </summary>
     public static string EchoedPrompt()
     {
-        if (!doing)
-        {
-            return Prompt();
-        }
-        string mode = Mode;
-        Mode = PMode;
-        string shown = Prompt() + "do ";
-        Mode = mode;
-        return shown;
+        return doPrompt ?? Prompt();
     }
 
     #endregion

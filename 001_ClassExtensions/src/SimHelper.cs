@@ -2085,11 +2085,13 @@ public class SimHelper {
     /// input.
     /// </summary>
     public static void doExec(string command) {
+        Console.doPrompt = Console.Prompt() + "do ";
         Console.PMode = Console.Mode;
         Console.Mode = "exec";
         Console.doing = true;
         Console.Command = command;
         Commands.Execute();
+        Console.doPrompt = null;
         Console.Command = string.Empty;
         switch (Console.Mode) {
             case "copy": break; // hand back to the console.
