@@ -77,6 +77,9 @@ public class CommandTableTests
 		Assert.Equal("RouterC#s\n% Ambiguous command:  \"s\"\n", Lab.Type("s"));
 		Assert.Equal("RouterC#show ip\n% Incomplete command.\n", Lab.Type("show ip"));
 		Assert.Equal("RouterC#! a comment\n", Lab.Type("! a comment"));
+		Lab.Type("configure terminal");
+		Assert.Equal("RouterC(config)#do show ip intx brief\n                           ^\n% Invalid input detected at '^' marker.\n", Lab.Type("do show ip intx brief"));
+		Assert.Equal("global", Console.Mode);
 	}
 
 	[Fact]
@@ -86,6 +89,10 @@ public class CommandTableTests
 
 		Assert.Equal("RA# show foo\n         ^\n% Invalid command at '^' marker.\n", Lab.Type("show foo"));
 		Assert.EndsWith("% Incomplete command at '^' marker.\n", Lab.Type("show ip"));
+		Lab.Type("configure terminal");
+		Assert.Equal("RA(config)# do show ip intx brief\n                       ^\n% Invalid command at '^' marker.\n", Lab.Type("do show ip intx brief"));
+		Assert.Equal("RA(config)# interface ethernet 9/1\n                                 ^\n% Invalid command at '^' marker.\n", Lab.Type("interface ethernet 9/1"));
+		Lab.Type("end");
 	}
 
 	[Fact]
@@ -117,6 +124,40 @@ public class CommandTableTests
 		Assert.Equal("RouterC#conf?\nconfigure\n\n", Lab.Type("conf?"));
 		Console.Command = string.Empty;
 		Assert.Contains("  <cr>\n", Lab.Type("show running-config ?"));
+
+		Console.Command = string.Empty;
+		Lab.Configure("Router: C", "alias exec sib show ip interface brief");
+		Assert.Equal("RouterC#s?\nsetup  show   sib\n\n", Lab.Type("s?"));
+		Console.Command = string.Empty;
+		Assert.Contains("  show       Show running system information\n  sib        aliased to 'show ip interface brief'\n", Lab.Type("?"));
+		Console.Command = string.Empty;
+	}
+
+	[Fact]
+	public void TerminalHistorySizeAndWidthTakeEffect()
+	{
+		Lab.Load("CCENT", "Chapter 7", "Router: C");
+		for (int i = 0; i < 6; i++)
+		{
+			Lab.Type("show clock");
+			Lab.Type("show users");
+		}
+		Assert.Equal(12, Lab.Type("show history").Split('\n').Length);
+		Lab.Type("terminal history size 3");
+		Assert.Equal("RouterC#show history\n  show users\n  show history\n  terminal history size 3\n", Lab.Type("show history"));
+		Lab.Type("terminal history size 10");
+
+		try
+		{
+			Lab.Type("terminal width 0");
+			Assert.EndsWith("\nSerial0/0              172.16.40.2     YES manual up                    up\n", Lab.Type("show ip interface brief | include Serial0/0"));
+			Assert.Equal("RouterC#co?\nconfigure  copy\n\n", Lab.Type("co?"));
+		}
+		finally
+		{
+			More.width = 80;
+			Console.Command = string.Empty;
+		}
 	}
 
 	[Fact]
@@ -133,6 +174,20 @@ public class CommandTableTests
 		SimCommandObjectDerived learnt = sql.processFullCommand("exec", "show widgets now");
 		Assert.Equal(1, learnt.totalMatches);
 		Assert.Equal("now", learnt.command);
+
+		// "ip" has a first-word row and the row that follows show; the line goes under the first.
+		Commands.isAddMode = true;
+		sql.addFullCommand("global", "ip gadget on");
+		Commands.isAddMode = false;
+		sql.dbManager.Execute("INSERT INTO SimCommandInfoObject (command_trail, description, function_name, function_parameters) VALUES (?, ?, ?, ?)",
+			sql.processFullCommand("global", "ip gadget on").currentCommandTrail, "Turn the gadget on", "ProcessCommandNoOutput", "[!SET:RouterConfig.runningConfig.Switchname=\"Gadget\"!]");
+		Lab.Configure("Router: C", "ip gadget on", "ip route 10.60.0.0 255.255.0.0 s0/0");
+		Assert.Equal("Gadget", RouterConfig.runningConfig.Switchname);
+		Assert.Contains("ip route 10.60.0.0 255.255.0.0 Serial 0/0", RouterConfig.runningConfig.getRouteRun());
+		Assert.Contains("  route      IP routing table\n", Lab.Type("show ip ?"));
+		Console.Command = string.Empty;
+		Topology.LoadChapter("CCENT", "Chapter 12");
+		Assert.Empty(ErrorLinesOfEveryDevice());
 	}
 
 	[Fact]

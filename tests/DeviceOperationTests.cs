@@ -123,6 +123,12 @@ public class DeviceOperationTests
 		Assert.Contains("940 bytes copied", Lab.Type("router-b-confg"));
 		PC server = (PC)RouterConfig.Load("RunningConfig_TFTP_1.cjc");
 		Assert.Equal("RouterB", server.savedRunningConfigs[0].Switchname);
+
+		Lab.Type("configure terminal");
+		Lab.Type("do copy running-config tftp");
+		Lab.Type("172.16.30.2");
+		Assert.EndsWith("bytes/sec)\n", Lab.Type("router-b-confg"));
+		Assert.Equal("RouterB(config)#", Console.Prompt());
 	}
 
 	[Fact]
@@ -147,6 +153,23 @@ public class DeviceOperationTests
 		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
 		Topology.switchConsole("PC: 1");
 		Assert.Contains(".....", Lab.Type("ping 172.16.40.2"));
+
+		Lab.Configure("Router: Lab_A", "interface serial 0/0", "no ip access-group 101 out");
+		Topology.switchConsole("PC: 1");
+		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
+	}
+
+	[Fact]
+	public void Ospfv3OnTheSerialLinkCarriesIpv6AcrossIt()
+	{
+		Lab.Load("ICND2", "Chapter 6", "Router: RouterA");
+		Lab.Configure("Router: RouterA", "interface serial 0/0", "ipv6 ospf 1 area 0", "interface g0/0", "ipv6 ospf 1 area 0");
+		Assert.Contains(" ipv6 ospf 1 area 0\n", Lab.Type("show running-config | section Serial0/0"));
+		Assert.Contains(".....", Lab.Type("ping 2001:db8:3c4d:15::2"));
+
+		Lab.Configure("Router: RouterB", "interface serial 0/0", "ipv6 ospf 1 area 0", "interface g0/0", "ipv6 ospf 1 area 1");
+		Topology.switchConsole("Router: RouterA");
+		Assert.Contains("!!!!!", Lab.Type("ping 2001:db8:3c4d:15::2"));
 	}
 
 	[Fact]
