@@ -44,6 +44,11 @@ public class PC : RouterConfig
 		return _e;
 	}
 
+	public override Ethernet getGE(int port)
+	{
+		return _e;
+	}
+
 	public override Serial getS(string interfaceNumber)
 	{
 		return _s;

@@ -30,4 +30,53 @@ public class Tunnel : Interface
     public IPAddress DestinationIp { get; set; }
     [ProtoMember(5, IsRequired = true)]
     public string TunnelMode { get; set; }
+
+    public override string Type
+    {
+        get { return "Tunnel"; }
+    }
+
+    public override string slotPortString(bool includeSubPort = false)
+    {
+        return Index.ToString();
+    }
+
+    /// <summary>
+    /// A tunnel has no link of its own: it is up once not shut with its source and destination set.
+    /// </summary>
+    public override bool Up
+    {
+        get { return !shutdown && SourceIp != null && DestinationIp != null; }
+    }
+
+    public override string ToString()
+    {
+        string text = "interface Tunnel" + Index + "\n";
+        if (!string.IsNullOrEmpty(Description))
+        {
+            text += " description " + Description + "\n";
+        }
+        text += ip != null ? " ip address " + Ip + " " + Subnet + "\n" : " no ip address\n";
+        for (int i = 0; i < Ipv6.Count; i++)
+        {
+            text += " ipv6 address " + Ipv6[i].ToString().ToUpper() + "/" + Ipv6Slash[i] + "\n";
+        }
+        if (shutdown)
+        {
+            text += " shutdown\n";
+        }
+        if (SourceIp != null)
+        {
+            text += " tunnel source " + SourceIp + "\n";
+        }
+        if (DestinationIp != null)
+        {
+            text += " tunnel destination " + DestinationIp + "\n";
+        }
+        if (!string.IsNullOrEmpty(TunnelMode))
+        {
+            text += " tunnel mode " + TunnelMode + "\n";
+        }
+        return text + "!\n";
+    }
 }
