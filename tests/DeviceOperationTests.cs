@@ -149,6 +149,25 @@ public class DeviceOperationTests
 	}
 
 	[Fact]
+	public void StandardNamedAndMissingAccessListsFilterAsIosDoes()
+	{
+		Lab.Load("CCNA R/S", "Chapter 12", "Router: LA");
+		Lab.Configure("Router: LA", "access-list 10 deny 192.168.10.0 0.0.0.255", "access-list 10 permit any", "interface fa0/0", "ip access-group 10 out");
+		Lab.Configure("Router: SF", "interface serial 0/0", "ip access-group 99 in");
+		Topology.switchConsole("Router: Corp");
+		Assert.Contains("!!!!!", Lab.Type("ping 192.168.20.2"));
+		Assert.Contains("!!!!!", Lab.Type("ping 192.168.10.2"));
+		Topology.switchConsole("PC: 1");
+		Assert.Contains(".....", Lab.Type("ping 192.168.20.2"));
+
+		Lab.Configure("Router: SF", "ip access-list standard ONLYCORP", "permit 172.16.10.0 0.0.0.3", "interface serial 0/0", "ip access-group ONLYCORP in");
+		Topology.switchConsole("Router: Corp");
+		Assert.Contains("!!!!!", Lab.Type("ping 192.168.10.2"));
+		Topology.switchConsole("Router: LA");
+		Assert.Contains(".....", Lab.Type("ping 192.168.10.2"));
+	}
+
+	[Fact]
 	public void NatTranslatesTheTelnetClientOnTheWayOut()
 	{
 		RoutedChapter8(true);

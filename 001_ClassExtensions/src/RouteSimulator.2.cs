@@ -1093,15 +1093,21 @@ public class RouteSimulator
         if (!string.IsNullOrEmpty(interfaceAccessGroup))
         {
             AccessList curAcc = currentDevice.getAcl(interfaceAccessGroup);
+            // A group whose list does not exist filters nothing, as on IOS.
+            if (curAcc.dne)
+                return true;
             if (curAcc != null && curAcc.Entries.Count > 0)
             {
-                // Group names 100 and above are treated as extended lists; the name must parse as
-                // an integer, otherwise int.Parse throws.
-                bool isExtended = int.Parse(interfaceAccessGroup) >= 100 ? true : false;
+                // Group numbers 100 and above are extended lists; an entry of a named list is
+                // extended when its second word is a protocol rather than a source.
+                int aclNumber;
+                bool isNumbered = int.TryParse(interfaceAccessGroup, out aclNumber);
                 foreach (string[] aclLine in curAcc.Entries)
                 {
                     if (aclLine == null || aclLine.Length == 0)
                         continue;
+                    IPAddress aclAddress;
+                    bool isExtended = isNumbered ? aclNumber >= 100 : aclLine.Length > 1 && aclLine[1] != "any" && aclLine[1] != "host" && !IPAddress.TryParse(aclLine[1], out aclAddress);
                     if (isExtended)
                     {
                         //minimum for strandard acl is 
@@ -1252,10 +1258,6 @@ public class RouteSimulator
                         IPAddress sourceIPIP = null;
                         if (IPAddress.TryParse(aclLine[1], out sourceIPIP))
                         {
-                            // Deny entries with an explicit address are skipped, so only permits
-                            // with an address can match; a deny with "any" still returns false
-                            // above.
-                            if (isPermit == false) continue;
                             // Standard entries with an address are read as address plus wildcard,
                             // so aclLine[2] must exist; a two-column entry reaches this index.
                             if (!string.IsNullOrEmpty(aclLine[2])&& Interface.isIPAddressWithinSubnet(ipAddressWithWildCard, sourceIPIP, SimHelper.WildcardToSlash(aclLine[2])))
