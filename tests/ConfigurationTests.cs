@@ -150,6 +150,23 @@ public class ConfigurationTests
 	}
 
 	[Fact]
+	public void NoDescriptionAndIpv6AddressesLeaveOneCleanLine()
+	{
+		Lab.Load("CCENT", "Chapter 7", "Router: C");
+		Type("conf t", "int s0/0", "description wan", "no description", "ipv6 address 2001:db8:aaaa::1/64", "ipv6 address 2001:db8:aaaa::1/64");
+		Assert.Contains("% Invalid input detected at '^' marker.", Lab.Type("ipv6 address 2001:db8:aaaa::2"));
+		Lab.Type("end");
+		string serial = Lab.Type("show running-config | section Serial0/0");
+		Assert.DoesNotContain("description", serial);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(serial, "ipv6 address"));
+		Assert.Contains("interface FastEthernet0/0", Lab.Type("show running-config | include interface"));
+
+		Lab.Load("NXOS", "default", "RA");
+		Type("conf t", "int e3/1", "no description", "end");
+		Assert.Contains("interface Ethernet3/1\n\tip address", Lab.Type("show running-config | section Ethernet3/1"));
+	}
+
+	[Fact]
 	public void ValueOutsideItsRangeIsRefused()
 	{
 		Lab.Load("CCENT", "Chapter 7", "Router: C");

@@ -615,7 +615,7 @@ public abstract class Interface
     {
         foreach (IPAddress checkIp in Ipv6)
         {
-            if (checkIp.ToString() == address)
+            if (checkIp.ToString() == IPAddress.Parse(address.Split('/')[0]).ToString())
             {
                 return false;
             }
@@ -891,7 +891,7 @@ public abstract class Interface
             {
                 outString += "interface Ethernet" + Slot + "/" + Port + "\n";
             }
-            if (description != null)
+            if (!string.IsNullOrEmpty(description))
             {
                 outString += "\tdescription " + description + "\n";
             }

@@ -182,7 +182,7 @@ public class Serial : Interface
     {
         string text = string.Empty;
         text += "interface Serial" + Slot + '/' + port + '\n';
-        if (Description != null)
+        if (!String.IsNullOrEmpty(Description))
         {
             text += " description " + Description + '\n';
         }

@@ -446,7 +446,7 @@ public class SimCommandObjectDerived : SimCommandObject
         if (expression == "X:X:X:X::X/<0-128>")
         {
             System.Net.IPAddress n;
-            if (System.Net.IPAddress.TryParse(_value.Split('/')[0], out n) && _value.Contains(":"))
+            if (System.Net.IPAddress.TryParse(_value.Split('/')[0], out n) && _value.Contains(":") && System.Text.RegularExpressions.Regex.IsMatch(_value, Rex.ipv6Slash))
                 return true;
             else
                 return false;
