@@ -84,6 +84,12 @@ public class DeviceOperationTests
 
 		Assert.EndsWith("[Connection to 172.16.20.2 closed by foreign host]\n", Console.ConOut);
 		Assert.Contains("% No connections open", Lab.Type("show sessions"));
+
+		Lab.Type("telnet 172.16.20.2");
+		Lab.Type("norvetro");
+		Lab.Type("\u001ex");
+		Topology.switchConsole("Router: Lab_B");
+		Assert.Contains("65 vty 0", Lab.Type("show users"));
 	}
 
 	[Fact]

@@ -2652,6 +2652,7 @@ public class SimHelper {
             }
         }
         if (userToRemove != null) {
+            RouterConfig.runningConfig.getLine(userToRemove.Lin.Number, "vty").inUse = false;
             RouterConfig.runningConfig.ConnectedUsers.Remove(userToRemove);
         }
         Console.print(" [OK]\n");
