@@ -117,7 +117,7 @@ public class DeviceOperationTests
 	}
 
 	[Fact]
-	public void CopyRunningConfigToTftpLeavesItOnTheServer()
+	public void TftpCopyLeavesTheConfigOnTheServerAndABadHostIsNamedAsTyped()
 	{
 		Lab.Load("CCENT", "Chapter 7", "Router: B");
 		Lab.Type("enable");
@@ -128,6 +128,12 @@ public class DeviceOperationTests
 		Assert.Contains("940 bytes copied", Lab.Type("router-b-confg"));
 		PC server = (PC)RouterConfig.Load("RunningConfig_TFTP_1.cjc");
 		Assert.Equal("RouterB", server.savedRunningConfigs[0].Switchname);
+
+		Lab.Type("copy tftp flash");
+		Assert.Contains("Translating \"bad..addr\"", Lab.Type("bad..addr"));
+		Lab.Type("copy flash tftp");
+		Lab.Type("c2600-i-mz.122-28.bin");
+		Assert.Contains("Translating \"worse..addr\"", Lab.Type("worse..addr"));
 	}
 
 	[Fact]

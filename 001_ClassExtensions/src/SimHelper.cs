@@ -1937,7 +1937,7 @@ public class SimHelper {
                 serverIp = RouterConfig.runningConfig.HostnameToIp(Console.Command.Trim());
                 Console.PromptSet = "Destination filename [" + Console.tftpFilename + "]? ";
             } else {
-                Console.print("Translating \"" + ipOrHostname + "\"...domain server (255.255.255.255)\n\n?Invalid host address or name\n%Error parsing filename (Invalid IP address or hostname)\n");
+                Console.print("Translating \"" + Console.Command.Trim() + "\"...domain server (255.255.255.255)\n\n?Invalid host address or name\n%Error parsing filename (Invalid IP address or hostname)\n");
                 Console.Mode = "exec";
             }
         } else if (Console.Prompt() == "Destination filename [" + Console.tftpFilename + "]? ") {
@@ -2023,7 +2023,7 @@ public class SimHelper {
                 serverIp = RouterConfig.runningConfig.HostnameToIp(Console.Command.Trim());
                 Console.PromptSet = "Source filename []? ";
             } else {
-                Console.print("Translating \"" + ipOrHostname + "\"...domain server (255.255.255.255)\n\n?Invalid host address or name\n%Error parsing filename (Invalid IP address or hostname)\n");
+                Console.print("Translating \"" + Console.Command.Trim() + "\"...domain server (255.255.255.255)\n\n?Invalid host address or name\n%Error parsing filename (Invalid IP address or hostname)\n");
                 Console.Mode = "exec";
             }
         } else if (Console.Prompt() == "Source filename []? ") {
