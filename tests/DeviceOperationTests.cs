@@ -24,6 +24,11 @@ public class DeviceOperationTests
 		RoutedChapter8(true);
 		Assert.Contains("!!!!!\nSuccess rate is 100 percent (5/5)", Lab.Type("ping 172.16.40.2"));
 		Assert.Contains("% Unknown command or computer name", Lab.Type("ping nowhere"));
+
+		Lab.Load("NXOS", "default", "RA");
+		Assert.Contains("0 packets recieved, 100.00% packet loss", Lab.Type("ping 10.1.1.2 vrf management"));
+		Lab.Configure("RA", "interface mgmt0", "ip address 10.1.1.1/24");
+		Assert.Contains("5 packets received", Lab.Type("ping 10.1.1.2 vrf management"));
 	}
 
 	[Fact]

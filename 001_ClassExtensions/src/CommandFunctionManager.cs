@@ -653,7 +653,7 @@ public class CommandFunctionManager
     private bool PingCheck(IPAddress input, string vrf)
     {
         if(input.ToString() == "10.1.1.2") {
-            if ("management"==vrf && !RouterConfig.runningConfig.Mgmt0.Shut && Regex.IsMatch(RouterConfig.runningConfig.Mgmt0.Ip.ToString() , Rex.Mgmt0IP ) && RouterConfig.runningConfig.Mgmt0.Subnet.ToString()=="255.255.255.0")
+            if ("management"==vrf && !RouterConfig.runningConfig.Mgmt0.Shut && RouterConfig.runningConfig.Mgmt0.Ip != null && Regex.IsMatch(RouterConfig.runningConfig.Mgmt0.Ip.ToString() , Rex.Mgmt0IP ) && RouterConfig.runningConfig.Mgmt0.Subnet.ToString()=="255.255.255.0")
 				return true;
         }
         return false;
