@@ -24,6 +24,11 @@ public class DeviceOperationTests
 		RoutedChapter8(true);
 		Assert.Contains("!!!!!\nSuccess rate is 100 percent (5/5)", Lab.Type("ping 172.16.40.2"));
 		Assert.Contains("% Unknown command or computer name", Lab.Type("ping nowhere"));
+
+		Lab.Load("NXOS", "default", "RA");
+		Assert.Contains("0 packets recieved, 100.00% packet loss", Lab.Type("ping 10.1.1.2 vrf management"));
+		Lab.Configure("RA", "interface mgmt0", "ip address 10.1.1.1/24");
+		Assert.Contains("5 packets received", Lab.Type("ping 10.1.1.2 vrf management"));
 	}
 
 	[Fact]
@@ -35,6 +40,20 @@ public class DeviceOperationTests
 		Assert.Contains("IP Address . . . . . . . . : 172.16.10.2", Console.ConOut);
 		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
 		Assert.Contains("% Invalid input", Lab.Type("show running-config"));
+	}
+
+	[Fact]
+	public void TunnelAndGigabitLinkToAPcComeUp()
+	{
+		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
+		Lab.Configure("Router: Lab_A", "interface tunnel 5", "ip address 172.16.5.1 255.255.255.0", "tunnel source 172.16.20.1", "tunnel destination 172.16.20.2", "no shutdown");
+		Assert.Matches(@"Tunnel5 +172\.16\.5\.1 +YES manual up +up", Lab.Type("show ip interface brief"));
+		Assert.Contains("C       172.16.5.0 is directly connected, Tunnel5", Lab.Type("show ip route"));
+		Assert.Contains("interface Tunnel5\n ip address 172.16.5.1 255.255.255.0\n tunnel source 172.16.20.1\n tunnel destination 172.16.20.2\n", Lab.Type("show running-config | section Tunnel"));
+
+		Lab.Load("ICND2", "Chapter 5", "Router: RouterA");
+		Assert.Matches(@"GigabitEthernet0/0 +10\.1\.1\.1 +YES manual up +up", Lab.Type("show ip interface brief"));
+		Assert.Contains("Success rate is 100 percent", Lab.Type("ping 10.1.1.2"));
 	}
 
 	[Fact]
@@ -85,6 +104,12 @@ public class DeviceOperationTests
 
 		Assert.EndsWith("[Connection to 172.16.20.2 closed by foreign host]\n", Console.ConOut);
 		Assert.Contains("% No connections open", Lab.Type("show sessions"));
+
+		Lab.Type("telnet 172.16.20.2");
+		Lab.Type("norvetro");
+		Lab.Type("\u001ex");
+		Topology.switchConsole("Router: Lab_B");
+		Assert.Contains("65 vty 0", Lab.Type("show users"));
 	}
 
 	[Fact]
@@ -112,7 +137,7 @@ public class DeviceOperationTests
 	}
 
 	[Fact]
-	public void CopyRunningConfigToTftpLeavesItOnTheServer()
+	public void TftpCopyLeavesTheConfigOnTheServerAndABadHostIsNamedAsTyped()
 	{
 		Lab.Load("CCENT", "Chapter 7", "Router: B");
 		Lab.Type("enable");
@@ -123,6 +148,12 @@ public class DeviceOperationTests
 		Assert.Contains("940 bytes copied", Lab.Type("router-b-confg"));
 		PC server = (PC)RouterConfig.Load("RunningConfig_TFTP_1.cjc");
 		Assert.Equal("RouterB", server.savedRunningConfigs[0].Switchname);
+
+		Lab.Type("copy tftp flash");
+		Assert.Contains("Translating \"bad..addr\"", Lab.Type("bad..addr"));
+		Lab.Type("copy flash tftp");
+		Lab.Type("c2600-i-mz.122-28.bin");
+		Assert.Contains("Translating \"worse..addr\"", Lab.Type("worse..addr"));
 
 		Lab.Type("configure terminal");
 		Lab.Type("do copy running-config tftp");
@@ -170,6 +201,25 @@ public class DeviceOperationTests
 		Lab.Configure("Router: RouterB", "interface serial 0/0", "ipv6 ospf 1 area 0", "interface g0/0", "ipv6 ospf 1 area 1");
 		Topology.switchConsole("Router: RouterA");
 		Assert.Contains("!!!!!", Lab.Type("ping 2001:db8:3c4d:15::2"));
+	}
+
+	[Fact]
+	public void StandardNamedAndMissingAccessListsFilterAsIosDoes()
+	{
+		Lab.Load("CCNA R/S", "Chapter 12", "Router: LA");
+		Lab.Configure("Router: LA", "access-list 10 deny 192.168.10.0 0.0.0.255", "access-list 10 permit any", "interface fa0/0", "ip access-group 10 out");
+		Lab.Configure("Router: SF", "interface serial 0/0", "ip access-group 99 in");
+		Topology.switchConsole("Router: Corp");
+		Assert.Contains("!!!!!", Lab.Type("ping 192.168.20.2"));
+		Assert.Contains("!!!!!", Lab.Type("ping 192.168.10.2"));
+		Topology.switchConsole("PC: 1");
+		Assert.Contains(".....", Lab.Type("ping 192.168.20.2"));
+
+		Lab.Configure("Router: SF", "ip access-list standard ONLYCORP", "permit 172.16.10.0 0.0.0.3", "interface serial 0/0", "ip access-group ONLYCORP in");
+		Topology.switchConsole("Router: Corp");
+		Assert.Contains("!!!!!", Lab.Type("ping 192.168.10.2"));
+		Topology.switchConsole("Router: LA");
+		Assert.Contains(".....", Lab.Type("ping 192.168.10.2"));
 	}
 
 	[Fact]
