@@ -46,7 +46,7 @@ public class DeviceOperationTests
 	public void TunnelAndGigabitLinkToAPcComeUp()
 	{
 		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
-		Lab.Configure("Router: Lab_A", "interface tunnel 5", "ip address 172.16.5.1 255.255.255.0", "tunnel source 172.16.20.1", "tunnel destination 172.16.20.2", "no shutdown");
+		Lab.Configure("Router: Lab_A", "interface tunnel 5", "ip address 172.16.5.1 255.255.255.0", "tunnel source serial 0/0", "tunnel destination 172.16.20.2", "no shutdown");
 		Assert.Matches(@"Tunnel5 +172\.16\.5\.1 +YES manual up +up", Lab.Type("show ip interface brief"));
 		Assert.Contains("C       172.16.5.0 is directly connected, Tunnel5", Lab.Type("show ip route"));
 		Assert.Contains("interface Tunnel5\n ip address 172.16.5.1 255.255.255.0\n tunnel source 172.16.20.1\n tunnel destination 172.16.20.2\n", Lab.Type("show running-config | section Tunnel"));
