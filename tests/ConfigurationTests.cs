@@ -163,6 +163,8 @@ public class ConfigurationTests
 
 		Lab.Load("NXOS", "default", "RA");
 		Type("conf t", "int e3/1", "no description", "end");
+		Assert.DoesNotContain("Description:", Lab.Type("show interface ethernet 3/1"));
+		Lab.Type("q");
 		Assert.Contains("interface Ethernet3/1\n\tip address", Lab.Type("show running-config | section Ethernet3/1"));
 	}
 

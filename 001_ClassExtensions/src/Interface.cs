@@ -818,7 +818,7 @@ public abstract class Interface
         }
         outString += "admin state is " + (shutdown ? "down" : "up") + ", Dedicated Interface\n\tHardware: "
             + (isMgmtInt ? Type + ", address: 4055.3925.8c18 (bia 4055.3925.8c18)\n" : "10/100/1000 Ethernet, address: 0026.9823.7c41 (bia f866.f23e." + (port + 4035).ToString("x").PadLeft(4, '0') + ")\n");
-        if (description != null)
+        if (!string.IsNullOrEmpty(description))
         {
             outString += "\tDescription: " + description + "\n";
         }
