@@ -61,7 +61,9 @@ public class DeviceOperationTests
 	{
 		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
 
-		Assert.Contains("Trying 172.16.20.2 ... Open", Lab.Type("telnet 172.16.20.2"));
+		string login = Lab.Type("telnet 172.16.20.2");
+		Assert.Contains("Trying 172.16.20.2 ... Open", login);
+		Assert.EndsWith("User Access Verification\n", login);
 		Lab.Type("norvetro");
 		Assert.Equal("Lab_B>", Console.Prompt());
 

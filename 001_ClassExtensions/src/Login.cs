@@ -127,14 +127,14 @@ public class Login
 					attempts = 0;
 					if(!RouterConfig.telnetRunningConfig.getLine(int.Parse(Console.telnetInto[1]),"vty").Login)
 					{
-						Console.print(RouterConfig.telnetRunningConfig._Motd);
+						Console.print(RouterConfig.telnetRunningConfig._Motd+"\n");
 						Console.Mode = "user";
 						Console.Pass = false;
 						Console.Command = string.Empty;
 					}
 					else
 					{
-						Console.print(RouterConfig.telnetRunningConfig._Motd+RouterConfig.telnetRunningConfig._LoginBanner);
+						Console.print(RouterConfig.telnetRunningConfig._Motd+RouterConfig.telnetRunningConfig._LoginBanner+"\n");
 						Console.PromptSet = "Password: ";
 						state = 1;
 						Console.Pass = true;
