@@ -1094,7 +1094,7 @@ public class RouteSimulator
         {
             AccessList curAcc = currentDevice.getAcl(interfaceAccessGroup);
             // A group whose list does not exist filters nothing, as on IOS.
-            if (curAcc.dne)
+            if (curAcc != null && curAcc.dne)
                 return true;
             if (curAcc != null && curAcc.Entries.Count > 0)
             {

@@ -2655,7 +2655,7 @@ public class SimHelper {
             }
         }
         if (userToRemove != null) {
-            RouterConfig.runningConfig.getLine(userToRemove.Lin.Number, "vty").inUse = false;
+            RouterConfig.runningConfig.getLine(userToRemove.Lin.Number, userToRemove.Lin.Type).inUse = false;
             RouterConfig.runningConfig.ConnectedUsers.Remove(userToRemove);
         }
         Console.print(" [OK]\n");
