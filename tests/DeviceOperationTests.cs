@@ -211,6 +211,7 @@ public class DeviceOperationTests
 		Lab.Load("CCNA R/S", "Chapter 12", "Router: LA");
 		Lab.Configure("Router: LA", "access-list 10 deny 192.168.10.0 0.0.0.255", "access-list 10 permit any", "interface fa0/0", "ip access-group 10 out");
 		Lab.Configure("Router: SF", "interface serial 0/0", "ip access-group 99 in");
+		Assert.Contains("\n ip address 172.16.10.2 255.255.255.252\n ip access-group 99 in\n", Lab.Type("show running-config | section Serial0/0"));
 		Topology.switchConsole("Router: Corp");
 		Assert.Contains("!!!!!", Lab.Type("ping 192.168.20.2"));
 		Assert.Contains("!!!!!", Lab.Type("ping 192.168.10.2"));

@@ -16,6 +16,8 @@ public class StartTests
 
 		Assert.Equal("user", Console.Mode);
 		Assert.Equal("Router>", Console.Prompt());
+		Lab.Type("enable");
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(Lab.Type("show ip interface brief"), "Vlan1 "));
 	}
 
 	[Fact]

@@ -194,6 +194,14 @@ public class Serial : Interface
         {
             text += " no ip address\n";
         }
+        if (!String.IsNullOrEmpty(AccessGroupIn))
+        {
+            text += " ip access-group " + AccessGroupIn + " in" + '\n';
+        }
+        if (!String.IsNullOrEmpty(AccessGroupOut))
+        {
+            text += " ip access-group " + AccessGroupOut + " out" + '\n';
+        }
         // Ipv6Slash is indexed in parallel with Ipv6, so it needs at least as many entries.
         for (int i = 0; i < Ipv6.Count; i++)
         {

@@ -1693,7 +1693,7 @@ public class Topology
                 Console.Command = string.Empty;
             } else {
                 // Default vlan 1
-                RouterConfig.runningConfig._Vlans.Add(new Vlan(1));
+                RouterConfig.runningConfig.addVlan(1);
                 
                 // Default aliases
                 RouterConfig.runningConfig.Alias.Add(new string[2] { "alias", "show cli alias" });
