@@ -108,7 +108,19 @@ public class CommandTableTests
 
 		Assert.Equal("exec", Console.Mode);
 		Assert.Equal("NX7", RouterConfig.runningConfig.Switchname);
-		Assert.Contains(",telnet,", RouterConfig.runningConfig.getEnabledFeatureString());
+		Assert.DoesNotContain(",telnet,", RouterConfig.runningConfig.getEnabledFeatureString());
+
+		// A configuration declined at the last question is not applied by the next run.
+		foreach (string name in new string[] { "Declined", "" })
+		{
+			Lab.Type("setup");
+			foreach (string answer in new string[] { "n", "admin", "admin", "y", "n", "n", "n", name })
+				Lab.Type(answer);
+			while (Setup.Step != 50)
+				Lab.Type("");
+			Lab.Type(name == "" ? "y" : "n");
+		}
+		Assert.Equal("NX7", RouterConfig.runningConfig.Switchname);
 	}
 
 	[Fact]
@@ -256,5 +268,6 @@ public class CommandTableTests
 		Assert.Equal("RouterC#show running-config | include Building\nBuilding configuration...\n", Lab.Type("show running-config | include Building"));
 		Assert.Equal("RouterC#show running-config | section interface Serial0/0\ninterface Serial0/0\n ip address 172.16.40.2 255.255.255.0\n", Lab.Type("show running-config | section interface Serial0/0"));
 		Assert.EndsWith("\nC    172.16.40.0/24 is directly connected, Serial0/0\n", Lab.Type("show ip route | include C"));
+		Assert.Equal("RouterC#show running-config | include hostname |\nhostname RouterC\n", Lab.Type("show running-config | include hostname |"));
 	}
 }

@@ -26,6 +26,7 @@ public class CommandsTests
 		Assert.True(Commands.SecurityCheck("Norvetro1"));
 		Assert.False(Commands.SecurityCheck("Nor1"));
 		Assert.False(Commands.SecurityCheck("norvetro"));
+		Assert.False(Commands.SecurityCheck("norvetro12"));
 		Assert.False(Commands.SecurityCheck("Norvvvetro1"));
 	}
 }

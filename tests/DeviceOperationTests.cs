@@ -27,6 +27,10 @@ public class DeviceOperationTests
 
 		Lab.Load("NXOS", "default", "RA");
 		Assert.Contains("0 packets recieved, 100.00% packet loss", Lab.Type("ping 10.1.1.2 vrf management"));
+		Assert.Contains("\n0 packets transmitted", Lab.Type("ping 10.1.1.2 count 0"));
+		Assert.Contains("\n0 packets transmitted", Lab.Type("ping 10.1.1.2 count many"));
+		Assert.Contains("\n5 packets transmitted", Lab.Type("ping 10.1.1.2 packet-size big"));
+		Assert.Contains("\n5 packets transmitted", Lab.Type("ping 10.1.1.2 count"));
 		Lab.Configure("RA", "interface mgmt0", "ip address 10.1.1.1/24");
 		Assert.Contains("5 packets received", Lab.Type("ping 10.1.1.2 vrf management"));
 	}

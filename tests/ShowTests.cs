@@ -169,6 +169,7 @@ public class ShowTests
 
 		Assert.Equal("RouterC#show ip interface brief | exclude unassigned\nInterface              IP-Address      OK? Method Status                Protocol\nSerial0/0              172.16.40.2     YES manual up                    up\n", Lab.Type("show ip interface brief | exclude unassigned"));
 		Assert.Equal("RouterC#show running-config | inc shutdown\n shutdown\n shutdown\n shutdown\n shutdown\n shutdown\n shutdown\n", Lab.Type("show running-config | inc shutdown"));
+		Assert.EndsWith("\n ip address 172.16.40.2 255.255.255.0\n no ip address\n no ip address\nip classless\n", Lab.Type("show running-config | i ip"));
 		Assert.Equal("RouterC#show running-config | begin line\nline con 0\nline aux 0\nline vty 0 4\n password norvetro\n login\n!\nend\n", Lab.Type("show running-config | begin line"));
 	}
 

@@ -70,11 +70,11 @@ public class CommandFunctionManager
 		string secondCommand = commandInput.Substring(0,commandInput.LastIndexOf('|')).Trim();
 		string filterCommandStartStringWithoutPipe = commandInput.Substring(commandInput.LastIndexOf('|')+1);
 		string filterCommandThirdPartyString  = filterCommandStartStringWithoutPipe.Trim();
-		// The filter keyword must be followed by a space; with no space IndexOf returns -1 and
-		// Substring throws.
-		string filterCommandStartString = filterCommandThirdPartyString.Substring(0,filterCommandThirdPartyString.IndexOf(' '));
+		// The filter keyword is the first word; a keyword with no pattern after it leaves no
+		// arguments, and the output passes through unfiltered.
+		string filterCommandStartString = filterCommandThirdPartyString.Split(' ')[0];
 		
-		string[] extraFilterArguments = filterCommandThirdPartyString.Replace(filterCommandStartString, string.Empty).Trim().Split(' ');
+		string[] extraFilterArguments = filterCommandThirdPartyString.Substring(filterCommandStartString.Length).Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		
 		//Now process inner command as normal
 		bool componentMode = !Console.bufferOutput;
@@ -390,7 +390,10 @@ public class CommandFunctionManager
 		//if a Pingable shortcut command was chosen, chop out the semantic "Ping" word 
 		//(ex index would be 0).
 		if(SimulatorInfo.CurrentSimulator().isNXOS){
-			// On NX-OS the first word is "ping", so the target is the second word.
+			// On NX-OS the first word is "ping", so the target is the second word, after an
+			// optional "ip".
+			if(inputSplit.Length > 2 && inputSplit[1] == "ip")
+				inputSplit = inputSplit.Where((word, i) => i != 1).ToArray();
 			chopOffPing = inputSplit[1];
 		}
 				
@@ -403,7 +406,9 @@ public class CommandFunctionManager
 		if(inputSplit.Length > 2 && SimulatorInfo.CurrentSimulator().isNXOS){
 	        //NXOS Documentation Format:
 	        //ping { [ip] (ipaddress|hostname) | count (count_val|unlimited) vrf context packet-size (size) }
-	        for (int ix = 0; ix < inputSplit.Length; ix++) {
+	        // An option keyword is read with the word after it, so the last word is never taken as
+	        // a keyword.
+	        for (int ix = 0; ix + 1 < inputSplit.Length; ix++) {
 				// "count".StartsWith accepts any prefix of the keyword, so "c" or "cou" selects
 				// count.
 				if( "count".StartsWith(inputSplit[ix]) 
@@ -434,8 +439,8 @@ public class CommandFunctionManager
 				if ("packet-size".StartsWith(inputSplit[ix]) 
 					&& (ix % 2 == 0 ) //even counter value specifies option	        		
 					) {
-	        		// packet-size uses int.Parse, so a value that is not a number throws.
-	        		packetSize = int.Parse(inputSplit[ix+1]);
+	        		// As with count, a value that does not parse as a number sets packetSize to 0.
+	        		int.TryParse(inputSplit[ix+1], out packetSize);
 				} 
 	        }	        
 		}
@@ -616,8 +621,8 @@ public class CommandFunctionManager
 		}
 				
 		// Same integer division as above: a run that is partly successful reports 0 percent and
-		// the short failure wording.
-		float finalSuccessVal = trueValue / resultsLenth * 100;
+		// the short failure wording. A run of no packets reports 0 percent.
+		float finalSuccessVal = resultsLenth > 0 ? trueValue / resultsLenth * 100 : 0;
 		// The IOS opening line always says 5 packets of 100 bytes, whatever count and size were
 		// used.
 		string beginningResultString = "Type escape sequence to abort.\nSending 5, 100-byte ICMP Echos to "
@@ -636,7 +641,7 @@ public class CommandFunctionManager
 			} else {
 			endingResultString = "\n--- "+ip+" ping statistics ---\n"+ resultsLenth +" packets transmitted, "
 								 + trueValue +" packets received, "+(Math.Round(100.0-finalSuccessVal,2))+"% packet loss\n"
-								 + "round-trip min/avg/max = "+ (Math.Round(min,0)) +"/"+ (Math.Round(avg,0)) +"/"+ (Math.Round(max,0))+ " ms\n";
+								 + "round-trip min/avg/max = "+ (Math.Round(min,3)) +"/"+ (Math.Round(avg,3)) +"/"+ (Math.Round(max,3))+ " ms\n";
 			}				
 		}
 		
@@ -733,7 +738,7 @@ public class CommandFunctionManager
 					}
                 }
                 else if (SimulatorInfo.CurrentSimulator().isNXOS && ((string.Compare(Console.Command, "n", StringComparison.CurrentCultureIgnoreCase) == 0) || string.IsNullOrEmpty(Console.Command))  ||
-						 (SimulatorInfo.CurrentSimulator().isIOS  && ("no".StartsWith(Console.Command)  && !(string.IsNullOrEmpty(Console.Command)) )))
+						 (SimulatorInfo.CurrentSimulator().isIOS  && ("no".StartsWith(Console.Command, StringComparison.CurrentCultureIgnoreCase)  && !(string.IsNullOrEmpty(Console.Command)) )))
                 {
 					reloadStep = 1;
 					if (SimulatorInfo.CurrentSimulator().isNXOS)

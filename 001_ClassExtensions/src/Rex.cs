@@ -16,10 +16,7 @@ public static class Rex
     private static string subnetClassC = @"^(?:(255)(?:\.(?!$)|$)){3}(?:" + subNum + @"(?:\.(?!$)|$))$";
 
     public static string Consecutive = @"(.)\1\1";
-    /// <summary>
-    /// The dots are not escaped, so each one matches any character.
-    /// </summary>
-    public static string EthIP = @"^172.16.1." + ipNum + "$";
+    public static string EthIP = @"^172\.16\.1\." + ipNum + "$";
     /// <summary>
     /// Accepts port numbers 0 to 128 after a slash, at the end of the string.
     /// </summary>
@@ -32,22 +29,19 @@ public static class Rex
                               @"(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\." +
                               @"(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\." +
                               @"(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\b";
-    /// <summary>
-    /// Has no closing anchor, so text after the fourth octet still matches.
-    /// </summary>
-    public static string IP = "^(?:" + ipNum + @"(?:\.(?!$)|$)){3}(?:" + ipNum + ")";
+    public static string IP = "^(?:" + ipNum + @"(?:\.(?!$)|$)){3}(?:" + ipNum + ")$";
     /// <summary>
     /// Only prefix lengths 0 to 31 are accepted, so "/32" does not match.
     /// </summary>
     public static string IPSlashSub = @"^(?:" + ipNum + @"(?:\.(?!$)|$)){3}(?:" +
                                       ipNum + @"/" + subShort + @"(?:\.(?!$)|$))$";
     public static string Lowercase = @"[a-z]";
-    public static string Mgmt0IP = @"^10.1.1.([0-9]|[0-9][0-9]|1[0-9][0-9]|2[0-4][0-9]|25[0-5])$";
+    public static string Mgmt0IP = @"^10\.1\.1\.([0-9]|[0-9][0-9]|1[0-9][0-9]|2[0-4][0-9]|25[0-5])$";
     public static string Number = @"[0-9]";
     public static string PassLeft = @".* password ";
     public static string PassRight = @"(?<=.* password .* ).*";
     public static string SlashSub = @"(?<=/)(3[0-1]|[1-2][0-9]|[0-9])";
-    public static string Special = @"[`~[!@#$%^&*()_+-|}{[\|:;?/>.<'""\]]";
+    public static string Special = @"[`~[!@#$%^&*()_+\-|}{[\|:;?/>.<'""\]]";
     public static string Subnet = subnetClassA + "|" + subnetClassB + "|" + subnetClassC;
     public static string Uppercase = @"[A-Z]";
 

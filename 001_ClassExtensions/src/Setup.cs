@@ -536,13 +536,13 @@ public static class Setup {
         	break;	   
 	      case 30: 
 	        More.Start(Console.Prompt()+Console.Command+" \n\n");
-	        // Telnet gets an explicit enable or disable line either way. An empty answer queues
-	        // "feature telnet".
-	        if(first == "n" || first == "no") {
+	        // Telnet gets an explicit enable or disable line either way. An empty answer takes the
+	        // [n] default and queues "no feature telnet".
+	        if(first == "n" || first == "no" || first == String.Empty) {
 	          setupCommands.Add("no feature telnet");
 	          Console.PromptSet = "\tEnable the ssh service? (yes/no) [y]: ";
 	          step = 31;	        
-	        } else if(first == "y" || first == "yes" || first == String.Empty) {	      
+	        } else if(first == "y" || first == "yes") {	      
 	          setupCommands.Add("feature telnet");  
 	          Console.PromptSet = "\tEnable the ssh service? (yes/no) [y]: ";
 	          step = 31;
@@ -921,13 +921,14 @@ public static class Setup {
 	            Console.Command = s;
 	            Commands.Execute(); 
 	          }	          
-	          // The queue is emptied only after a successful apply, so the next setup run starts
-	          // with nothing queued.
+	          // The queue is emptied after the apply, and when the configuration is declined, so the
+	          // next setup run starts with nothing queued.
 	          setupCommands.Clear();
 	          Console.Command = String.Empty;
 	          step = 0;
 	          Console.Mode = "exec";	          
 	        } else if(first == "n" || first == "no") {	          
+	          setupCommands.Clear();
 	          step = 1;
 	          Console.Mode = "exec";	                  
 	        }	        
