@@ -203,7 +203,7 @@ public class SQLManager : MonoBehaviour
 
                 // Every piece except the last is narrowed to its precise command. The last piece
                 // is narrowed only when beprecise is set, so partial last words stay ambiguous.
-                if (beprecise || _i < commandArray.Length)
+                if (simObj != null && (beprecise || _i < commandArray.Length))
                 {
                     //better get some clever stuff here. Like >= 20 for clock %20 hh:min
                     simObj = simObj.getPreciseCommand();
@@ -542,6 +542,10 @@ public class SQLManager : MonoBehaviour
                 // Each word is linked under the trail of the previous word, so the whole path is
                 // learned in order.
                 simObj = addSingleCommandPiece(mode, command, simObj == null ? "-1" : simObj.currentCommandTrail);
+                if (simObj == null || simObj.command == null)
+                {
+                    return false;
+                }
                 simObj.original_full_command = fullCommand;
 
                 if (simObj.totalMatches == 1)
@@ -562,12 +566,6 @@ public class SQLManager : MonoBehaviour
                     acCommandString += simObj.command + " ";
                 }
                 simObj.autoCompletedCommand = acCommandString;
-
-                // This check runs after simObj has already been dereferenced above.
-                if (simObj == null || simObj.command == null)
-                {
-                    return false;
-                }
             }
         }
         return true;
@@ -594,6 +592,7 @@ public class SQLManager : MonoBehaviour
             {
                 aPresentObj = processSingleCommand(mode, command, aPresentObj, false, true);
 
+                if (aPresentObj == null || aPresentObj.command == null) { Debug.Log("invalid portion of command: " + command); return null; }
                 aPresentObj.original_full_command = fullCommand;
 
                 if (aPresentObj.totalMatches == 1)
@@ -616,7 +615,6 @@ public class SQLManager : MonoBehaviour
                 aPresentObj.autoCompletedCommand = acCommandString;
 
 
-                if (aPresentObj == null || aPresentObj.command == null) { Debug.Log("invalid portion of command: " + command); return null; }
                 returnArray[q] = aPresentObj;
             }
             q++;

@@ -273,7 +273,7 @@ public class SimCommandObjectDerived : SimCommandObject
             string[] pairStrings = extra.Split('|');
             foreach (string pairString in pairStrings)
             {
-                string[] kv = pairString.Split(':');
+                string[] kv = pairString.Split(new char[] { ':' }, 2);
                 if (kv.Length == 2)
                     _extraDictionary.Add(kv[0], kv[1]);
             }
@@ -306,7 +306,7 @@ public class SimCommandObjectDerived : SimCommandObject
         return null;
     }
 
-    public string ToString()
+    public override string ToString()
     {
         if (isFeatureObject())
         {
@@ -566,7 +566,7 @@ public class SimCommandObjectDerived : SimCommandObject
 
             if (vaildExpression != null)
                 retObj = vaildExpression;
-            else if (allExpressions || choices.Count == 1)
+            else if (firstObject != null && (allExpressions || choices.Count == 1))
                 retObj = firstObject;
         }
 
