@@ -202,9 +202,18 @@ public class ResponseInterpreter
 			//--------............PROCESS
 			PPForeach newFOREACHPARTS = getFOREACHData(commandOnly);
 			if (newFOREACHPARTS != null) {
-				newVARTO = newFOREACHPARTS.forVar;
-				if (newFOREACHPARTS.member == null && newFOREACHPARTS.toValue != null) {
-					newVARFROM = newFOREACHPARTS.toValue;
+				PPVAR forVAR = getObjectForPPVar(newFOREACHPARTS.forVar);
+				if (newFOREACHPARTS.member == null && newFOREACHPARTS.toValue != null && forVAR != null && forVAR.varResult is IEnumerable) {
+					// "FOREACH(list):.member=value" sets the member on each element of the list.
+					string[] command = newFOREACHPARTS.toValue.varcommand.Split('=');
+					foreach(object op in (IEnumerable)forVAR.varResult)
+					{
+						PPVAR elementVAR = new PPVAR("ignore."+command[0]);
+						elementVAR.varObject = op;
+						if (command.Length != 2 || !processPPVARSET(elementVAR,new PPVAR(command[1]))) {
+							return "[INVALID SETCOMMAND]";
+						}
+					}
 				}
 				
 			} else {
@@ -319,9 +328,10 @@ public class ResponseInterpreter
 			//Find the MemberInfo if possible.
 			MemberInfo[] members = ppvar.varType.GetMember(partMemberName);
 			
-			// The first member seen always overwrites a varMember left over from an earlier part.
-			// After that, a candidate replaces it only if varMember is null or the candidate is
-			// declared on varType exactly.
+			// A varMember left over from an earlier part is dropped, so a part naming no member of
+			// varType is reported below. A candidate replaces the one taken only if it is the first
+			// member seen or is declared on varType exactly.
+			ppvar.varMember = null;
 			bool firstLoop = true;
 			
 			if (members.Length > 0) {
@@ -425,8 +435,9 @@ public class ResponseInterpreter
 		
 		if (splitSET.Count > 0) {
 			// The SET target's first segment is resolved with Type.GetType only, so the short
-			// names mapped in getTypeForString do not apply here.
-			ppvarSET.varType = Type.GetType(splitSET[0]);
+			// names mapped in getTypeForString do not apply here. A target that already holds its
+			// object (a FOREACH element) takes that object's type.
+			ppvarSET.varType = (ppvarSET.varObject == null)? Type.GetType(splitSET[0]):ppvarSET.varObject.GetType();
 		} else {
 			return false;
 		}
@@ -855,14 +866,14 @@ public class ResponseInterpreter
 	
 	private static PPVAR getObjectForPPVar(PPVAR ppvar)
 	{
-		// '-' is tried before '+', so "a-b+c" splits at '-' first into "a" and "b+c". The right
-		// side is then evaluated with '+', which gives a-(b+c).
-		PPVAR newPPVarS = getResultForAddSub(ppvar,'-');
+		// '+' is tried before '-', so "a-b+c" splits at '+' first into "a-b" and "c". The left
+		// side is then evaluated with '-', which gives (a-b)+c.
+		PPVAR newPPVarS = getResultForAddSub(ppvar,'+');
 		if (newPPVarS != null) {
 			return newPPVarS;
 		}
 		
-		newPPVarS = getResultForAddSub(ppvar,'+');
+		newPPVarS = getResultForAddSub(ppvar,'-');
 		if (newPPVarS != null) {
 			return newPPVarS;
 		}
@@ -914,11 +925,12 @@ public class ResponseInterpreter
 				PPVAR runVar = fparts.forVar;
 				// The "ignore." prefix fills the type slot, so the loop that starts at index 1
 				// applies the member to each element. The same PPVAR is reused, so every iteration
-				// must reset varObject and varType.
+				// must reset varResult, varObject and varType.
 				runVar.varcommand = "ignore."+fparts.member.original;
 				string retString = string.Empty;
 				foreach(object op in (IEnumerable)fparts.forVar.varResult)
 				{
+					runVar.varResult = null;
 					runVar.varObject = op;
 					runVar.varType = runVar.varObject.GetType();
 					runVar = getObjectForPPVar(runVar);
