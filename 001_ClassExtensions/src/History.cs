@@ -172,9 +172,8 @@ public class History
         TimeSpan ts = now.TimeOfDay;
 
         date = ts.ToString();
-        // Drops fractional seconds; if the time of day has none, IndexOf returns -1 and Substring
-        // throws.
-        date = date.Substring(0, date.IndexOf('.'));
+        // Drops fractional seconds, if the time of day has any.
+        date = date.Split('.')[0];
 
         if (command != string.Empty && list.Count == 0)
         {
@@ -242,14 +241,16 @@ public class History
             // entry.
             storedCommand = Console.Command;
         }
-        while (list.Count - index >= 0 && !modes.Contains(list[list.Count - index][0]))
+        // Index moves only when an older entry of these modes is shown.
+        int i = index;
+        while (list.Count - i >= 0 && !modes.Contains(list[list.Count - i][0]))
         {
-            index++;
+            i++;
         }
-        if (list.Count - index >= 0)
+        if (list.Count - i >= 0)
         {
-            Console.Command = list[list.Count - index][1];
-            index++;
+            Console.Command = list[list.Count - i][1];
+            index = i + 1;
         }
     }
 

@@ -42,7 +42,7 @@ public class More
 	public static string lastLab = string.Empty;
 	private static int lastOverflowCharLine = -1;
 	private static string _lastOverflowOut = string.Empty;
-	private static double _lastInputLength = -1;
+	private static string _lastInput = null;
 
 	/// <summary>
 	/// Prints up to linesPerPage lines from buffer and returns true if text remains. A line longer
@@ -71,7 +71,7 @@ public class More
 			{
 				bool first = true;
 				string temp = line;
-				while (temp.Length > _width)
+				while (temp.TrimEnd('\n').Length > _width)
 				{
 					if(!first)
 						msg += "\n";
@@ -204,12 +204,10 @@ public class More
 
 	public static string Overflow(string input)
 	{
-		// Returns the cached result when the width, input length and label/top key are unchanged;
-		// only the length of input is compared, so different text of equal length reuses the old
-		// output.
-		if (!string.IsNullOrEmpty(_lastOverflowOut) && lastOverflowCharLine == Console.charLine && _lastInputLength == input.Length && lastLab == Console.labSet + Console.top)
+		// Returns the cached result when the width, input text and label/top key are unchanged.
+		if (!string.IsNullOrEmpty(_lastOverflowOut) && lastOverflowCharLine == Console.charLine && _lastInput == input && lastLab == Console.labSet + Console.top)
 			return _lastOverflowOut;
-		_lastInputLength = input.Length;
+		_lastInput = input;
 		string conOut = string.Empty;
 		while (!string.IsNullOrEmpty(input))
 		{
@@ -230,7 +228,7 @@ public class More
 				string temp2 = line;
 				while (temp2.Length > 0)
 				{
-					if (temp2.Length > Console.charLine)
+					if (temp2.TrimEnd('\n').Length > Console.charLine)
 					{
 						conOut += temp2.Substring(0, Console.charLine) + "\n";
 						temp2 = temp2.Remove(0, Console.charLine);
