@@ -110,6 +110,9 @@ public class ConfigurationTests
 		Assert.Equal("f0/0", Assert.Single(((Rip)config.getRP("1", "rip")).PassiveInterfaces));
 		Assert.Equal("1.1.1.1", ((Ospf)config.getRP("1", "ospf")).NeighborhoodID);
 		Assert.False(((Eigrp)config.getRP("100", "eigrp")).AutoSummary);
+		Type("exit", "ip route 10.70.0.0 255.255.0.0 172.16.40.2", "ipv6 route 2001:db8:9::/64 s0/0");
+		Assert.DoesNotContain("10.70.0.0", config.getRouteRun());
+		Assert.Single(config._Routes6);
 
 		Lab.Load("NXOS", "default", "RB");
 		Type("conf t", "feature eigrp", "router eigrp E1", "autonomous-system 200", "exit", "ip route 14.0.0.0/8 e3/1 172.16.1.1");

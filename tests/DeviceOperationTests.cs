@@ -190,6 +190,10 @@ public class DeviceOperationTests
 		Lab.Configure("Router: Lab_A", "interface serial 0/0", "no ip access-group 101 out");
 		Topology.switchConsole("PC: 1");
 		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
+
+		Lab.Configure("Router: Lab_A", "access-list 102 permit ip 172.16.10.0 0.0.0.255 172.16.40.0 0.0.0.255", "interface serial 0/0", "ip access-group 102 out");
+		Topology.switchConsole("PC: 1");
+		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
 	}
 
 	[Fact]
@@ -203,6 +207,13 @@ public class DeviceOperationTests
 		Lab.Configure("Router: RouterB", "interface serial 0/0", "ipv6 ospf 1 area 0", "interface g0/0", "ipv6 ospf 1 area 1");
 		Topology.switchConsole("Router: RouterA");
 		Assert.Contains("!!!!!", Lab.Type("ping 2001:db8:3c4d:15::2"));
+
+		// Lab_B's first link, to Lab_A, runs no OSPFv3 on Lab_B's side.
+		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
+		Lab.Configure("Router: Lab_A", "ipv6 unicast-routing", "interface fa0/0", "ipv6 address 2001:db8:10::1/64", "ipv6 ospf 1 area 0");
+		Lab.Configure("Router: Lab_C", "ipv6 unicast-routing", "interface s0/0", "ipv6 address 2001:db8:30::2/64", "ipv6 ospf 1 area 0", "interface fa0/0", "ipv6 address 2001:db8:40::1/64", "ipv6 ospf 1 area 0");
+		Lab.Configure("Router: Lab_B", "ipv6 unicast-routing", "interface s0/1", "ipv6 address 2001:db8:30::1/64", "ipv6 ospf 1 area 0");
+		Assert.Contains("!!!!!", Lab.Type("ping 2001:db8:40::1"));
 	}
 
 	[Fact]
@@ -221,6 +232,19 @@ public class DeviceOperationTests
 		Lab.Configure("Router: SF", "ip access-list standard ONLYCORP", "permit 172.16.10.0 0.0.0.3", "interface serial 0/0", "ip access-group ONLYCORP in");
 		Topology.switchConsole("Router: Corp");
 		Assert.Contains("!!!!!", Lab.Type("ping 192.168.10.2"));
+		Topology.switchConsole("Router: LA");
+		Assert.Contains(".....", Lab.Type("ping 192.168.10.2"));
+
+		Lab.Configure("Router: SF", "access-list 5 deny 172.16.10.1", "access-list 5 permit any", "interface serial 0/0", "ip access-group 5 in");
+		Topology.switchConsole("Router: Corp");
+		Assert.Contains(".....", Lab.Type("ping 192.168.10.2"));
+		Topology.switchConsole("Router: LA");
+		Assert.Contains("!!!!!", Lab.Type("ping 192.168.10.2"));
+
+		Lab.Configure("Router: SF", "access-list 6 permit host 172.16.10.6", "interface serial 0/0", "ip access-group 6 in");
+		Topology.switchConsole("Router: LA");
+		Assert.Contains("!!!!!", Lab.Type("ping 192.168.10.2"));
+		Lab.Configure("Router: SF", "access-list 7 deny host 172.16.10.6", "access-list 7 permit any", "interface serial 0/0", "ip access-group 7 in");
 		Topology.switchConsole("Router: LA");
 		Assert.Contains(".....", Lab.Type("ping 192.168.10.2"));
 	}

@@ -117,6 +117,10 @@ public class ShowTests
 		Assert.Contains("O       172.16.10.0 ", Lab.Type("show ip route ospf"));
 		Assert.Contains("\n172.16.30.1       0   FULL/  -        00:00:36    172.16.30.1     Serial0/0\n", Lab.Type("show ip ospf neighbor"));
 		Assert.Contains(" network 172.16.40.0 0.0.0.255 area 0\n", Lab.Type("show running-config | section router ospf"));
+
+		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
+		Lab.Configure("Router: Lab_A", "interface fastEthernet 0/0", "ip address 9.1.1.1 255.255.255.0", "router ospf 1");
+		Assert.Contains("Routing Process \"ospf 1\" with ID 172.16.20.1\n", Lab.Type("show ip ospf"));
 	}
 
 	[Fact]
@@ -150,6 +154,21 @@ public class ShowTests
 		Assert.Contains("\nD       10.1.1.0 [90/156160] via 192.168.1.1, 00:00:03, Serial0/0\n", Lab.Type("show ip route"));
 		Assert.Contains("\nD    2001:DB8:3C4D:101::/64 [90/2170112]\n     via FE80::20D:BDFF:FEB0:41B1, Serial0/0\n", Lab.Type("show ipv6 route eigrp"));
 		Assert.Contains("\nfe80::20d:bdff:feb0:41b1                    6 000D.BDB0.41B1  REACH Se0/0\n", Lab.Type("show ipv6 neighbors"));
+
+		Lab.Load("ICND2", "Chapter 6", "Router: RouterA");
+		foreach (string router in new string[] { "Router: RouterB", "Router: RouterA" })
+			Lab.Configure(router, "ipv6 router eigrp 10", "no shutdown", "exit", "interface serial 0/0", "ipv6 eigrp 10", "interface gigabitEthernet 0/0", "ipv6 eigrp 10");
+		Assert.Contains("\nD    2001:DB8:3C4D:15::/64 [90/2170112]\n", Lab.Type("show ipv6 route eigrp"));
+
+		// Lab_A has no network in 10.0.0.0/8, so Lab_C's summary is learnt, not its own.
+		Lab.Load("CCENT", "Chapter 8", "Router: Lab_A");
+		Lab.Configure("Router: Lab_C", "interface fastEthernet 0/0", "ip address 10.1.1.1 255.255.255.0", "router eigrp 100", "network 172.16.0.0", "network 10.0.0.0");
+		foreach (string router in new string[] { "Router: Lab_B", "Router: Lab_A" })
+			Lab.Configure(router, "router eigrp 100", "network 172.16.0.0");
+		Assert.Contains("\nD    10.0.0.0/8 [90/156160] via 172.16.20.2, 00:00:03, Serial0/0\n", Lab.Type("show ip route"));
+		Lab.Configure("Router: Lab_B", "ipv6 unicast-routing", "interface serial 0/0", "no ip address", "ipv6 address 2001:db8:20::2/64");
+		Topology.switchConsole("Router: Lab_A");
+		Assert.Contains("\nC       172.16.20.0 is directly connected, Serial0/0\n", Lab.Type("show ip route"));
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ public class Dijkstra
     List<int> queue = new List<int>() { };
     /// <summary>
     /// Runs a full search in the constructor; afterwards dist holds shortest distances from s and
-    /// path holds a trail of node indices as digit strings.
+    /// path holds each node's predecessor index as a digit string.
     /// </summary>
     public Dijkstra(double[,] G, int s)
     {
@@ -41,10 +41,8 @@ public class Dijkstra
                     if (dist[i] > dist[node] + G[node, i])
                     {
                         dist[i] = dist[node] + G[node, i];
-                        // Digits are appended with no separator, so indices of ten or more run
-                        // together, and every improvement appends rather than replacing the
-                        // earlier trail.
-                        path[i] += node.ToString();
+                        // The node is recorded as i's predecessor, replacing any earlier one.
+                        path[i] = node.ToString();
                     }
                 }
             }

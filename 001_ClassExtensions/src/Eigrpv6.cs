@@ -50,13 +50,13 @@ public class Eigrpv6 : Router
         }
         set
         {
-            // The ID is picked before shutdown is cleared, yet automaticallySetRouterID requires
-            // !shutdown, so on this path it returns false and RouterId stays null.
+            // The flag is set first, because automaticallySetRouterID picks an ID only for a
+            // process that is not shut down.
+            this.shutdown = value;
             if(!value && RouterId == null)
             {
                 this.automaticallySetRouterID();
             }
-            this.shutdown = value;
         }
     }
 
@@ -99,8 +99,8 @@ public class Eigrpv6 : Router
 
         foreach (Interface i in run.Interfaces)
         {
-            // Any interface with an EIGRPv6 process name set counts, whichever process it names.
-            if (String.IsNullOrEmpty(i.eigrpv6))
+            // Only interfaces that name this process count.
+            if (!isSupportedOnInterface(i))
                 continue;
             if (i.isIPAddressWithinInterfaceSubnet(destIP))
             {

@@ -30,7 +30,7 @@ public class Ospf : Router
         {
             foreach (Interface i in RouterConfig.runningConfig.Interfaces)
             {
-                if (!i.Shut && !i.Switchport && i.Ip != null && i.Subnet != null && string.Compare(i.Ip.ToString(), NeighborhoodID) > 0)
+                if (!i.Shut && !i.Switchport && i.Ip != null && i.Subnet != null && (NeighborhoodID == null || SimHelper.IpGreaterThan(i.Ip, IPAddress.Parse(NeighborhoodID))))
                     NeighborhoodID = i.Ip.ToString();
             }
         }
@@ -263,10 +263,9 @@ public class Ospf : Router
 
         foreach (string[] ospfNetwork in Networks)
         {
-            // int.Parse throws on a non-numeric area, unlike the TryParse used elsewhere in this
-            // class.
-            int area = int.Parse(ospfNetwork[2]);
-            if (!results.Contains(area))
+            // A non-numeric area is skipped, as elsewhere in this class.
+            int area;
+            if (int.TryParse(ospfNetwork[2], out area) && !results.Contains(area))
             {
                 results.Add(area);
             }

@@ -111,12 +111,13 @@ public class Ospfv3 : Router
     {
         if (i != null)
         {
-            // Returns -1 when the interface has no instance or area.
+            // Returns -1 when the interface has no instance or a non-numeric area.
             if (String.IsNullOrEmpty(i.ospfv3[0]) || String.IsNullOrEmpty(i.ospfv3[1]))
                 return -1;
 
             //Test the area.
-            return Int32.Parse(i.ospfv3[1]);
+            int ifaceArea;
+            return Int32.TryParse(i.ospfv3[1], out ifaceArea) ? ifaceArea : -1;
         }
 
         return -1;

@@ -207,11 +207,10 @@ public class RouteSimulator
             if (nextHopInterface == null)
                 continue;
 
-            // An interface with no OSPFv3 area ends the whole search with UnknownHost, not just
-            // this link.
+            // A link whose local interface has no OSPFv3 area is skipped.
             int nextHopArea = curOSPFv3.areaForInterface(nextHopInterface);
             if (nextHopArea == -1)
-                return RouteSimulatorResponse.UnknownHost;
+                continue;
 
             Interface curInterface = getInterfaceFromDeviceWithString(conn[0], nextHopDevice, curInterfaceString, destIP, srcInfo);
             if (curInterface == null)
@@ -1169,6 +1168,16 @@ public class RouteSimulator
                                 {
                                     return isPermit;
                                 }
+                            }else
+                            {
+                                // Source and destination each with their own wildcard.
+                                IPAddress wcIP = null;
+                                IPAddress destinationWcIP = null;
+                                if (IPAddress.TryParse(aclSourceIP, out wcIP) && IPAddress.TryParse(aclDestinationIP, out destinationWcIP) && !string.IsNullOrEmpty(aclDestinationIPWC)
+                                    && Interface.isIPAddressWithinSubnet(sourceIP, wcIP, SimHelper.WildcardToSlash(aclSourceIPWC)) && Interface.isIPAddressWithinSubnet(destIP, destinationWcIP, SimHelper.WildcardToSlash(aclDestinationIPWC)))
+                                {
+                                    return isPermit;
+                                }
                             }
                             
                             // A deny whose source and destination are both "host" compares exact
@@ -1256,11 +1265,12 @@ public class RouteSimulator
                             return isPermit;
                         }
                         IPAddress sourceIPIP = null;
-                        if (IPAddress.TryParse(aclLine[1], out sourceIPIP))
+                        // An address with a wildcard matches its range; "host" and an address
+                        // alone match that one address.
+                        bool isHost = string.Compare(aclSourceIP, "host", StringComparison.OrdinalIgnoreCase) == 0 && aclLine.Length > 2;
+                        if (IPAddress.TryParse(isHost ? aclLine[2] : aclLine[1], out sourceIPIP))
                         {
-                            // Standard entries with an address are read as address plus wildcard,
-                            // so aclLine[2] must exist; a two-column entry reaches this index.
-                            if (!string.IsNullOrEmpty(aclLine[2])&& Interface.isIPAddressWithinSubnet(ipAddressWithWildCard, sourceIPIP, SimHelper.WildcardToSlash(aclLine[2])))
+                            if (Interface.isIPAddressWithinSubnet(ipAddressWithWildCard, sourceIPIP, !isHost && aclLine.Length > 2 && !string.IsNullOrEmpty(aclLine[2]) ? SimHelper.WildcardToSlash(aclLine[2]) : 32))
                             {
                                 return isPermit;
                             }
@@ -1287,10 +1297,9 @@ public class RouteSimulator
     
      static bool doesNetworkWithCodeExistContainedWithinSubnet(List<IPRoute> entries, string code, IPAddress broadCastSubnet)
     {
-        string toCompare = broadCastSubnet.ToString().TrimEnd(".0".ToCharArray());
         foreach (var e in entries)
         {
-            if (e.routeType == code && e.destinationSubnet().ToString().StartsWith(toCompare))
+            if (e.routeType == code && Interface.isIPAddressWithinSubnet(e.destinationSubnet(), broadCastSubnet))
             {
                 return true;
             }
@@ -1532,8 +1541,10 @@ public class RouteSimulator
                 if (curInterface == null || curInterface.Shut || !curInterface.hasIPAddress())
                     continue;
 
+                // Routes are learned over IPv4, so a link whose far interface has no IPv4 address
+                // is not followed.
                 Interface nextHopInterface = getInterfaceFromDeviceWithString(conn[0],nextHopDevice, nextHopInterfaceString , null, srcInfo);
-                if (nextHopInterface == null || nextHopInterface.Shut || !nextHopInterface.hasIPAddress())
+                if (nextHopInterface == null || nextHopInterface.Shut || nextHopInterface.Ip == null)
                     continue;
 
                 //(3) continue looping with super ping command 
@@ -1551,11 +1562,11 @@ public class RouteSimulator
             }
             #endregion Continue Hopping
         }
-        // Tunnels come from the console's running config and are added at every level of
-        // recursion, so deeper calls add them again.
+        // Tunnels come from the console's running config; they are connected routes of the first
+        // device, so only the call that adds connected routes adds them.
         foreach (var oneTunnel in RouterConfig.runningConfig._Tunnels)
         {
-            if (oneTunnel.Up && oneTunnel.StateUpAdmin().ToLower() == "up" && oneTunnel.Ip != null && oneTunnel.Subnet != null)
+            if (includeConnectedRTS && oneTunnel.Up && oneTunnel.StateUpAdmin().ToLower() == "up" && oneTunnel.Ip != null && oneTunnel.Subnet != null)
             {
                 result.Add(new IPRoute(currentDevice, oneTunnel.Ip, oneTunnel.Subnet, oneTunnel, null, "C", 0, format));
             }

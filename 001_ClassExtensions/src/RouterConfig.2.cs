@@ -128,7 +128,7 @@ public class IPRoute
                 if (format == "show ip route" && (routeType == "O" || routeType == "R" || routeType == "D"))
                 {
                     int metric = routeType == "O" ? 129 : routeType == "R" ? 1 : routeType == "D" ? 156160 : 0;
-                    viaPart = " [" + AdministrativeDistance + "/" + metric + "] via " + nextHopIP.ToString() + (assocInter != null ? ", 00:00:03, " + assocInter.Type + assocInter.slotPortString() : string.Empty);
+                    viaPart = " [" + AdministrativeDistance + "/" + metric + "] via " + nextHopIP + (assocInter != null ? ", 00:00:03, " + assocInter.Type + assocInter.slotPortString() : string.Empty);
                     // An EIGRP route with no interface is an auto-summary, so the next-hop text
                     // built just above is replaced.
                     if (routeType == "D" && assocInter == null)
@@ -170,14 +170,14 @@ public class IPRoute
                 /*
         *via 10.101.0.1, Eth12/1, [110/4], 3w5d, ospf-65476, intra
         */
-                viaPart = ", ubest/mbest: 1/0\n\t*via " + destinationIP.ToString() + ", " + assocInter.Type.Substring(0, 3) + assocInter.slotPortString() + ", [" + AdministrativeDistance + "/4], " + updateString + ", ospf-" + specialInfo + ", intra";
+                viaPart = ", ubest/mbest: 1/0\n\t*via " + nextHopIP + ", " + assocInter.Type.Substring(0, 3) + assocInter.slotPortString() + ", [" + AdministrativeDistance + "/4], " + updateString + ", ospf-" + specialInfo + ", intra";
             }
             else if (routeType == "R")
             {
                 /*
         *via 10.101.0.1, Eth12/1, [120/0], 3w6d, rip-65535, rip
         */
-                viaPart = ", ubest/mbest: 1/0\n\t*via " + destinationIP.ToString() + ", " + assocInter.Type.Substring(0, 3) + assocInter.slotPortString() + ", [" + AdministrativeDistance + "/0], " + updateString + ", rip-" + specialInfo + ", rip";
+                viaPart = ", ubest/mbest: 1/0\n\t*via " + nextHopIP + ", " + assocInter.Type.Substring(0, 3) + assocInter.slotPortString() + ", [" + AdministrativeDistance + "/0], " + updateString + ", rip-" + specialInfo + ", rip";
             }
             else if (routeType == "D")
             {
@@ -242,7 +242,7 @@ public class IPRoute
         {
             _dSubnet = SimHelper.SubnetIDwihSlash(destinationIP, destinationSubnetSlash);
         }
-        if (SimulatorInfo.CurrentSimulator().isIOS && _dSubnet.ToString() == "0.0.0.0")
+        if (SimulatorInfo.CurrentSimulator().isIOS && destinationIP.AddressFamily == AddressFamily.InterNetworkV6 && _dSubnet.ToString() == "0.0.0.0")
             _dSubnet = IPAddress.Parse("::");
         return _dSubnet;
     }

@@ -1947,7 +1947,7 @@ public class RouterConfig
 						if(!n.Shut && n.Ip != null && n.Ip.ToString() == routeInfoSplit[2])
 						{
 							Console.print("%Invalid next hop address (it's this router)\n");
-    						break;
+    						return;
 						}
 					}
 					foreach(Serial m in runningConfig.Serial)
@@ -1955,7 +1955,7 @@ public class RouterConfig
 						if(!m.Shut && m.Ip != null && m.Ip.ToString() == routeInfoSplit[2])
 						{
 							Console.print("%Invalid next hop address (it's this router)\n");
-    						break;
+    						return;
 						}
 					}
 				}
@@ -2020,7 +2020,7 @@ public class RouterConfig
 				if(containsRoute(new string[4]{routeInfoSplit[0] + "/" + Commands.SubToSlash(routeInfoSplit[1]),routeInfoSplit[3],routeInfoSplit[4],string.Empty}) > -1)
 				{
 					_Routes.Remove(_Routes[containsRoute(new string[4]{routeInfoSplit[0] + "/" + Commands.SubToSlash(routeInfoSplit[1]),routeInfoSplit[3], routeInfoSplit[4],string.Empty})]);	//	[network interface portnumber ad"m" uptime]
-					runningConfig.getE(int.Parse(Regex.Match(routeInfoSplit[2], Rex.IntPort).ToString())).AdminDistance = 0;
+					runningConfig.getE(int.Parse(Regex.Match(routeInfoSplit[3], Rex.IntPort).ToString())).AdminDistance = 0;
 				}
 				else
 					Console.print("% Route not deleted, it does not exist\n");
@@ -2086,7 +2086,7 @@ public class RouterConfig
         {
 			foreach(string[] route6 in _Routes6)
 			{
-				if(route6[0] == correctedIP
+				if(route6[0] == correctedIP.ToUpper()
 					&& route6[1] == interfaceType
 					&& route6[2] == interfaceNumber)
 				{
@@ -2095,8 +2095,7 @@ public class RouterConfig
 			}
         }
 		
-		// The row is stored uppercased, while the duplicate check above compares the un-uppercased
-		// form.
+		// The row is stored uppercased, as the duplicate check above compares it.
 		_Routes6.Add(new string[3]{correctedIP.ToUpper(),interfaceType,interfaceNumber});
 		
 		_runningConfigMayHaveChanged = true;
@@ -2724,10 +2723,10 @@ public class RouterConfig
 		Console.PID = rand.Next(4000,9999);
 		Console.Usec = Console.TimeIn.Millisecond.ToString() + rand.Next(0,999).ToString("000");
 				
-		// VLAN 1 and the built-in alias are added again on top of the reset config, which already
-		// holds them.
-		runningConfig._Vlans.Add(new Vlan(1)); //add vlan1 to every new config, the default vlan, which cannot be deleted
-		runningConfig.Alias.Add(new string[2]{"alias","show cli alias"});
+		// VLAN 1 and the built-in alias are added only where the reset config lacks them.
+		runningConfig.addVlan(1); //add vlan1 to every new config, the default vlan, which cannot be deleted
+		if(runningConfig.Alias.Count == 0)
+			runningConfig.Alias.Add(new string[2]{"alias","show cli alias"});
 		Console.CurrentUser = "admin";
 		Console.Mode = "setup";
 		Setup.Step = 0;
