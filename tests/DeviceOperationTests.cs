@@ -236,6 +236,30 @@ public class DeviceOperationTests
 		Lab.Type("norvetro");
 
 		Assert.Contains("172.16.30.100", Lab.Type("show users"));
+
+		// Chapter 13's chain ISP - Lab_A - Lab_B - Lab_C, whose last link is FastEthernet.
+		Lab.Load("CCENT", "Chapter 13", "Router: ISP");
+		Lab.Configure("Router: ISP", "interface serial 0/0", "ip address 10.1.1.1 255.255.255.0", "no shutdown", "line vty 0 4", "password norvetro", "login", "exit",
+			"ip route 10.2.2.0 255.255.255.0 10.1.1.2", "ip route 192.168.1.0 255.255.255.0 10.1.1.2");
+		Lab.Configure("Router: Lab_A", "interface serial 0/1", "ip address 10.1.1.2 255.255.255.0", "no shutdown", "interface serial 0/0", "ip address 10.2.2.1 255.255.255.0", "no shutdown", "exit",
+			"ip route 192.168.1.0 255.255.255.0 10.2.2.2");
+		Lab.Configure("Router: Lab_C", "interface fastEthernet 0/0", "ip address 192.168.1.2 255.255.255.0", "no shutdown", "line vty 0 4", "password norvetro", "login", "exit",
+			"ip route 10.1.1.0 255.255.255.0 192.168.1.1", "ip route 10.2.2.0 255.255.255.0 192.168.1.1");
+		Lab.Configure("Router: Lab_B", "interface serial 0/0", "ip address 10.2.2.2 255.255.255.0", "no shutdown", "ip nat outside", "interface fastEthernet 0/0", "ip address 192.168.1.1 255.255.255.0", "no shutdown", "ip nat inside", "exit",
+			"ip route 10.1.1.0 255.255.255.0 10.2.2.1", "ip nat pool OUT 10.2.2.100 10.2.2.110 netmask 255.255.255.0", "access-list 1 permit 192.168.1.0 0.0.0.255", "ip nat inside source list 1 pool OUT");
+		Topology.switchConsole("Router: Lab_C");
+		Lab.Type("telnet 10.1.1.1");
+		Lab.Type("norvetro");
+		Assert.Contains("10.2.2.100", Lab.Type("show users"));
+		Lab.Type("exit");
+
+		// The same router the other way round: inside on the serial port, outside on FastEthernet.
+		Lab.Configure("Router: Lab_B", "interface serial 0/0", "ip nat inside", "interface fastEthernet 0/0", "ip nat outside", "exit",
+			"ip nat pool IN 192.168.1.100 192.168.1.110 netmask 255.255.255.0", "access-list 2 permit 10.1.1.0 0.0.0.255", "ip nat inside source list 2 pool IN");
+		Topology.switchConsole("Router: ISP");
+		Lab.Type("telnet 192.168.1.2");
+		Lab.Type("norvetro");
+		Assert.Contains("192.168.1.100", Lab.Type("show users"));
 	}
 
 	/// <summary>

@@ -2003,13 +2003,10 @@ public class Topology
                                             
                                             // prevDevice is the connection row used to reach this
                                             // router, and prevDevice[4] is this router's own port
-                                            // on that row. The port is looked up as a serial
-                                            // interface even when the row was an Ethernet link, so
-                                            // translation is only recognised when traffic enters
-                                            // on a serial port marked inside.
-                                            if(routerTemp.getS(prevDevice[4]).ipNat=="inside")
-                                                foreach(Serial s in routerTemp.Serial){
-                                                    // Any serial interface marked outside is enough. The
+                                            // on that row, looked up with the row's link type.
+                                            if(routerTemp.getInterface(prevDevice[4], prevDevice[0]).ipNat=="inside")
+                                                foreach(Interface s in routerTemp.getAllInterfaces()){
+                                                    // Any interface marked outside is enough. The
                                                     // loop does not check that the path actually leaves
                                                     // through that interface, and every match overwrites
                                                     // lastDevice and lastNat with the same values.
