@@ -50,6 +50,16 @@ public class ConfigurationTests
 		Assert.Equal(10, RouterConfig.runningConfig.getSubE("0/0.10").Vlan);
 		Assert.Equal("2.2.2.2", RouterConfig.runningConfig.getT(0).DestinationIp.ToString());
 		Assert.Equal("full", RouterConfig.runningConfig.getInterface("0/1", "FastEthernet").Duplex);
+		Type("int s0/0", "frame-relay route 100 interface serial 0/0 200", "frame-relay route 101 interface s0/1 201");
+		Assert.Equal("101", Assert.Single(RouterConfig.runningConfig.getS("0/0").FrRoute)[0]);
+
+		Lab.Load("ICND2", "Chapter 6", "Router: RouterA");
+		Lab.Configure("Router: RouterA", "int g0/0", "no ipv6 address", "ipv6 address autoconfig");
+		Assert.StartsWith("2001:db8:3c4d:13:", Assert.Single(RouterConfig.runningConfig.getInterface("0/0", "GigabitEthernet").Ipv6).ToString());
+		Lab.Load("CCENT", "Chapter 14", "Router: A");
+		Lab.Configure("Router: A", "int fa0/0", "ipv6 address 2001:db8:a::1/64");
+		Lab.Configure("Router: C", "int fa0/1", "ipv6 address autoconfig");
+		Assert.Empty(RouterConfig.runningConfig.getInterface("0/1", "FastEthernet").Ipv6);
 
 		Lab.Load("ICND2", "Chapter 1", "Switch: S2");
 		Type("conf t", "int fa0/3", "switchport mode access", "switchport access vlan 2", "switchport port-security", "spanning-tree portfast");

@@ -250,7 +250,7 @@ public abstract class Interface
         }
         if (Ihex.Length > length)
         {
-            Ihex.Substring(0, length);
+            Ihex = Ihex.Substring(0, length);
         }
         return Ihex;
     }
@@ -266,9 +266,9 @@ public abstract class Interface
         set
         {
             // An IOS interface whose trunk encapsulation is "negotiate" cannot be set to trunk:
-            // the message is printed and the old mode is kept. The check is skipped while the
-            // serializing flag is set.
-            if (!serializing && (SimulatorInfo.CurrentSimulator().isIOS) && value == "trunk" && TrunkEncap == "negotiate")
+            // the message is printed and the old mode is kept. The check is skipped while a saved
+            // config is loaded.
+            if (!deserializing && (SimulatorInfo.CurrentSimulator().isIOS) && value == "trunk" && TrunkEncap == "negotiate")
             {
                 Console.print("Command rejected: An interface whose trunk encapsulation is \"Auto\" can not be configured to \"trunk\" mode.\n");
                 return;
@@ -393,16 +393,16 @@ public abstract class Interface
             {
                 foreach (string[] connection in Topology.connections)
                 {
-                    Interface i = RouterConfig.runningConfig.getE(SimHelper.parsePort(connection[2]));
+                    Interface i = RouterConfig.runningConfig.getInterface(connection[2], connection[0]);
                     //1: FE -- 2: 0/1 --3:SW1  --4:FA --5:0/1
-                    if (connection[0] == Type && connection[1] == parentDeviceName && i.Ipv6.Count < 1 && !i.Shut)
+                    if (connection[0] == Type && connection[1] == parentDeviceName && i == this && i.Ipv6.Count < 1 && !i.Shut)
                     {
                         RouterConfig r = RouterConfig.Load("RunningConfig_" + connection[3].Replace(": ", "_") + ".cjc");
-                        Interface other = r.getE(SimHelper.parsePort(connection[4]));
+                        Interface other = r.getInterface(connection[4], connection[0]);
                         // Only a peer whose first IPv6 address is a /64 is used. Its 64-bit prefix
                         // is joined with the MAC-derived host part, the same one used for the
                         // link-local address.
-                        if (other.Ipv6.Count > 0 && !other.Shut && other.Ipv6Slash[0] == 64)//XXXX:XXXX:XXXX:XXXX
+                        if (other != null && other.Ipv6.Count > 0 && !other.Shut && other.Ipv6Slash[0] == 64)//XXXX:XXXX:XXXX:XXXX
                         {
                             string newIpString = (SimHelper.SubnetIDv6(other.Ipv6[0], other.Ipv6Slash[0]) + ":20D:BDFF:FE" + Mac.Substring(7) + "/" + other.Ipv6Slash[0]);
                             addIPv6(newIpString);
@@ -553,7 +553,7 @@ public abstract class Interface
             {
                 //1: FE -- 2: 0/1 --3:SW1  --4:FA --5:0/1
                 RouterConfig r = RouterConfig.Load("RunningConfig_" + Topology.cleanDeviceName(connection[1] == RouterConfig.runningConfig._DeviceName ? connection[3] : connection[1]).Replace(": ", "_") + ".cjc");
-                Interface other = r.getInterface(connection[1] == RouterConfig.runningConfig._DeviceName ? connection[4] : connection[2], connection[0]);
+                Interface other = r == null ? null : r.getInterface(connection[1] == RouterConfig.runningConfig._DeviceName ? connection[4] : connection[2], connection[0]);
                 if (r != null && other != null && !other.Shut)
                 {
                     return true;
@@ -570,7 +570,7 @@ public abstract class Interface
     }
     public void NoIP(string ipAddress, string subnetMask)
     {
-        if (!string.IsNullOrEmpty(ipAddress) && !string.IsNullOrEmpty(subnetMask) && ipAddress != null && Subnet != null && ipAddress == Ip.ToString() && subnetMask == Subnet.ToString())
+        if (!string.IsNullOrEmpty(ipAddress) && !string.IsNullOrEmpty(subnetMask) && Ip != null && Subnet != null && ipAddress == Ip.ToString() && subnetMask == Subnet.ToString())
         {
             this.Ip = null;
             this.Subnet = null;
@@ -718,9 +718,10 @@ public abstract class Interface
                 return false;
             }
         }
-        if (Type == InterfaceType && Console.InterfaceNum == Console.InterfaceIndexFromString(InterfaceNumber, InterfaceType))
+        if (Type.StartsWith(InterfaceType, StringComparison.OrdinalIgnoreCase) && slotPortString(false) == InterfaceNumber)
         {
             Console.print("Can not switch on same interface\n");
+            return false;
         }
         string[] tmpFrRouteEntryArray = new string[] { DlciInput, InterfaceType, InterfaceNumber, DlciOutput };
         FrRoute.Add(tmpFrRouteEntryArray);
@@ -1065,10 +1066,10 @@ public abstract class Interface
         foreach (IPAddress ip in Ipv6AddressList)
         {
             // Each solicited-node group is FF02::1:FF followed by the last three bytes of the
-            // address, as IPv6 defines it. Leading zeros of byte 14 are trimmed.
-            outString += "FF02::FF" + ip.GetAddressBytes()[13].ToString("X2") + ":" + ip.GetAddressBytes()[14].ToString("X").TrimStart(new char[] { '0' }) + ip.GetAddressBytes()[15].ToString("X") + "\n";
+            // address, as IPv6 defines it. The last two bytes form one group without leading zeros.
+            outString += "FF02::1:FF" + ip.GetAddressBytes()[13].ToString("X2") + ":" + (ip.GetAddressBytes()[14] * 256 + ip.GetAddressBytes()[15]).ToString("X") + "\n";
         }
-        outString += "FF02::FF" + ipv6LocalLink.GetAddressBytes()[13].ToString("X2") + ":" + ipv6LocalLink.GetAddressBytes()[14].ToString("X").TrimStart(new char[] { '0' }) + ipv6LocalLink.GetAddressBytes()[15].ToString("X") + "\nMTU is 1500 bytes\nICMP error messages limited to one every 100 milliseconds\nICMP redirects are enabled\nICMP unreachables are sent\nND DAD is enabled, number of DAD attempts: 1\nND reachable time is 30000 milliseconds\nND advertised reachable time is 0 milliseconds\nND advertised retransmit interval is 0 milliseconds\nND router advertisements are sent every 200 seconds\nND router advertisements live for 1800 seconds\nND advertised default router preference is Medium\nHosts use stateless autoconfig for addresses.\n";
+        outString += "FF02::1:FF" + ipv6LocalLink.GetAddressBytes()[13].ToString("X2") + ":" + (ipv6LocalLink.GetAddressBytes()[14] * 256 + ipv6LocalLink.GetAddressBytes()[15]).ToString("X") + "\nMTU is 1500 bytes\nICMP error messages limited to one every 100 milliseconds\nICMP redirects are enabled\nICMP unreachables are sent\nND DAD is enabled, number of DAD attempts: 1\nND reachable time is 30000 milliseconds\nND advertised reachable time is 0 milliseconds\nND advertised retransmit interval is 0 milliseconds\nND router advertisements are sent every 200 seconds\nND router advertisements live for 1800 seconds\nND advertised default router preference is Medium\nHosts use stateless autoconfig for addresses.\n";
         return outString;
     }
 
