@@ -73,6 +73,9 @@ public class ShowTests
 		Assert.Contains("#show spanning-tree\nVLAN0001\n", tree);
 		Assert.EndsWith("Gi1/2            Desg FWD 4         128.26   p2p\n", tree);
 		Assert.Contains("\nGi1/1            Desg FWD 4         128.25   p2p\n", Lab.Type("show spanning-tree vlan 2"));
+		Lab.Configure("Switch: S2", "spanning-tree vlan 1 priority 4096");
+		Lab.Configure("Switch: S3");
+		Assert.Contains("\nGi1/1       1\nGi1/2       none\n", Lab.Type("show interfaces trunk"));
 
 		Lab.Load("CCENT", "Chapter 7", "Router: C");
 		Lab.Type("configure terminal");
@@ -209,5 +212,21 @@ public class ShowTests
 		Lab.Configure("Switch: S1", "interface range fastEthernet 0/17 - 18", "channel-group 4 mode active", "exit", "spanning-tree vlan 1 priority 4096");
 		Assert.Contains("\n4      Po4(SU)         PAgP      Fa0/17(P)    Fa0/18(P)    \n", Lab.Type("show etherchannel summary"));
 		Assert.Equal("Switch#show running-config | include spanning\nspanning-tree vlan 1 priority 4096\n", Lab.Type("show running-config | include spanning"));
+
+		// S1 is the root, S2 the next best; S3 ties S2 on distance and loses on priority.
+		Lab.Configure("Switch: S2", "spanning-tree vlan 1 priority 8192");
+		Assert.Contains("DYNAMIC     Fa0/5\n", Lab.Type("show mac-address-table"));
+		Lab.Configure("Switch: S3", "interface fastEthernet 0/1", "switchport trunk encapsulation dot1q", "switchport mode trunk", "interface fastEthernet 0/5", "switchport trunk encapsulation dot1q", "switchport mode trunk");
+		string trunks = Lab.Type("show interfaces trunk");
+		Assert.Contains("not pruned\nFa0/1       1\n", trunks);
+		Assert.Contains("\nFa0/5       none\n", trunks);
+		string tree = TypeAll("show spanning-tree");
+		Assert.Contains("  Root ID    Priority    4097\n             Address     00D1:00DB:A18C\n             Cost        19\n             Port        1(FastEthernet0/1)\n", tree);
+		Assert.Contains("  Bridge ID  Priority    32769  (priority 32768 sys-id-ext 1)\n", tree);
+		Assert.Contains("\nFa0/5            Altn BLK 19 ", tree);
+		// With its links to S1 down, S3 reaches the root through S2.
+		Lab.Configure("Switch: S3", "interface fastEthernet 0/1", "shutdown", "interface fastEthernet 0/2", "shutdown");
+		Assert.Contains("\n             Cost        38\n             Port        5(FastEthernet0/5)\n", TypeAll("show spanning-tree"));
+		Assert.Contains("not pruned\nFa0/5       1\n", Lab.Type("show interfaces trunk"));
 	}
 }

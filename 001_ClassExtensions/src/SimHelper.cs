@@ -2393,9 +2393,9 @@ public class SimHelper {
                         continue;
                     }
                     if (localeRouterStep == remoteRouterStep) {
-                        // On an equal cost, the side with the lower priority, or the higher _Mac
+                        // On an equal cost, the side with the higher priority, or the higher _Mac
                         // on a tie, does not list the far MAC.
-                        if (runningConfigLocal.getVlan(vlan.Index).STPPriority < runningConfigRemote.getVlan(vlan.Index).STPPriority || (runningConfigLocal.getVlan(vlan.Index).STPPriority == runningConfigRemote.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigLocal._Mac, runningConfigRemote._Mac) > 0)) {
+                        if (runningConfigLocal.getVlan(vlan.Index).STPPriority > runningConfigRemote.getVlan(vlan.Index).STPPriority || (runningConfigLocal.getVlan(vlan.Index).STPPriority == runningConfigRemote.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigLocal._Mac, runningConfigRemote._Mac) > 0)) {
                             connectionCounter[3]++;
                             continue;
                         }
@@ -2423,7 +2423,7 @@ public class SimHelper {
                         continue;
                     }
                     if (localeRouterStep == remoteRouterStep) {
-                        if (runningConfigLocal.getVlan(vlan.Index).STPPriority < runningConfigRemote.getVlan(vlan.Index).STPPriority || (runningConfigLocal.getVlan(vlan.Index).STPPriority == runningConfigRemote.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigLocal._Mac, runningConfigRemote._Mac) > 0)) {
+                        if (runningConfigLocal.getVlan(vlan.Index).STPPriority > runningConfigRemote.getVlan(vlan.Index).STPPriority || (runningConfigLocal.getVlan(vlan.Index).STPPriority == runningConfigRemote.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigLocal._Mac, runningConfigRemote._Mac) > 0)) {
                             connectionCounter[3]++;
                             continue;
                         }
@@ -2452,7 +2452,7 @@ public class SimHelper {
                         continue;
                     }
                     if (remoteRouterStep == localeRouterStep) {
-                        if (runningConfigRemote.getVlan(vlan.Index).STPPriority < runningConfigLocal.getVlan(vlan.Index).STPPriority || (runningConfigRemote.getVlan(vlan.Index).STPPriority == runningConfigLocal.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigRemote._Mac, runningConfigLocal._Mac) > 0)) {
+                        if (runningConfigRemote.getVlan(vlan.Index).STPPriority > runningConfigLocal.getVlan(vlan.Index).STPPriority || (runningConfigRemote.getVlan(vlan.Index).STPPriority == runningConfigLocal.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigRemote._Mac, runningConfigLocal._Mac) > 0)) {
                             connectionCounter[3]++;
                             continue;
                         }
@@ -2481,7 +2481,7 @@ public class SimHelper {
                         continue;
                     }
                     if (remoteRouterStep == localeRouterStep) {
-                        if (runningConfigRemote.getVlan(vlan.Index).STPPriority < runningConfigLocal.getVlan(vlan.Index).STPPriority || (runningConfigRemote.getVlan(vlan.Index).STPPriority == runningConfigLocal.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigRemote._Mac, runningConfigLocal._Mac) > 0)) {
+                        if (runningConfigRemote.getVlan(vlan.Index).STPPriority > runningConfigLocal.getVlan(vlan.Index).STPPriority || (runningConfigRemote.getVlan(vlan.Index).STPPriority == runningConfigLocal.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigRemote._Mac, runningConfigLocal._Mac) > 0)) {
                             connectionCounter[3]++;
                             continue;
                         }
@@ -2835,10 +2835,10 @@ public class SimHelper {
             int saveE = int.Parse(returnPath[hostIndex[endDevice]]);
             int gfr = saveE;
             string endDevicePath = endDevice;
-            // Steps back through the predecessors until it reaches the start or -1. saveE then
-            // holds the hop next to the start. When the end is one hop away, or cannot be reached,
-            // the end device itself is returned as the next hop.
-            while (saveE != hostIndex[startDevice] && saveE != -1) {
+            // Steps back through the predecessors until the next one is the start or -1. saveE
+            // then holds the hop next to the start. When the end is one hop away, or cannot be
+            // reached, the end device itself is returned as the next hop.
+            while (gfr != hostIndex[startDevice] && gfr != -1) {
                 saveE = gfr;
                 gfr = int.Parse(returnPath[gfr]);
             }

@@ -533,6 +533,7 @@ public class Vlan : Interface
 					  (walkedDeviceConfig.getVlan(Index).STPPriority == bridgePriority &&
 					   string.Compare(walkedDeviceConfig._Mac, containerSwitch._Mac) < 0))
 					{
+						bridgePriority = walkedDeviceConfig.getVlan(Index).STPPriority;
 						highestPrioritySwitch = walkedDevice;
 						containerSwitch = walkedDeviceConfig;
 					}
@@ -596,13 +597,14 @@ public class Vlan : Interface
 
 			Interface ownInterface = RouterConfig.runningConfig.getInterface(conDev[conDev[1] == RouterConfig.runningConfig._DeviceName ? 2 : 4], conDev[0]);
 			// Determine if this connection is the root path
-			if(rootPortDescriptor == SimHelper.parsePort(conDev[conDev[1] == RouterConfig.runningConfig._DeviceName ? 2 : 4]).ToString() + "(" + conDev[0] + conDev[2] + ")")
+			if(rootPortDescriptor == (conDev[0] == Topology.ConnectionTypeGigEthernet ?
+			   (ownInterface.Port + RouterConfig.runningConfig.E.Count).ToString() + "(GigabitEthernet" : ownInterface.Port.ToString() + "(FastEthernet") + conDev[conDev[1] == RouterConfig.runningConfig._DeviceName ? 2 : 4] + ")")
 			{
 				returnList[0].Add(conDev[0] + conDev[conDev[1] == RouterConfig.runningConfig._DeviceName ? 2 : 4]);
 			}
 			// Determine if this connection is blocked
 			else if(costThisSwitch > costOtherSwitch || (costThisSwitch == costOtherSwitch && 
-			                                             (RouterConfig.runningConfig.getVlan(Index).STPPriority < otherSwitch.getVlan(Index).STPPriority ||
+			                                             (RouterConfig.runningConfig.getVlan(Index).STPPriority > otherSwitch.getVlan(Index).STPPriority ||
 			                                            (RouterConfig.runningConfig.getVlan(Index).STPPriority == otherSwitch.getVlan(Index).STPPriority &&
 			                                             string.Compare(RouterConfig.runningConfig._Mac, otherSwitch._Mac) > 0))))
 			{
@@ -838,6 +840,7 @@ public class Vlan : Interface
 				  (walkedDeviceConfig.getVlan(Index).STPPriority == bridgePriority &&
 				   string.Compare(walkedDeviceConfig._Mac, containerSwitch._Mac) < 0))
 				{
+					bridgePriority = walkedDeviceConfig.getVlan(Index).STPPriority;
 					highestPrioritySwitch = walkedDevice;
 					containerSwitch = walkedDeviceConfig;
 				}
@@ -888,7 +891,7 @@ public class Vlan : Interface
 			 "             Port        " + rootPortDescriptor+"\n")+
 			"             Hello Time  2 sec  Max Age 20 sec  Forward Delay 15 sec\n"+
 			"\n"+
-			"  Bridge ID  Priority    " + (bridgePriority + Index).ToString()+"  (priority "+bridgePriority.ToString()+" sys-id-ext "+Index.ToString()+")\n"+
+			"  Bridge ID  Priority    " + (stpPriority + Index).ToString()+"  (priority "+stpPriority.ToString()+" sys-id-ext "+Index.ToString()+")\n"+
 			"             Address     " + RouterConfig.runningConfig._Mac + "\n"+
 			"             Hello Time  2 sec  Max Age 20 sec  Forward Delay 15 sec\n"+
 			"             Aging Time  20\n"+
@@ -931,7 +934,7 @@ public class Vlan : Interface
 				stpCounters[3]++;
 			}
 			else if(costThisSwitch > costOtherSwitch || (costThisSwitch == costOtherSwitch && 
-			                                             (RouterConfig.runningConfig.getVlan(Index).STPPriority < otherSwitch.getVlan(Index).STPPriority ||
+			                                             (RouterConfig.runningConfig.getVlan(Index).STPPriority > otherSwitch.getVlan(Index).STPPriority ||
 			                                            (RouterConfig.runningConfig.getVlan(Index).STPPriority == otherSwitch.getVlan(Index).STPPriority &&
 			                                             string.Compare(RouterConfig.runningConfig._Mac, otherSwitch._Mac) > 0))))
 			{
