@@ -86,6 +86,11 @@ public class ShowTests
 		string port = Lab.Type("show interface ethernet 3/20");
 		Assert.Contains("Ethernet3/20 is up\nadmin state is up, Dedicated Interface\n", port);
 		Assert.Contains("\tDescription: link to Switch: NX7\n\tInternet Address is 172.16.20.2/24\n", port);
+
+		Lab.Configure("Switch: S12", "vlan 10", "exit", "interface ethernet 3/1", "switchport access vlan 10", "interface ethernet 3/31", "switchport mode trunk");
+		string vlans = Lab.Type("show vlan");
+		Assert.Contains("\n1    default                          active    Eth3/2,Eth3/3,", vlans);
+		Assert.Contains("Eth3/30,\n                                                Eth3/32,", vlans);
 	}
 
 	[Fact]

@@ -138,17 +138,17 @@ public class Vlan : Interface
 		string infoString = (Index).ToString().PadRight(4) + " " + Name.PadRight(32) + " " + "active".PadRight(9) + " ";
 		string extraLine = string.Empty;
 		
-		// NXOS will include ALL ports excluding trunk ports in the default vlan.  Interesting.
+		// NXOS will include ALL ports of vlan 1 excluding trunk ports in the default vlan.  Interesting.
 		if(SimulatorInfo.CurrentSimulator().isNXOS)
 		{
 			// '1' only gets switchports
 			if(Index == 1 && SimulatorInfo.CurrentSimulator().isNXOS)
 			{
-				// Get all switchports that are access mode
+				// Get all switchports of vlan 1 that are not trunks
 				foreach(Ethernet eth in RouterConfig.runningConfig.E)
 				{
 					// Switchport add it to the list
-					if(eth.Switchport)
+					if(eth.Switchport && eth.SwitchportMode != "trunk" && eth.Vlan == Index)
 					{
 						// Should never concatenate the empty space
 						if(extraLine.Length + 
