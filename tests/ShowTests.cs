@@ -189,6 +189,21 @@ public class ShowTests
 		Lab.Configure("Router: Lab_B", "router eigrp 10", "network 172.16.20.0 0.0.0.255", "network 172.16.30.0 0.0.0.255", "router rip", "network 172.16.0.0");
 		Assert.Contains("\n1   172.16.30.2     Se0/1          14 ", Lab.Type("show ip eigrp neighbors"));
 		Assert.Contains("Key-chain\n    Serial0/0             1     1 2\n    Serial0/1             1     1 2\n", Lab.Type("show ip protocols"));
+		Lab.Configure("Router: Lab_B", "interface fastEthernet 0/0", "no shutdown");
+		Assert.Contains("Key-chain\n    Serial0/0             1     1 2\n    Serial0/1             1     1 2\n", Lab.Type("show ip protocols"));
+		// The OSPF sources of the three lab routers, each with or without its process.
+		Lab.Configure("Router: Lab_B", "router ospf 101", "network 172.16.20.2 0.0.0.0 area 0", "network 172.16.30.1 0.0.0.0 area 0");
+		Lab.Configure("Router: Lab_A", "router ospf 100", "network 172.16.20.1 0.0.0.0 area 0");
+		Assert.Contains("Last Update\n    172.16.20.1                    110      00:00:03\n    172.16.30.1                    110      00:00:03\n  Distance", TypeAll("show ip protocols"));
+		Lab.Configure("Router: Lab_A", "no router ospf 100");
+		Lab.Configure("Router: Lab_C", "router ospf 102", "network 172.16.30.2 0.0.0.0 area 0");
+		Assert.Contains("Last Update\n    172.16.30.1                    110      00:00:03\n    172.16.40.1 ", TypeAll("show ip protocols"));
+		Lab.Configure("Router: Lab_B", "interface serial 0/1", "no ip address");
+		Assert.Contains("Last Update\n    172.16.30.1                    110      00:00:03\n  Distance", TypeAll("show ip protocols"));
+		Lab.Configure("Router: Lab_B", "interface serial 0/1", "ip address 172.16.30.1 255.255.255.0", "exit", "no router ospf 101");
+		Assert.Contains("Routing Protocol is \"rip\"", TypeAll("show ip protocols"));
+		Lab.Configure("Router: Lab_C");
+		Assert.Contains("Last Update\n    172.16.40.1                    110      00:00:03\n  Distance", TypeAll("show ip protocols"));
 
 		Lab.Load("NXOS", "default", "RB");
 		Assert.Contains("\t*via 172.16.20.2, Eth3/20, [0/0], 00:00:0", Lab.Type("show ip route"));

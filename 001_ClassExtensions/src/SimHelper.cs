@@ -911,7 +911,7 @@ public class SimHelper {
             if (rip.Networks.Count > 0) {
                 protocolInfo += "Routing Protocol is \"rip\"\n  Outgoing update filter list for all interfaces is not set\n  Incoming update filter list for all interfaces is not set\n  Sending updates every 30 seconds, next due in 0 seconds\n  Invalid after 180 seconds, hold down 180, flushed after 240\n  Redistributing: rip\n  Default version control: send version 1, receive any version\n    Interface             Send  Recv  Triggered RIP  Key-chain\n";
                 foreach (Ethernet eth in RouterConfig.runningConfig.E) {
-                    if (!eth.Shut && !string.IsNullOrEmpty(eth.Ip.ToString()) && !string.IsNullOrEmpty(eth.Subnet.ToString())) {
+                    if (!eth.Shut && eth.Ip != null && eth.Subnet != null) {
                         foreach (IPAddress network in rip.Networks) {
                             // An interface is listed under RIP when its classful network is one of
                             // the configured networks.
@@ -922,7 +922,7 @@ public class SimHelper {
                     }
                 }
                 foreach (Serial ser in RouterConfig.runningConfig.Serial) {
-                    if (!ser.Shut && !string.IsNullOrEmpty(ser.Ip.ToString()) && !string.IsNullOrEmpty(ser.Subnet.ToString())) {
+                    if (!ser.Shut && ser.Ip != null && ser.Subnet != null) {
                         foreach (IPAddress network in rip.Networks) {
                             if (SubnetIDclassful(ser.Ip).Equals(network)) {
                                 protocolInfo += "    Serial" + ser.slotPortString(false) + "             1     1 2\n";
@@ -973,9 +973,11 @@ public class SimHelper {
                     if (routerBOspf != null) {
                         neighborhoodID += "    " + routerBOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
                     }
-                    foreach (string[] network3 in routerCOspf.Networks) {
-                        if (network3[0] == "172.16.30.2" && network3[1] == "0.0.0.0" && network3[2] == "0") {
-                            neighborhoodID += "    " + routerCOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
+                    if (routerCOspf != null) {
+                        foreach (string[] network3 in routerCOspf.Networks) {
+                            if (network3[0] == "172.16.30.2" && network3[1] == "0.0.0.0" && network3[2] == "0") {
+                                neighborhoodID += "    " + routerCOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
+                            }
                         }
                     }
                 }
@@ -997,7 +999,7 @@ public class SimHelper {
             if (routerBOspf != null) {
                 neighborhoodID += "    " + routerBOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
             }
-            if (routerCOspf != null && (!routerLabB.getS("0/1").Shut && routerLabB.getS("0/1").Ip.ToString() != null && routerLabB.getS("0/0").Subnet.ToString() != null) && (!routerLabC.getS("0/0").Shut && routerLabC.getS("0/0").Ip.ToString() != null && routerLabC.getS("0/0").Subnet.ToString() != null) && (routerLabB.getS("0/1").Ip.ToString() == "172.16.30.1" && routerLabB.getS("0/1").Subnet.ToString() == "255.255.255.0") && (routerLabC.getS("0/0").Ip.ToString() == "172.16.30.2" && routerLabC.getS("0/0").Subnet.ToString() == "255.255.255.0")) {
+            if (routerBOspf != null && routerCOspf != null && (!routerLabB.getS("0/1").Shut && routerLabB.getS("0/1").Ip != null && routerLabB.getS("0/1").Subnet != null) && (!routerLabC.getS("0/0").Shut && routerLabC.getS("0/0").Ip != null && routerLabC.getS("0/0").Subnet != null) && (routerLabB.getS("0/1").Ip.ToString() == "172.16.30.1" && routerLabB.getS("0/1").Subnet.ToString() == "255.255.255.0") && (routerLabC.getS("0/0").Ip.ToString() == "172.16.30.2" && routerLabC.getS("0/0").Subnet.ToString() == "255.255.255.0")) {
                 foreach (string[] network in routerBOspf.Networks) {
                     if (network[0] == "172.16.30.1" && network[1] == "0.0.0.0" && network[2] == "0") {
                         foreach (string[] network2 in routerCOspf.Networks) {
@@ -1016,7 +1018,7 @@ public class SimHelper {
         if (Console.deviceCon == "Router: Lab_C") {
             protocol = "102";
             bool routerA = false, routerB = false;
-            if (routerCOspf != null && (!routerLabB.getS("0/1").Shut && routerLabB.getS("0/1").Ip != null && routerLabB.getS("0/0").Subnet != null) && (!routerLabC.getS("0/0").Shut && routerLabC.getS("0/0").Ip != null && routerLabC.getS("0/0").Subnet != null) && (routerLabB.getS("0/1").Ip.ToString() == "172.16.30.1" && routerLabB.getS("0/1").Subnet.ToString() == "255.255.255.0") && (routerLabC.getS("0/0").Ip.ToString() == "172.16.30.2" && routerLabC.getS("0/0").Subnet.ToString() == "255.255.255.0")) {
+            if (routerBOspf != null && routerCOspf != null && (!routerLabB.getS("0/1").Shut && routerLabB.getS("0/1").Ip != null && routerLabB.getS("0/1").Subnet != null) && (!routerLabC.getS("0/0").Shut && routerLabC.getS("0/0").Ip != null && routerLabC.getS("0/0").Subnet != null) && (routerLabB.getS("0/1").Ip.ToString() == "172.16.30.1" && routerLabB.getS("0/1").Subnet.ToString() == "255.255.255.0") && (routerLabC.getS("0/0").Ip.ToString() == "172.16.30.2" && routerLabC.getS("0/0").Subnet.ToString() == "255.255.255.0")) {
                 foreach (string[] network in routerCOspf.Networks) {
                     if (network[0] == "172.16.30.2" && network[1] == "0.0.0.0" && network[2] == "0") {
                         foreach (string[] network2 in routerBOspf.Networks) {
@@ -1031,9 +1033,11 @@ public class SimHelper {
                 }
                 if (routerA && routerB) {
                     neighborhoodID = "    " + routerBOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
-                    foreach (string[] network in routerAOspf.Networks) {
-                        if (network[0] == "172.16.20.1" && network[1] == "0.0.0.0" && network[2] == "0") {
-                            neighborhoodID = "    " + routerAOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n" + "    " + routerBOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
+                    if (routerAOspf != null) {
+                        foreach (string[] network in routerAOspf.Networks) {
+                            if (network[0] == "172.16.20.1" && network[1] == "0.0.0.0" && network[2] == "0") {
+                                neighborhoodID = "    " + routerAOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n" + "    " + routerBOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
+                            }
                         }
                     }
                 }
