@@ -256,5 +256,6 @@ public class CommandTableTests
 		Assert.Equal("RouterC#show running-config | include Building\nBuilding configuration...\n", Lab.Type("show running-config | include Building"));
 		Assert.Equal("RouterC#show running-config | section interface Serial0/0\ninterface Serial0/0\n ip address 172.16.40.2 255.255.255.0\n", Lab.Type("show running-config | section interface Serial0/0"));
 		Assert.EndsWith("\nC    172.16.40.0/24 is directly connected, Serial0/0\n", Lab.Type("show ip route | include C"));
+		Assert.Equal("RouterC#show running-config | include ignore-case HOSTNAME\nhostname RouterC\n", Lab.Type("show running-config | include ignore-case HOSTNAME"));
 	}
 }

@@ -1455,7 +1455,7 @@ public class SimHelper {
     /// </summary>
     public static string pipeFilterBeginOrEnd(int filterType, string buffer, string filter, bool ignoreCase = false) {
         bool first = true;
-        if (buffer.Contains(filter)) {
+        if (buffer.IndexOf(filter, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) >= 0) {
             if (filterType == filterTypeBegin) {
                 int index = 0;
                 index = buffer.IndexOf(filter, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
@@ -1468,9 +1468,9 @@ public class SimHelper {
                 int index = buffer.Length;
                 index = buffer.LastIndexOf(filter, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
                 // Moves forward to the newline after the last match. The text is cut there, so
-                // that newline itself is not included.
-                index += buffer.Substring(index).IndexOf("\n", StringComparison.OrdinalIgnoreCase);
-                buffer = buffer.Substring(0, index);
+                // that newline itself is not included; a last line with no newline is kept whole.
+                index = buffer.IndexOf("\n", index, StringComparison.OrdinalIgnoreCase);
+                buffer = index < 0 ? buffer : buffer.Substring(0, index);
                 return buffer;
             } else if (filterType == filterTypeExclude || filterType == filterTypeInclude || filterType == filterTypeSection) {
                 string newBuffer = buffer.EndsWith("\n") ? buffer : buffer + "\n",
