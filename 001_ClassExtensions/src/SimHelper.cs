@@ -85,12 +85,12 @@ public class SimHelper {
     public static string IntToBinary(int x) {
         char[] bin = new char[32];
         int i = 0;
-        while (x != 0) {
+        do {
             bin[i++] = ((x & 1) == 1) ? '1' : '0';
-            x >>= 1;
-        }
+            x = (int)((uint)x >> 1);
+        } while (x != 0);
         Array.Reverse(bin, 0, i);
-        return new string(bin);
+        return new string(bin, 0, i);
     }
     /// <summary>
     /// Accepts either "a.b.c.d/len" or just "len" and returns the mask for len. A leading "/" is
