@@ -73,6 +73,9 @@ public class ShowTests
 		Assert.Contains("#show spanning-tree\nVLAN0001\n", tree);
 		Assert.EndsWith("Gi1/2            Desg FWD 4         128.26   p2p\n", tree);
 		Assert.Contains("\nGi1/1            Desg FWD 4         128.25   p2p\n", Lab.Type("show spanning-tree vlan 2"));
+		Lab.Configure("Switch: S2", "spanning-tree vlan 1 priority 4096");
+		Lab.Configure("Switch: S3");
+		Assert.Contains("\nGi1/1       1\nGi1/2       none\n", Lab.Type("show interfaces trunk"));
 
 		Lab.Load("CCENT", "Chapter 7", "Router: C");
 		Lab.Type("configure terminal");
@@ -83,6 +86,11 @@ public class ShowTests
 		string port = Lab.Type("show interface ethernet 3/20");
 		Assert.Contains("Ethernet3/20 is up\nadmin state is up, Dedicated Interface\n", port);
 		Assert.Contains("\tDescription: link to Switch: NX7\n\tInternet Address is 172.16.20.2/24\n", port);
+
+		Lab.Configure("Switch: S12", "vlan 10", "exit", "interface ethernet 3/1", "switchport access vlan 10", "interface ethernet 3/31", "switchport mode trunk");
+		string vlans = Lab.Type("show vlan");
+		Assert.Contains("\n1    default                          active    Eth3/2,Eth3/3,", vlans);
+		Assert.Contains("Eth3/30,\n                                                Eth3/32,", vlans);
 	}
 
 	[Fact]
@@ -201,6 +209,21 @@ public class ShowTests
 		Lab.Configure("Router: Lab_B", "router eigrp 10", "network 172.16.20.0 0.0.0.255", "network 172.16.30.0 0.0.0.255", "router rip", "network 172.16.0.0");
 		Assert.Contains("\n1   172.16.30.2     Se0/1          14 ", Lab.Type("show ip eigrp neighbors"));
 		Assert.Contains("Key-chain\n    Serial0/0             1     1 2\n    Serial0/1             1     1 2\n", Lab.Type("show ip protocols"));
+		Lab.Configure("Router: Lab_B", "interface fastEthernet 0/0", "no shutdown");
+		Assert.Contains("Key-chain\n    Serial0/0             1     1 2\n    Serial0/1             1     1 2\n", Lab.Type("show ip protocols"));
+		// The OSPF sources of the three lab routers, each with or without its process.
+		Lab.Configure("Router: Lab_B", "router ospf 101", "network 172.16.20.2 0.0.0.0 area 0", "network 172.16.30.1 0.0.0.0 area 0");
+		Lab.Configure("Router: Lab_A", "router ospf 100", "network 172.16.20.1 0.0.0.0 area 0");
+		Assert.Contains("Last Update\n    172.16.20.1                    110      00:00:03\n    172.16.30.1                    110      00:00:03\n  Distance", TypeAll("show ip protocols"));
+		Lab.Configure("Router: Lab_A", "no router ospf 100");
+		Lab.Configure("Router: Lab_C", "router ospf 102", "network 172.16.30.2 0.0.0.0 area 0");
+		Assert.Contains("Last Update\n    172.16.30.1                    110      00:00:03\n    172.16.40.1 ", TypeAll("show ip protocols"));
+		Lab.Configure("Router: Lab_B", "interface serial 0/1", "no ip address");
+		Assert.Contains("Last Update\n    172.16.30.1                    110      00:00:03\n  Distance", TypeAll("show ip protocols"));
+		Lab.Configure("Router: Lab_B", "interface serial 0/1", "ip address 172.16.30.1 255.255.255.0", "exit", "no router ospf 101");
+		Assert.Contains("Routing Protocol is \"rip\"", TypeAll("show ip protocols"));
+		Lab.Configure("Router: Lab_C");
+		Assert.Contains("Last Update\n    172.16.40.1                    110      00:00:03\n  Distance", TypeAll("show ip protocols"));
 
 		Lab.Load("NXOS", "default", "RB");
 		Assert.Contains("\t*via 172.16.20.2, Eth3/20, [0/0], 00:00:0", Lab.Type("show ip route"));
@@ -229,5 +252,21 @@ public class ShowTests
 		Lab.Configure("Switch: S1", "interface range fastEthernet 0/17 - 18", "channel-group 4 mode active", "exit", "spanning-tree vlan 1 priority 4096");
 		Assert.Contains("\n4      Po4(SU)         PAgP      Fa0/17(P)    Fa0/18(P)    \n", Lab.Type("show etherchannel summary"));
 		Assert.Equal("Switch#show running-config | include spanning\nspanning-tree vlan 1 priority 4096\n", Lab.Type("show running-config | include spanning"));
+
+		// S1 is the root, S2 the next best; S3 ties S2 on distance and loses on priority.
+		Lab.Configure("Switch: S2", "spanning-tree vlan 1 priority 8192");
+		Assert.Contains("DYNAMIC     Fa0/5\n", Lab.Type("show mac-address-table"));
+		Lab.Configure("Switch: S3", "interface fastEthernet 0/1", "switchport trunk encapsulation dot1q", "switchport mode trunk", "interface fastEthernet 0/5", "switchport trunk encapsulation dot1q", "switchport mode trunk");
+		string trunks = Lab.Type("show interfaces trunk");
+		Assert.Contains("not pruned\nFa0/1       1\n", trunks);
+		Assert.Contains("\nFa0/5       none\n", trunks);
+		string tree = TypeAll("show spanning-tree");
+		Assert.Contains("  Root ID    Priority    4097\n             Address     00D1:00DB:A18C\n             Cost        19\n             Port        1(FastEthernet0/1)\n", tree);
+		Assert.Contains("  Bridge ID  Priority    32769  (priority 32768 sys-id-ext 1)\n", tree);
+		Assert.Contains("\nFa0/5            Altn BLK 19 ", tree);
+		// With its links to S1 down, S3 reaches the root through S2.
+		Lab.Configure("Switch: S3", "interface fastEthernet 0/1", "shutdown", "interface fastEthernet 0/2", "shutdown");
+		Assert.Contains("\n             Cost        38\n             Port        5(FastEthernet0/5)\n", TypeAll("show spanning-tree"));
+		Assert.Contains("not pruned\nFa0/5       1\n", Lab.Type("show interfaces trunk"));
 	}
 }

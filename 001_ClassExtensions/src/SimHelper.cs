@@ -85,12 +85,12 @@ public class SimHelper {
     public static string IntToBinary(int x) {
         char[] bin = new char[32];
         int i = 0;
-        while (x != 0) {
+        do {
             bin[i++] = ((x & 1) == 1) ? '1' : '0';
-            x >>= 1;
-        }
+            x = (int)((uint)x >> 1);
+        } while (x != 0);
         Array.Reverse(bin, 0, i);
-        return new string(bin);
+        return new string(bin, 0, i);
     }
     /// <summary>
     /// Accepts either "a.b.c.d/len" or just "len" and returns the mask for len. A leading "/" is
@@ -911,7 +911,7 @@ public class SimHelper {
             if (rip.Networks.Count > 0) {
                 protocolInfo += "Routing Protocol is \"rip\"\n  Outgoing update filter list for all interfaces is not set\n  Incoming update filter list for all interfaces is not set\n  Sending updates every 30 seconds, next due in 0 seconds\n  Invalid after 180 seconds, hold down 180, flushed after 240\n  Redistributing: rip\n  Default version control: send version 1, receive any version\n    Interface             Send  Recv  Triggered RIP  Key-chain\n";
                 foreach (Ethernet eth in RouterConfig.runningConfig.E) {
-                    if (!eth.Shut && !string.IsNullOrEmpty(eth.Ip.ToString()) && !string.IsNullOrEmpty(eth.Subnet.ToString())) {
+                    if (!eth.Shut && eth.Ip != null && eth.Subnet != null) {
                         foreach (IPAddress network in rip.Networks) {
                             // An interface is listed under RIP when its classful network is one of
                             // the configured networks.
@@ -922,7 +922,7 @@ public class SimHelper {
                     }
                 }
                 foreach (Serial ser in RouterConfig.runningConfig.Serial) {
-                    if (!ser.Shut && !string.IsNullOrEmpty(ser.Ip.ToString()) && !string.IsNullOrEmpty(ser.Subnet.ToString())) {
+                    if (!ser.Shut && ser.Ip != null && ser.Subnet != null) {
                         foreach (IPAddress network in rip.Networks) {
                             if (SubnetIDclassful(ser.Ip).Equals(network)) {
                                 protocolInfo += "    Serial" + ser.slotPortString(false) + "             1     1 2\n";
@@ -973,9 +973,11 @@ public class SimHelper {
                     if (routerBOspf != null) {
                         neighborhoodID += "    " + routerBOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
                     }
-                    foreach (string[] network3 in routerCOspf.Networks) {
-                        if (network3[0] == "172.16.30.2" && network3[1] == "0.0.0.0" && network3[2] == "0") {
-                            neighborhoodID += "    " + routerCOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
+                    if (routerCOspf != null) {
+                        foreach (string[] network3 in routerCOspf.Networks) {
+                            if (network3[0] == "172.16.30.2" && network3[1] == "0.0.0.0" && network3[2] == "0") {
+                                neighborhoodID += "    " + routerCOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
+                            }
                         }
                     }
                 }
@@ -997,7 +999,7 @@ public class SimHelper {
             if (routerBOspf != null) {
                 neighborhoodID += "    " + routerBOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
             }
-            if (routerCOspf != null && (!routerLabB.getS("0/1").Shut && routerLabB.getS("0/1").Ip.ToString() != null && routerLabB.getS("0/0").Subnet.ToString() != null) && (!routerLabC.getS("0/0").Shut && routerLabC.getS("0/0").Ip.ToString() != null && routerLabC.getS("0/0").Subnet.ToString() != null) && (routerLabB.getS("0/1").Ip.ToString() == "172.16.30.1" && routerLabB.getS("0/1").Subnet.ToString() == "255.255.255.0") && (routerLabC.getS("0/0").Ip.ToString() == "172.16.30.2" && routerLabC.getS("0/0").Subnet.ToString() == "255.255.255.0")) {
+            if (routerBOspf != null && routerCOspf != null && (!routerLabB.getS("0/1").Shut && routerLabB.getS("0/1").Ip != null && routerLabB.getS("0/1").Subnet != null) && (!routerLabC.getS("0/0").Shut && routerLabC.getS("0/0").Ip != null && routerLabC.getS("0/0").Subnet != null) && (routerLabB.getS("0/1").Ip.ToString() == "172.16.30.1" && routerLabB.getS("0/1").Subnet.ToString() == "255.255.255.0") && (routerLabC.getS("0/0").Ip.ToString() == "172.16.30.2" && routerLabC.getS("0/0").Subnet.ToString() == "255.255.255.0")) {
                 foreach (string[] network in routerBOspf.Networks) {
                     if (network[0] == "172.16.30.1" && network[1] == "0.0.0.0" && network[2] == "0") {
                         foreach (string[] network2 in routerCOspf.Networks) {
@@ -1016,7 +1018,7 @@ public class SimHelper {
         if (Console.deviceCon == "Router: Lab_C") {
             protocol = "102";
             bool routerA = false, routerB = false;
-            if (routerCOspf != null && (!routerLabB.getS("0/1").Shut && routerLabB.getS("0/1").Ip != null && routerLabB.getS("0/0").Subnet != null) && (!routerLabC.getS("0/0").Shut && routerLabC.getS("0/0").Ip != null && routerLabC.getS("0/0").Subnet != null) && (routerLabB.getS("0/1").Ip.ToString() == "172.16.30.1" && routerLabB.getS("0/1").Subnet.ToString() == "255.255.255.0") && (routerLabC.getS("0/0").Ip.ToString() == "172.16.30.2" && routerLabC.getS("0/0").Subnet.ToString() == "255.255.255.0")) {
+            if (routerBOspf != null && routerCOspf != null && (!routerLabB.getS("0/1").Shut && routerLabB.getS("0/1").Ip != null && routerLabB.getS("0/1").Subnet != null) && (!routerLabC.getS("0/0").Shut && routerLabC.getS("0/0").Ip != null && routerLabC.getS("0/0").Subnet != null) && (routerLabB.getS("0/1").Ip.ToString() == "172.16.30.1" && routerLabB.getS("0/1").Subnet.ToString() == "255.255.255.0") && (routerLabC.getS("0/0").Ip.ToString() == "172.16.30.2" && routerLabC.getS("0/0").Subnet.ToString() == "255.255.255.0")) {
                 foreach (string[] network in routerCOspf.Networks) {
                     if (network[0] == "172.16.30.2" && network[1] == "0.0.0.0" && network[2] == "0") {
                         foreach (string[] network2 in routerBOspf.Networks) {
@@ -1031,9 +1033,11 @@ public class SimHelper {
                 }
                 if (routerA && routerB) {
                     neighborhoodID = "    " + routerBOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
-                    foreach (string[] network in routerAOspf.Networks) {
-                        if (network[0] == "172.16.20.1" && network[1] == "0.0.0.0" && network[2] == "0") {
-                            neighborhoodID = "    " + routerAOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n" + "    " + routerBOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
+                    if (routerAOspf != null) {
+                        foreach (string[] network in routerAOspf.Networks) {
+                            if (network[0] == "172.16.20.1" && network[1] == "0.0.0.0" && network[2] == "0") {
+                                neighborhoodID = "    " + routerAOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n" + "    " + routerBOspf.NeighborhoodID.PadRight(21, ' ') + "          110      00:00:03\n";
+                            }
                         }
                     }
                 }
@@ -1451,7 +1455,7 @@ public class SimHelper {
     /// </summary>
     public static string pipeFilterBeginOrEnd(int filterType, string buffer, string filter, bool ignoreCase = false) {
         bool first = true;
-        if (buffer.Contains(filter)) {
+        if (buffer.IndexOf(filter, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) >= 0) {
             if (filterType == filterTypeBegin) {
                 int index = 0;
                 index = buffer.IndexOf(filter, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
@@ -1464,9 +1468,9 @@ public class SimHelper {
                 int index = buffer.Length;
                 index = buffer.LastIndexOf(filter, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
                 // Moves forward to the newline after the last match. The text is cut there, so
-                // that newline itself is not included.
-                index += buffer.Substring(index).IndexOf("\n", StringComparison.OrdinalIgnoreCase);
-                buffer = buffer.Substring(0, index);
+                // that newline itself is not included; a last line with no newline is kept whole.
+                index = buffer.IndexOf("\n", index, StringComparison.OrdinalIgnoreCase);
+                buffer = index < 0 ? buffer : buffer.Substring(0, index);
                 return buffer;
             } else if (filterType == filterTypeExclude || filterType == filterTypeInclude || filterType == filterTypeSection) {
                 string newBuffer = buffer.EndsWith("\n") ? buffer : buffer + "\n",
@@ -2393,9 +2397,9 @@ public class SimHelper {
                         continue;
                     }
                     if (localeRouterStep == remoteRouterStep) {
-                        // On an equal cost, the side with the lower priority, or the higher _Mac
+                        // On an equal cost, the side with the higher priority, or the higher _Mac
                         // on a tie, does not list the far MAC.
-                        if (runningConfigLocal.getVlan(vlan.Index).STPPriority < runningConfigRemote.getVlan(vlan.Index).STPPriority || (runningConfigLocal.getVlan(vlan.Index).STPPriority == runningConfigRemote.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigLocal._Mac, runningConfigRemote._Mac) > 0)) {
+                        if (runningConfigLocal.getVlan(vlan.Index).STPPriority > runningConfigRemote.getVlan(vlan.Index).STPPriority || (runningConfigLocal.getVlan(vlan.Index).STPPriority == runningConfigRemote.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigLocal._Mac, runningConfigRemote._Mac) > 0)) {
                             connectionCounter[3]++;
                             continue;
                         }
@@ -2423,7 +2427,7 @@ public class SimHelper {
                         continue;
                     }
                     if (localeRouterStep == remoteRouterStep) {
-                        if (runningConfigLocal.getVlan(vlan.Index).STPPriority < runningConfigRemote.getVlan(vlan.Index).STPPriority || (runningConfigLocal.getVlan(vlan.Index).STPPriority == runningConfigRemote.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigLocal._Mac, runningConfigRemote._Mac) > 0)) {
+                        if (runningConfigLocal.getVlan(vlan.Index).STPPriority > runningConfigRemote.getVlan(vlan.Index).STPPriority || (runningConfigLocal.getVlan(vlan.Index).STPPriority == runningConfigRemote.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigLocal._Mac, runningConfigRemote._Mac) > 0)) {
                             connectionCounter[3]++;
                             continue;
                         }
@@ -2452,7 +2456,7 @@ public class SimHelper {
                         continue;
                     }
                     if (remoteRouterStep == localeRouterStep) {
-                        if (runningConfigRemote.getVlan(vlan.Index).STPPriority < runningConfigLocal.getVlan(vlan.Index).STPPriority || (runningConfigRemote.getVlan(vlan.Index).STPPriority == runningConfigLocal.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigRemote._Mac, runningConfigLocal._Mac) > 0)) {
+                        if (runningConfigRemote.getVlan(vlan.Index).STPPriority > runningConfigLocal.getVlan(vlan.Index).STPPriority || (runningConfigRemote.getVlan(vlan.Index).STPPriority == runningConfigLocal.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigRemote._Mac, runningConfigLocal._Mac) > 0)) {
                             connectionCounter[3]++;
                             continue;
                         }
@@ -2481,7 +2485,7 @@ public class SimHelper {
                         continue;
                     }
                     if (remoteRouterStep == localeRouterStep) {
-                        if (runningConfigRemote.getVlan(vlan.Index).STPPriority < runningConfigLocal.getVlan(vlan.Index).STPPriority || (runningConfigRemote.getVlan(vlan.Index).STPPriority == runningConfigLocal.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigRemote._Mac, runningConfigLocal._Mac) > 0)) {
+                        if (runningConfigRemote.getVlan(vlan.Index).STPPriority > runningConfigLocal.getVlan(vlan.Index).STPPriority || (runningConfigRemote.getVlan(vlan.Index).STPPriority == runningConfigLocal.getVlan(vlan.Index).STPPriority && string.Compare(runningConfigRemote._Mac, runningConfigLocal._Mac) > 0)) {
                             connectionCounter[3]++;
                             continue;
                         }
@@ -2835,10 +2839,10 @@ public class SimHelper {
             int saveE = int.Parse(returnPath[hostIndex[endDevice]]);
             int gfr = saveE;
             string endDevicePath = endDevice;
-            // Steps back through the predecessors until it reaches the start or -1. saveE then
-            // holds the hop next to the start. When the end is one hop away, or cannot be reached,
-            // the end device itself is returned as the next hop.
-            while (saveE != hostIndex[startDevice] && saveE != -1) {
+            // Steps back through the predecessors until the next one is the start or -1. saveE
+            // then holds the hop next to the start. When the end is one hop away, or cannot be
+            // reached, the end device itself is returned as the next hop.
+            while (gfr != hostIndex[startDevice] && gfr != -1) {
                 saveE = gfr;
                 gfr = int.Parse(returnPath[gfr]);
             }
