@@ -198,6 +198,16 @@ public class DeviceOperationTests
 		Lab.Configure("Router: Lab_A", "access-list 102 permit ip 172.16.10.0 0.0.0.255 172.16.40.0 0.0.0.255", "interface serial 0/0", "ip access-group 102 out");
 		Topology.switchConsole("PC: 1");
 		Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
+
+		// "host" on one side, on the other, and on both.
+		int list = 103;
+		foreach (string entry in new[] { "host 172.16.10.2 any", "any host 172.16.40.2", "host 172.16.10.2 host 172.16.40.2" })
+		{
+			list++;
+			Lab.Configure("Router: Lab_A", "access-list " + list + " permit ip " + entry, "interface serial 0/0", "ip access-group " + list + " out");
+			Topology.switchConsole("PC: 1");
+			Assert.Contains("!!!!!", Lab.Type("ping 172.16.40.2"));
+		}
 	}
 
 	[Fact]

@@ -1146,6 +1146,9 @@ public class RouteSimulator
                         // protocol through.
                         if (!string.IsNullOrEmpty(routeType) && string.Compare(routeType, aclProto, StringComparison.OrdinalIgnoreCase) == 0 || string.Compare("ip", aclProto, StringComparison.OrdinalIgnoreCase)==0 || string.Compare(aclRelatedProtocol, aclProto, StringComparison.OrdinalIgnoreCase) == 0  )
                         {
+                            // "host" and an address stand for that one address.
+                            bool sourceIsHost = string.Compare(aclSourceIP, "host", StringComparison.OrdinalIgnoreCase) == 0;
+                            bool destinationIsHost = string.Compare(aclDestinationIP, "host", StringComparison.OrdinalIgnoreCase) == 0;
                             if (string.Compare(aclSourceIP, "any", StringComparison.OrdinalIgnoreCase) == 0 && string.Compare(aclSourceIPWC, "any", StringComparison.OrdinalIgnoreCase) == 0)
                             {
                                 return isPermit;
@@ -1153,10 +1156,12 @@ public class RouteSimulator
                             {
                                 // With "any" as source, the columns shift left: column 3 then
                                 // holds the destination address and column 4 its wildcard, so the
-                                // destination, not the source, is tested against them.
+                                // destination, not the source, is tested against them; after
+                                // "host" in column 3, column 4 holds the one address.
                                 ipAddressWithWildCard = destIP;
                                 IPAddress wcIP = null;
-                                if (IPAddress.TryParse(aclSourceIPWC , out wcIP) && !string.IsNullOrEmpty(aclDestinationIP) && Interface.isIPAddressWithinSubnet(ipAddressWithWildCard, wcIP, SimHelper.WildcardToSlash(aclDestinationIP)))
+                                bool shiftedDestinationIsHost = string.Compare(aclSourceIPWC, "host", StringComparison.OrdinalIgnoreCase) == 0;
+                                if (IPAddress.TryParse(shiftedDestinationIsHost ? aclDestinationIP : aclSourceIPWC , out wcIP) && !string.IsNullOrEmpty(aclDestinationIP) && Interface.isIPAddressWithinSubnet(ipAddressWithWildCard, wcIP, shiftedDestinationIsHost ? 32 : SimHelper.WildcardToSlash(aclDestinationIP)))
                                 {
                                     return isPermit;
                                 }
@@ -1164,27 +1169,28 @@ public class RouteSimulator
                             {
                                 ipAddressWithWildCard = sourceIP;
                                 IPAddress wcIP = null;
-                                if (IPAddress.TryParse(aclSourceIP , out wcIP) && !string.IsNullOrEmpty(aclSourceIPWC) && Interface.isIPAddressWithinSubnet(ipAddressWithWildCard, wcIP, SimHelper.WildcardToSlash(aclSourceIPWC)))
+                                if (IPAddress.TryParse(sourceIsHost ? aclSourceIPWC : aclSourceIP , out wcIP) && !string.IsNullOrEmpty(aclSourceIPWC) && Interface.isIPAddressWithinSubnet(ipAddressWithWildCard, wcIP, sourceIsHost ? 32 : SimHelper.WildcardToSlash(aclSourceIPWC)))
                                 {
                                     return isPermit;
                                 }
-                            }else
+                            }else if(!sourceIsHost || !destinationIsHost)
                             {
-                                // Source and destination each with their own wildcard.
+                                // Source and destination each with their own wildcard, or one of
+                                // them "host" and its address.
                                 IPAddress wcIP = null;
                                 IPAddress destinationWcIP = null;
-                                if (IPAddress.TryParse(aclSourceIP, out wcIP) && IPAddress.TryParse(aclDestinationIP, out destinationWcIP) && !string.IsNullOrEmpty(aclDestinationIPWC)
-                                    && Interface.isIPAddressWithinSubnet(sourceIP, wcIP, SimHelper.WildcardToSlash(aclSourceIPWC)) && Interface.isIPAddressWithinSubnet(destIP, destinationWcIP, SimHelper.WildcardToSlash(aclDestinationIPWC)))
+                                if (IPAddress.TryParse(sourceIsHost ? aclSourceIPWC : aclSourceIP, out wcIP) && IPAddress.TryParse(destinationIsHost ? aclDestinationIPWC : aclDestinationIP, out destinationWcIP) && !string.IsNullOrEmpty(aclDestinationIPWC)
+                                    && Interface.isIPAddressWithinSubnet(sourceIP, wcIP, sourceIsHost ? 32 : SimHelper.WildcardToSlash(aclSourceIPWC)) && Interface.isIPAddressWithinSubnet(destIP, destinationWcIP, destinationIsHost ? 32 : SimHelper.WildcardToSlash(aclDestinationIPWC)))
                                 {
                                     return isPermit;
                                 }
                             }
                             
-                            // A deny whose source and destination are both "host" compares exact
+                            // An entry whose source and destination are both "host" compares exact
                             // addresses taken from columns 4 and 6, then decides by the keyword in
-                            // column 7; when the keyword settles nothing, the deny still applies
+                            // column 7; when the keyword settles nothing, the entry still applies
                             // through the fall-through return.
-                            if (isPermit ==false && (string.Compare(aclSourceIP, "host", StringComparison.OrdinalIgnoreCase) == 0 && string.Compare(aclDestinationIP, "host", StringComparison.OrdinalIgnoreCase) == 0))
+                            if (string.Compare(aclSourceIP, "host", StringComparison.OrdinalIgnoreCase) == 0 && string.Compare(aclDestinationIP, "host", StringComparison.OrdinalIgnoreCase) == 0)
                             {
                                 IPAddress aclSoureIpIp = null;
                                 IPAddress aclDestinationIPIP = null;

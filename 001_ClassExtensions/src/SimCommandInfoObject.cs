@@ -141,15 +141,15 @@ public class SimCommandInfoObject
 		
 
 		// The dictionary is built once from "key:value|key:value". Changing extra afterwards does
-		// not rebuild it. Entries that do not split into exactly one key and one value are
-		// skipped, and for a duplicate key the first value wins.
+		// not rebuild it. An entry splits at its first colon, so a value may hold colons; one with
+		// no colon is skipped, and for a duplicate key the first value wins.
 		if (_extraDictionary == null) {
 			_extraDictionary = new Dictionary<string, string>();
 			
 			string[] bothS = extra.Split('|');
 			foreach(string _s in bothS)
 			{
-				string[] both2 = _s.Split(':');
+				string[] both2 = _s.Split(new char[] { ':' }, 2);
 				if (both2.Length == 2 && !_extraDictionary.ContainsKey(both2[0])) {
 					_extraDictionary.Add(both2[0],both2[1]);
 				}		
@@ -211,11 +211,7 @@ public class SimCommandInfoObject
 		return commandSupportsDevice("switch");
 	}
 
-	/// <summary>
-	/// This declaration hides object.ToString instead of overriding it, so it runs only when called
-	/// through this type.
-	/// </summary>
-	public string ToString()
+	public override string ToString()
 	{
 		return "<CommandInfoObject - ("+command_trail+"): description: "+this.description+", function: "+function_name+", parameters: "+function_parameters+">";
 	}
