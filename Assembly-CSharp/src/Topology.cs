@@ -70,8 +70,7 @@ public class Topology
     /// <param name="prepend">Prepend.</param>
     /// <param name="device">Device.</param>
     public static string deviceNameWithPrependedString(string prepend, string device){
-        string x = cleanDeviceName(device);
-        return prepend + x.Replace(": ", "_") + ".cjc";
+        return prepend + cleanDeviceName(device).Replace(": ", "_") + ".cjc";
     }
 
     /// <summary>
@@ -117,15 +116,15 @@ public class Topology
     /// Checks a list of common strings for a matching list of common strings, note: it ignores swapping the order of input while checking.
     /// </summary>
     /// <returns><c>true</c>, if strings was listed, <c>false</c> otherwise.</returns>
-    /// <param name="l1">L1.</param>
-    /// <param name="il">Il.</param>
-    private static bool listOfStringsContains(List<StringArray> l1,string[] il){
+    /// <param name="rows">Rows.</param>
+    /// <param name="row">Row.</param>
+    private static bool listOfStringsContains(List<StringArray> rows,string[] row){
         //scan to see if any exist which match already by description
-        foreach(string[] l in l1){
+        foreach(string[] l in rows){
             //match it
-            if(l[0]==il[0])
-                if((l[1]==il[1] && l[2]==il[2] && l[3]==il[3] && l[4]==il[4]) || //dont dupe this connection
-                   (l[1]==il[3] && l[2]==il[4] && l[3]==il[1] && l[4]==il[2])){ //dont dupe this connection, but in reverse
+            if(l[0]==row[0])
+                if((l[1]==row[1] && l[2]==row[2] && l[3]==row[3] && l[4]==row[4]) || //dont dupe this connection
+                   (l[1]==row[3] && l[2]==row[4] && l[3]==row[1] && l[4]==row[2])){ //dont dupe this connection, but in reverse
                     return true;//found one!
                 }
         }
@@ -167,10 +166,10 @@ public class Topology
                     {   
                         if(ignoreSwappedDuplicates){
                             //Build what it would look like if the connection were in the reverse order
-                            string[] i = new string[]{ l[0], l[3] , l[4] ,l[1],l[2] };
+                            string[] reversed = new string[]{ l[0], l[3] , l[4] ,l[1],l[2] };
                             
                             //END-> verify we don't have a duplicate, but with swapped input ports
-                            if(!listOfStringsContains(list,i))
+                            if(!listOfStringsContains(list,reversed))
                                 list.Add(l);//now add it (without having to worry about swapped input options)
                         }else{
                             //just add it, don't worry about swapped inputs
@@ -1918,9 +1917,9 @@ public class Topology
         bool foundNextDevice = false;
         bool atEnd = false;
         
-        // prevDevice holds the row just followed. Its last field is this router's own port, used
+        // prevConnection holds the row just followed. Its last field is this router's own port, used
         // for the inside check.
-        string[] prevDevice = null;
+        string[] prevConnection = null;
         
         // natExists is reused: from here on it means that a translating router was found on the
         // path.
@@ -1947,7 +1946,7 @@ public class Topology
                     // device is already in visited.
                     visited.Add(l[3]);
                     sourceTemp = l[3];
-                    prevDevice = l;
+                    prevConnection = l;
                     
                     string filename = deviceNameWithPrependedString("RunningConfig_", sourceTemp);
                     
@@ -2001,10 +2000,10 @@ public class Topology
                                     if(l[0]=="permit"){
                                         if((SimHelper.SubnetID(IPAddress.Parse(sourceIP), SimHelper.AddressFromSlash(SimHelper.WildToSlash(l[2]).ToString()))).ToString()==l[1]){
                                             
-                                            // prevDevice is the connection row used to reach this
-                                            // router, and prevDevice[4] is this router's own port
+                                            // prevConnection is the connection row used to reach this
+                                            // router, and prevConnection[4] is this router's own port
                                             // on that row, looked up with the row's link type.
-                                            if(routerTemp.getInterface(prevDevice[4], prevDevice[0]).ipNat=="inside")
+                                            if(routerTemp.getInterface(prevConnection[4], prevConnection[0]).ipNat=="inside")
                                                 foreach(Interface s in routerTemp.getAllInterfaces()){
                                                     // Any interface marked outside is enough. The
                                                     // loop does not check that the path actually leaves
@@ -2166,46 +2165,46 @@ public class Topology
         
         // A blank Session is the fallback, so Remove does nothing when no session is flagged
         // Default.
-        Session x = new Session();
+        Session session = new Session();
         foreach (Session y in ConsoleCurrent.runningConsole._sessions) {
             // The default session is the one currently shown. Only it is closed.
             if (y.Default) {
-                x = y;
+                session = y;
             }
         }
         
-        ConsoleCurrent.runningConsole._sessions.Remove(x);
+        ConsoleCurrent.runningConsole._sessions.Remove(session);
         
-        // If no connected user matches the line number, z stays a blank User. Its Lin is then read
+        // If no connected user matches the line number, user stays a blank User. Its Lin is then read
         // two lines down, so a missing user cannot be handled here without extra checks.
-        User z = new User();
+        User user = new User();
         foreach (User a in RouterConfig.telnetRunningConfig.ConnectedUsers) {
             // The user is matched by the line number stored as text in telnetInto[1] when the
             // session opened.
             if (a.Lin.Number.ToString() == Console.telnetInto [1]) {
-                z = a;
+                user = a;
             }
         }
         
         // The translation is released only for users that NatOn recorded with both a NAT device
         // and a pool name.
-        if(!String.IsNullOrEmpty(z.NatDevice) && !String.IsNullOrEmpty(z.NatPool)){
-            string f = deviceNameWithPrependedString("RunningConfig_",z.NatDevice);
+        if(!String.IsNullOrEmpty(user.NatDevice) && !String.IsNullOrEmpty(user.NatPool)){
+            string f = deviceNameWithPrependedString("RunningConfig_",user.NatDevice);
             RouterConfig temp = RouterConfig.Load(f,false);
             // The translation is released using the translated address stored as the user's
             // location.
-            temp.getNat(z.NatPool).deactivateTranslation(z.Location);
-            string fn = deviceNameWithPrependedString("RunningConfig_",z.NatDevice);
+            temp.getNat(user.NatPool).deactivateTranslation(user.Location);
+            string fn = deviceNameWithPrependedString("RunningConfig_",user.NatDevice);
             temp.Save(fn);
         }
         
         // The line is freed on the loaded remote config, which is then saved under the device
         // named in telnetInto.
-        RouterConfig.telnetRunningConfig.getLine(z.Lin.Number, "vty").inUse = false;
-        RouterConfig.telnetRunningConfig.ConnectedUsers.Remove (z);
+        RouterConfig.telnetRunningConfig.getLine(user.Lin.Number, "vty").inUse = false;
+        RouterConfig.telnetRunningConfig.ConnectedUsers.Remove (user);
         
         // The closing message uses the host as the user typed it.
-        Console.print("\n\n[Connection to " + x.Host + " closed by foreign host]\n");
+        Console.print("\n\n[Connection to " + session.Host + " closed by foreign host]\n");
         // The console returns to the caller's mode that was saved at connect time.
         Console.Mode = Console.telnetInto [3];
         string f1 = Topology.deviceNameWithPrependedString("RunningConfig_",Console.telnetInto[0]);
@@ -2273,16 +2272,16 @@ public class Topology
     /// </summary>
     public static void TelnetRestore(int index) {
         
-        Session x=null;
+        Session session=null;
         
         foreach (Session y in ConsoleCurrent.runningConsole._sessions) {
             if (y.Index == index) {
-                x = y;
+                session = y;
             }
         }
         
         // An unknown index is reported and leaves the current session untouched.
-        if (x == null) {
+        if (session == null) {
             // The message matches the device's own text for a bad resume number.
             Console.print("% " + index + " is not an open connection\n");
             return;
@@ -2300,11 +2299,11 @@ public class Topology
         Console.Command = string.Empty;
         // The caller's current mode is stored at index 3 so that close or switchback can return to
         // it.
-        Console.telnetInto = new string[4] { x.Device, "" + x.Line, x.Mode, Console.Mode };
-        Console.line = x.LineType+x.Line;
+        Console.telnetInto = new string[4] { session.Device, "" + session.Line, session.Mode, Console.Mode };
+        Console.line = session.LineType+session.Line;
         // The resume banner shows the session number and host, as a device would.
-        Console.print("[Resuming connection " + x.Index + " to " + x.Host + " ... ]\n");
-        Console.Mode = x.Mode;
+        Console.print("[Resuming connection " + session.Index + " to " + session.Host + " ... ]\n");
+        Console.Mode = session.Mode;
 
         // Resuming a session that stopped at the login prompt must set Pass again so the password
         // input is handled.
@@ -2314,7 +2313,7 @@ public class Topology
         
         ConsoleCurrent.runningConsole.saveCon ();
         
-        string filename = deviceNameWithPrependedString("RunningConfig_",x.Device);
+        string filename = deviceNameWithPrependedString("RunningConfig_",session.Device);
         
         // The remote config is reloaded from disk, because switchback cleared the in-memory copy.
         RouterConfig.telnetRunningConfig=RouterConfig.Load(filename,false);
