@@ -129,7 +129,7 @@ public class SQLManager : MonoBehaviour
             if (command != string.Empty)
             {
                 SimCommandObjectDerived simObjB = simObj;
-                string nxtCmdTrl = simObj == null ? "-1" : simObj.currentCommandTrail;
+                string nxtCmdTrl = simObj == null ? SQL.COMMAND_START_ID : simObj.currentCommandTrail;
 
                 //See if this is a valid command given the previous command objects.
                 simObj = processSingleCommand(mode, command, simObjB, false);
@@ -263,7 +263,7 @@ public class SQLManager : MonoBehaviour
     /// <returns>The single matched results, null if no results. Handles count appropiatly).</returns>
     private SimCommandObjectDerived processSingleCommand(string mode, string command, SimCommandObjectDerived parent, bool couldBeExpression = true, bool exactCommand = false)
     {
-        string nxtCmdTrl = parent == null ? "-1" : parent.currentCommandTrail;
+        string nxtCmdTrl = parent == null ? SQL.COMMAND_START_ID : parent.currentCommandTrail;
         return processSingleCommand(mode, command, nxtCmdTrl, couldBeExpression, exactCommand, false, parent != null && parent.currentCommandInfo() != null ? parent.currentCommandInfo().extra : string.Empty);
     }
     private SimCommandObjectDerived processSingleCommand(string mode, string command, string currentCMDTrail = "", bool couldBeExpression = true, bool exactCommand = false, bool findAny = false, string parentComandInfoExtra = "")
@@ -541,7 +541,7 @@ public class SQLManager : MonoBehaviour
             {
                 // Each word is linked under the trail of the previous word, so the whole path is
                 // learned in order.
-                simObj = addSingleCommandPiece(mode, command, simObj == null ? "-1" : simObj.currentCommandTrail);
+                simObj = addSingleCommandPiece(mode, command, simObj == null ? SQL.COMMAND_START_ID : simObj.currentCommandTrail);
                 if (simObj == null || simObj.command == null)
                 {
                     return false;
