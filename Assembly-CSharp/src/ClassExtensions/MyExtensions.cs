@@ -56,7 +56,7 @@ namespace ClassExtensions {
 				return c;
 				}
 			// An empty dictionary gives an empty key with a null node.
-			return new KeyValuePair<string, JSONNode>(string.Empty,null as JSONNode);
+			return new KeyValuePair<string, JSONNode>(string.Empty,null);
 		}
 		/// <summary>
 		/// The index follows the dictionary's enumeration order. An index out of range gives an
@@ -69,7 +69,7 @@ namespace ClassExtensions {
 						return c;
 					j++;
 				}
-			return new KeyValuePair<string, JSONNode>(string.Empty,null as JSONNode);
+			return new KeyValuePair<string, JSONNode>(string.Empty,null);
 		}
 		public static Dictionary<string,JSONNode> Where(this Dictionary<string,JSONNode> jsdict, Predicate<KeyValuePair<string,JSONNode>> p){
 			Dictionary<string,JSONNode> newdict = new Dictionary<string, JSONNode>();
