@@ -462,14 +462,14 @@ public class Vlan : Interface
 					   		(aInt.SwitchportMode == "dynamic auto" && bInt.SwitchportMode == "dynamic auto"))))
 						{
 							// Associated with this vlan, add it to the list (Do not show inactive ports)
-							activeConlist.Add((ClassExtensions.StringArray)conDev);
+							activeConlist.Add(conDev);
 							// activeConlist keeps every qualifying switch-to-switch link, which
 							// the walk and path cost need. stpSwitches keeps only the links that
 							// touch this switch, because those become its port rows.
 							if(conDev[1] == RouterConfig.runningConfig._DeviceName ||
 						   		conDev[3] == RouterConfig.runningConfig._DeviceName)
 							{
-								stpSwitches.Add((ClassExtensions.StringArray)conDev);
+								stpSwitches.Add(conDev);
 							}
 						}
 					}
@@ -771,11 +771,11 @@ public class Vlan : Interface
 					     (aInt.SwitchportMode == "dynamic auto" && bInt.SwitchportMode == "dynamic auto"))))
 					{
 						// Associated with this vlan, add it to the list (Do not show inactive ports)
-						activeConlist.Add((ClassExtensions.StringArray)conDev);
+						activeConlist.Add(conDev);
 						if(conDev[1] == RouterConfig.runningConfig._DeviceName ||
 					   		conDev[3] == RouterConfig.runningConfig._DeviceName)
 						{
-							stpSwitches.Add((ClassExtensions.StringArray)conDev);
+							stpSwitches.Add(conDev);
 						}
 					}
 				}
