@@ -32,8 +32,7 @@ public class ProtobufHelper
         Debug.LogError("Unable to load 'SolridexSimSerializer' dynamically, reverting to old way.. :(");
       
         // Otherwise revert back to dynamic!
-        ProtobufHelper ph = new ProtobufHelper();
-        RuntimeTypeModel model = ph.dynamiclyConfiguredTypeModel();
+        RuntimeTypeModel model = new ProtobufHelper().dynamiclyConfiguredTypeModel();
         // The runtime-built model is compiled in place so later serialization does not pay that
         // cost each time.
         model.CompileInPlace();
@@ -94,8 +93,7 @@ public class ProtobufHelper
 
     private void addTypePropertiesToModel(RuntimeTypeModel typeModel, System.Type type)
     {
-        PropertyInfo[] infos = type.GetProperties();
-        foreach (PropertyInfo pInfo in infos)
+        foreach (PropertyInfo pInfo in type.GetProperties())
         {
             System.Type pType = pInfo.PropertyType;
             // Recurses only into complex types the model cannot already handle; the CanSerialize

@@ -86,10 +86,8 @@ public class Session
 
 	public int Idle()
 	{
-		TimeSpan span = RouterConfig.runningConfig.Now() - LastUsed;
-		double totalMinutes = span.TotalMinutes;
 		// The cast truncates toward zero, so 90 seconds idle reports 1.
-		return (int)totalMinutes;
+		return (int)(RouterConfig.runningConfig.Now() - LastUsed).TotalMinutes;
 	}
 
 	public string Info()
