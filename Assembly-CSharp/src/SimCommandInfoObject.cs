@@ -146,12 +146,12 @@ public class SimCommandInfoObject
 		if (_extraDictionary == null) {
 			_extraDictionary = new Dictionary<string, string>();
 			
-			string[] bothS = extra.Split('|');
-			foreach(string _s in bothS)
+			string[] pairStrings = extra.Split('|');
+			foreach(string pairString in pairStrings)
 			{
-				string[] both2 = _s.Split(new char[] { ':' }, 2);
-				if (both2.Length == 2 && !_extraDictionary.ContainsKey(both2[0])) {
-					_extraDictionary.Add(both2[0],both2[1]);
+				string[] kv = pairString.Split(new char[] { ':' }, 2);
+				if (kv.Length == 2 && !_extraDictionary.ContainsKey(kv[0])) {
+					_extraDictionary.Add(kv[0],kv[1]);
 				}		
 			}
 		}

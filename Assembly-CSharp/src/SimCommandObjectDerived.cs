@@ -102,9 +102,7 @@ public class SimCommandObjectDerived : SimCommandObject
     {
         get
         {
-            int quantity = Convert.ToInt32(getExtraData("quantity"));
-
-            return quantity;
+            return Convert.ToInt32(getExtraData("quantity"));
         }
         set
         {
@@ -117,7 +115,6 @@ public class SimCommandObjectDerived : SimCommandObject
         get
         {
             string n = getExtraData("alias");
-            string f = getExtraData("fullname");
 
             return n == null ? command : n;
         }
@@ -224,8 +221,7 @@ public class SimCommandObjectDerived : SimCommandObject
 
     public virtual bool isFeatureObject()
     {
-        bool isr = true;
-        return isFeature == isr;
+        return isFeature;
     }
 
     public virtual string getCommandDescription()
@@ -253,9 +249,7 @@ public class SimCommandObjectDerived : SimCommandObject
 
     public List<SimCommandObjectDerived> getNextCommands(bool includeExpressions = true)
     {
-        List<SimCommandObjectDerived> nextCommands =
-            SQLManager.sharedSQLManager().possibleCommandsForSimCommand(this, includeExpressions);
-        return nextCommands;
+        return SQLManager.sharedSQLManager().possibleCommandsForSimCommand(this, includeExpressions);
     }
 
     [SimpleSQL.Ignore]
@@ -423,7 +417,7 @@ public class SimCommandObjectDerived : SimCommandObject
         {
             try
             {
-                System.DateTime x = DateTime.Parse(_value);
+                DateTime.Parse(_value);
                 return true;
             }
             catch (Exception e)
