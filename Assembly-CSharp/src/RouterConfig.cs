@@ -443,12 +443,12 @@ public class RouterConfig
 			
 			if(!exists)                                                                     //only create subint if it doesnt already exist
 			{
-				Serial queue =new Serial( int.Parse(chassisPortSubStringSplit[0]),  int.Parse(chassisPortSubStringSplit[1]), false);     //make a new subint
-				queue.SubPort = int.Parse(chassisPortSubStringSplit[2]);
+				Serial newS =new Serial( int.Parse(chassisPortSubStringSplit[0]),  int.Parse(chassisPortSubStringSplit[1]), false);     //make a new subint
+				newS.SubPort = int.Parse(chassisPortSubStringSplit[2]);
 				// New subinterfaces are always frame-relay and start unshut.
-				queue.Encapsulation = "FRAME-RELAY";
-				queue.NoShutdown();
-				runningConfig._SubS.Add(queue);
+				newS.Encapsulation = "FRAME-RELAY";
+				newS.NoShutdown();
+				runningConfig._SubS.Add(newS);
 				Console.Mode = "serial-subint";
 				Console.IntNum = chassisPortSubString;
 			}
@@ -1112,11 +1112,11 @@ public class RouterConfig
                 return nextE;
         }
 
-        foreach (Serial nextE in Serial)
+        foreach (Serial nextS in Serial)
         {
-            if (!nextE.Shut && nextE.Ip != null && (nextE.Ip.ToString() == ip.ToString() ||
-                (isSubnet && Interface.isIPAddressWithinSubnet(ip, nextE.Ip, SimHelper.ConvertIPToSlashInt(nextE.Subnet)))))
-                return nextE;
+            if (!nextS.Shut && nextS.Ip != null && (nextS.Ip.ToString() == ip.ToString() ||
+                (isSubnet && Interface.isIPAddressWithinSubnet(ip, nextS.Ip, SimHelper.ConvertIPToSlashInt(nextS.Subnet)))))
+                return nextS;
         }
 
         return null;
@@ -1818,9 +1818,7 @@ public class RouterConfig
 			_Acls.Add(new AccessList(name));
 		}
 		// The list is re-sorted after every call, even when the ACL already existed.
-		aclCompare acls = new aclCompare();
-			
-		_Acls.Sort(acls);
+		_Acls.Sort(new aclCompare());
 			
 		_runningConfigMayHaveChanged = true;
 		return true;
@@ -1835,13 +1833,13 @@ public class RouterConfig
 	{
 		// The current console command decides whether a missing ACL is auto-created. Index 1 must
 		// exist, so a one-word command will throw here.
-		string[] input1 = Console.Command.Split(new char[] {' '});
+		string[] commandWords = Console.Command.Split(new char[] {' '});
 		int c=0;
 		AccessList acl = new AccessList();
 		
 		if(_Acls.Count == 0)
 		{
-			if(SimulatorInfo.CurrentSimulator().operatingSystem == "IOS" && "access-list".StartsWith(input1[0], StringComparison.OrdinalIgnoreCase) && int.TryParse(input1[1], out c))
+			if(SimulatorInfo.CurrentSimulator().operatingSystem == "IOS" && "access-list".StartsWith(commandWords[0], StringComparison.OrdinalIgnoreCase) && int.TryParse(commandWords[1], out c))
 			{
 				_Acls.Add(new AccessList(name));
 				_runningConfigMayHaveChanged = true;
@@ -1851,15 +1849,15 @@ public class RouterConfig
 				return acl;
 		}
 		
-		foreach(AccessList acl1 in _Acls)
+		foreach(AccessList existingAcl in _Acls)
 		{
-			if(acl1.Name == name)
+			if(existingAcl.Name == name)
 			{
-				return acl1;
+				return existingAcl;
 			}			
 		}
 		
-		if(SimulatorInfo.CurrentSimulator().operatingSystem == "IOS" && "access-list".StartsWith(input1[0], StringComparison.OrdinalIgnoreCase) && int.TryParse(input1[1], out c))
+		if(SimulatorInfo.CurrentSimulator().operatingSystem == "IOS" && "access-list".StartsWith(commandWords[0], StringComparison.OrdinalIgnoreCase) && int.TryParse(commandWords[1], out c))
 		{
 			_Acls.Add(new AccessList(name));
 			_runningConfigMayHaveChanged = true;
@@ -2492,9 +2490,7 @@ public class RouterConfig
 		
 		_Vlans.Add(new Vlan(index));
 		
-		vlanCompare v = new vlanCompare();
-		
-		_Vlans.Sort(v);
+		_Vlans.Sort(new vlanCompare());
 		
 		_runningConfigMayHaveChanged = true;
 	}
