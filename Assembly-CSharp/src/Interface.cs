@@ -393,9 +393,9 @@ public abstract class Interface
             {
                 foreach (string[] connection in Topology.connections)
                 {
-                    Interface i = RouterConfig.runningConfig.getInterface(connection[2], connection[0]);
+                    Interface localInt = RouterConfig.runningConfig.getInterface(connection[2], connection[0]);
                     //1: FE -- 2: 0/1 --3:SW1  --4:FA --5:0/1
-                    if (connection[0] == Type && connection[1] == parentDeviceName && i == this && i.Ipv6.Count < 1 && !i.Shut)
+                    if (connection[0] == Type && connection[1] == parentDeviceName && localInt == this && localInt.Ipv6.Count < 1 && !localInt.Shut)
                     {
                         RouterConfig r = RouterConfig.Load("RunningConfig_" + connection[3].Replace(": ", "_") + ".cjc");
                         Interface other = r.getInterface(connection[4], connection[0]);
@@ -723,8 +723,7 @@ public abstract class Interface
             Console.print("Can not switch on same interface\n");
             return false;
         }
-        string[] tmpFrRouteEntryArray = new string[] { DlciInput, InterfaceType, InterfaceNumber, DlciOutput };
-        FrRoute.Add(tmpFrRouteEntryArray);
+        FrRoute.Add(new string[] { DlciInput, InterfaceType, InterfaceNumber, DlciOutput });
         return true;
     }
 
