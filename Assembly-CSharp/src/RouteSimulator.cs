@@ -533,10 +533,8 @@ public class RouteSimulator
             return RouteSimulatorResponse.TimeOut;
 
         IEnumerable<Router> currentRoutingProtocols = MyExtensions.OfType(currentDevice._RoutingProtocols, typeof(T));
-        foreach (Router cur in currentRoutingProtocols)
+        foreach (Router currentRoutingProtocol in currentRoutingProtocols)
         {
-            Router currentRoutingProtocol = cur as Router;
-
             // Only devices after the first may deliver by network statement, so the source does
             // not treat its own advertised networks as reached.
             if (hoppingVariable > rpInitialHopping && currentRoutingProtocol.doesNetworksContainIP(destIP))
@@ -595,10 +593,8 @@ public class RouteSimulator
                         continue;
                     Interface nextHopInterface = getInterfaceFromDeviceWithString(conn[0], nextHopDevice, nextHopInterfaceString, destIP, srcInfo);
 
-                    foreach (Router tmp in nextHopRoutingProtocols)
+                    foreach (Router nextHopRoutingProtocol in nextHopRoutingProtocols)
                     {
-                        Router nextHopRoutingProtocol = tmp as Router;
-
                         if (!currentRoutingProtocol.isCompatiableWithProtocol(curInterface, nextHopRoutingProtocol, nextHopInterface))
                             continue;
 
@@ -757,8 +753,8 @@ public class RouteSimulator
             // The fallback address for the far-side lookup: the local interface if it has an
             // address, otherwise the interface the packet last left. The result feeds the
             // sub-interface branch below.
-            Interface nextHopInterfaceNew = curInterface != null && curInterface.hasIPAddress() ? curInterface : srcInfo != null ? srcInfo.lastInterface : null;
-            Interface nextHopInterfaceCool = nextHopInterfaceNew != null ? getInterfaceFromDeviceWithString(conn[0], nextHopDevice, nextHopInterfaceString, nextHopInterfaceNew.Ip, srcInfo) : null;
+            Interface sourceAddressInterface = curInterface != null && curInterface.hasIPAddress() ? curInterface : srcInfo != null ? srcInfo.lastInterface : null;
+            Interface nextHopInterfaceBySource = sourceAddressInterface != null ? getInterfaceFromDeviceWithString(conn[0], nextHopDevice, nextHopInterfaceString, sourceAddressInterface.Ip, srcInfo) : null;
 
             if (nextHopInterface == null)
                 continue;
@@ -774,9 +770,8 @@ public class RouteSimulator
                 }
             }
 
-            // This flag is true for PCs despite its name, so a VLAN is taken from the switch port
-            // only when a PC is forwarding.
-            bool isCurrentDeviceASwitch = currentDevice.getNetworkDeviceType().Equals(RouterConfig.NetworkDeviceType.PC);
+            // A VLAN is taken from the switch port only when a PC is forwarding.
+            bool isCurrentDeviceAPC = currentDevice.getNetworkDeviceType().Equals(RouterConfig.NetworkDeviceType.PC);
             bool isNextHopDeviceASwitch = nextHopDevice.getNetworkDeviceType().Equals(RouterConfig.NetworkDeviceType.Switch);
             if ((areInterfacesCompatible(currentDevice, nextHopDevice, curInterface, nextHopInterface, srcInfo, false) && doesInterfaceAccessListAllowIPAddress(currentDevice, nextHopDevice, curInterface, nextHopInterface, srcInfo, destIP, null) == true))
             {
@@ -790,7 +785,7 @@ public class RouteSimulator
                     {
                         tmpInfo = SourceInfo.updateSourceInfoORNew(nextHopInterface, currentDevice, tmpInfo, false);
                     }
-                    if (isCurrentDeviceASwitch)
+                    if (isCurrentDeviceAPC)
                         tmpInfo.updateVLANWihtInterface(nextHopInterface);
 
                     RouteSimulatorResponse tmpResponse = interalPing(destIP, nextHopDevice, nextHopDeviceName, topologyDevices, tmpInfo);
@@ -832,7 +827,7 @@ public class RouteSimulator
                         // The parentDeviceName test compares a value with itself and is always
                         // true; this branch runs whenever the destination-based far interface
                         // lookup differs from the source-based one, such as another sub-interface.
-                        if (nextHopInterfaceCool != null && nextHopInterfaceCool != nextHopInterface && nextHopInterface.parentDeviceName == nextHopInterface.parentDeviceName)
+                        if (nextHopInterfaceBySource != null && nextHopInterfaceBySource != nextHopInterface && nextHopInterface.parentDeviceName == nextHopInterface.parentDeviceName)
                         {
                             SourceInfo tmpInfo = SourceInfo.updateSourceInfoORNew(nextHopInterface, currentDevice, srcInfo, true);
                             RouteSimulatorResponse tmpResponse = interalPing(destIP, nextHopDevice, nextHopDeviceName, topologyDevices, tmpInfo);
@@ -995,12 +990,12 @@ public class RouteSimulator
         if (!isFromRoutingProtocol && i1.GetType() == typeof(Ethernet) && i2.GetType() == typeof(Ethernet))//Switch Special Case
         {
             Ethernet i1E = (Ethernet)i1;
-            Ethernet i2G = (Ethernet)i2;
-            if (i1E.SwitchportMode == "access" || i2G.SwitchportMode == "access" || (i1E.SwitchportMode == "dynamic auto" && i2G.SwitchportMode == "dynamic auto"))
+            Ethernet i2E = (Ethernet)i2;
+            if (i1E.SwitchportMode == "access" || i2E.SwitchportMode == "access" || (i1E.SwitchportMode == "dynamic auto" && i2E.SwitchportMode == "dynamic auto"))
             {
                 if (d1.getNetworkDeviceType() == RouterConfig.NetworkDeviceType.Switch && d2.getNetworkDeviceType() == RouterConfig.NetworkDeviceType.Switch)
                 {
-                    if (i1E.Vlan != i2G.Vlan)
+                    if (i1E.Vlan != i2E.Vlan)
                     {
                         return false;
                     }
@@ -1017,7 +1012,7 @@ public class RouteSimulator
                     }
                     else if(d2.getNetworkDeviceType() == RouterConfig.NetworkDeviceType.Switch)
                     {
-                        if (srcInfo._Vlan != i2G.Vlan)
+                        if (srcInfo._Vlan != i2E.Vlan)
                         {
                             return false;
                         }
@@ -1132,9 +1127,9 @@ public class RouteSimulator
 
                         //7th = fragments,eq,gt,lt,neq,precedence,tos,range
                         //comparison of usagge(proto,port-type,port)
-                        string aclPortTypeSortOf = aclLine.Length > 6 ? aclLine[6] : null;
+                        string aclPortOperator = aclLine.Length > 6 ? aclLine[6] : null;
                         //comparison values  0-65535
-                        string aclPortTypeSort = aclLine.Length > 7 ? aclLine[7] : null;
+                        string aclPortValue = aclLine.Length > 7 ? aclLine[7] : null;
                         //8th and maybe 9th = udp related
                         //08th = --portRange:1100-110    |eq-a b c
                         string aclPortRange = aclLine.Length > 8 ? aclLine[8] : null;
@@ -1196,12 +1191,12 @@ public class RouteSimulator
                                 IPAddress aclDestinationIPIP = null;
                                 if (IPAddress.TryParse(aclSourceIPWC, out aclSoureIpIp) && IPAddress.TryParse(aclDestinationIPWC, out aclDestinationIPIP) && sourceIP.Equals(aclSoureIpIp) && destIP.Equals(aclDestinationIPIP))
                                 {
-                                    switch (aclPortTypeSortOf)
+                                    switch (aclPortOperator)
                                     {
                                         case "ack":
                                             return isPermit;
                                         case "eq":
-                                            if (string.Compare(aclPortTypeSort, aclPacketType, StringComparison.OrdinalIgnoreCase) == 0)
+                                            if (string.Compare(aclPortValue, aclPacketType, StringComparison.OrdinalIgnoreCase) == 0)
                                                 return isPermit;
                                             break;
                                         case "established":
@@ -1220,7 +1215,7 @@ public class RouteSimulator
                                         case "lt":
                                             break;
                                         case "neq":
-                                            if (string.Compare(aclPortTypeSort, aclPacketType, StringComparison.OrdinalIgnoreCase) != 0)
+                                            if (string.Compare(aclPortValue, aclPacketType, StringComparison.OrdinalIgnoreCase) != 0)
                                                 return isPermit;
                                             break;
                                         case "precedence":
