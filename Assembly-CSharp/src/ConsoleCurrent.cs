@@ -58,8 +58,7 @@ public class ConsoleCurrent
             {
                 // For example "R1: 2" becomes "console_R1_2.cjc". The same naming is used by
                 // _DefaultCon and loadCon.
-                string _consoleFile = "console_" + Console.telnetInto[0].Replace(": ", "_") + ".cjc";
-                _telnetConsoleOrRunning = ConsoleCurrent.Load(_consoleFile);
+                _telnetConsoleOrRunning = ConsoleCurrent.Load("console_" + Console.telnetInto[0].Replace(": ", "_") + ".cjc");
             }
 
             // Falls back to the local console when nothing is loaded.
@@ -223,8 +222,7 @@ public class ConsoleCurrent
     {
         get
         {
-            string deviceName = Console.deviceCon;
-            return "console_" + deviceName.Replace(": ", "_") + ".cjc";
+            return "console_" + Console.deviceCon.Replace(": ", "_") + ".cjc";
         }
     }
 

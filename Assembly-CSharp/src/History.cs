@@ -233,7 +233,7 @@ public class History
         {
             modes.Add(mode);
             mode = Commands.getPreviousMode(mode);
-        } while (mode != "notfound");
+        } while (mode != Commands.ModeInvalid);
 
         if (index == 1)
         {
@@ -267,7 +267,7 @@ public class History
         {
             modes.Add(mode);
             mode = Commands.getPreviousMode(mode);
-        } while (mode != "notfound");
+        } while (mode != Commands.ModeInvalid);
 
         // Index is one past the last shown entry, so the entry after it sits at Count - index + 2.
         while (index > 2 && !modes.Contains(list[list.Count - index + 2][0]))

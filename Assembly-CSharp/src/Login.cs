@@ -27,8 +27,7 @@ public class Login
 			{
 				if(Console.Command == string.Empty)
 				{
-					string temp = Console.ConOut;
-					Console.ConOut = temp + Console.Prompt() + "\n" + RouterConfig.runningConfig._Motd + "\n";
+					Console.ConOut += Console.Prompt() + "\n" + RouterConfig.runningConfig._Motd + "\n";
 				}
 				else
 				{
