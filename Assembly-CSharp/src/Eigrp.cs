@@ -122,9 +122,9 @@ public class Eigrp : Router
         if (destIP == null)
             return false;
 
-        foreach (IPAddress ip2 in Networks)
+        foreach (IPAddress network in Networks)
         {
-            if (Interface.isIPAddressWithinSubnet(destIP, ip2))
+            if (Interface.isIPAddressWithinSubnet(destIP, network))
                 return true;
         }
 

@@ -13,7 +13,7 @@ public class Eigrpv6 : Router
 
     public Eigrpv6(string name): base(name)
     {
-        this.Type = "eigrpv6";
+        this.Type = TypeString;
         this.AD = 90;
     }
 

@@ -63,8 +63,8 @@ public class Nat
 			return ip;
 		foreach(int source in this.InsideSourceACL)
 		{
-			AccessList t2 = temp.getAcl(source.ToString());
-			foreach(string[] entry in t2.Entries)
+			AccessList acl = temp.getAcl(source.ToString());
+			foreach(string[] entry in acl.Entries)
 			{
 				// Only three-field permit entries (action, network, wildcard) are checked.
 				if(entry.Length == 3 && entry[0] == "permit")
@@ -85,14 +85,14 @@ public class Nat
 							// plus one; otherwise the next address after the last one issued is
 							// used.
 							if(temp.getSourceList(source)[8] == "overload")
-								Translations.Add((ClassExtensions.StringArray)new string[]{ip.ToString(),"1025",Start.ToString(),(int.Parse(Translations[Translations.Count-1][3])+1).ToString(),"0.0.0.0"});
+								Translations.Add(new string[]{ip.ToString(),"1025",Start.ToString(),(int.Parse(Translations[Translations.Count-1][3])+1).ToString(),"0.0.0.0"});
 							else
-								Translations.Add((ClassExtensions.StringArray)new string[]{ip.ToString(),"1025",SimHelper.nextIP(IPAddress.Parse(Translations[Translations.Count-1][2])).ToString(),"1025","0.0.0.0"});
+								Translations.Add(new string[]{ip.ToString(),"1025",SimHelper.nextIP(IPAddress.Parse(Translations[Translations.Count-1][2])).ToString(),"1025","0.0.0.0"});
 						}
 						else if(temp.getSourceList(source)[8] == "overload")
-							Translations.Add((ClassExtensions.StringArray)new string[]{ip.ToString(),"1025",Start.ToString(),"1024","0.0.0.0"});
+							Translations.Add(new string[]{ip.ToString(),"1025",Start.ToString(),"1024","0.0.0.0"});
 						else
-							Translations.Add((ClassExtensions.StringArray)new string[]{ip.ToString(),"1025",Start.ToString(),"1025","0.0.0.0"});
+							Translations.Add(new string[]{ip.ToString(),"1025",Start.ToString(),"1025","0.0.0.0"});
 						return IPAddress.Parse(Translations[Translations.Count-1][2]);
 					}
 				}
@@ -110,7 +110,7 @@ public class Nat
 		foreach(string[] s in Translations)
 		{
 			if(s[4] == "0.0.0.0")	// Activated
-				output.Add((ClassExtensions.StringArray)s);
+				output.Add(s);
 		}
 		Translations = output;
 		return true;

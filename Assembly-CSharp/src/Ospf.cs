@@ -128,9 +128,9 @@ public class Ospf : Router
     {
         string[] arguments = {networkNumber,wildCard,area};
 
-        if (!Networks.Contains((ClassExtensions.StringArray)arguments))
+        if (!Networks.Contains(arguments))
         {
-            Networks.Add((ClassExtensions.StringArray)arguments);
+            Networks.Add(arguments);
             return true;
         }
         else

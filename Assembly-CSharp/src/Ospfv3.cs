@@ -15,7 +15,7 @@ public class Ospfv3 : Router
 
     public Ospfv3(string name): base(name)
     {
-        Type = "ospfv3";
+        Type = TypeString;
         AD = 110;
         IPAddress bestIp = null;
         // Router ID is the highest address among interfaces that are up, routed (not switchports)
