@@ -487,7 +487,7 @@ public class CommandFunctionManager
 		if((context == "default" && SimHelper.PingLabCheck(ip.ToString()))|| PingCheck(ip, context)){		
 						
 			System.Random rand = new System.Random();
-			double randomLatency, minVal, avgVal, maxVal;
+			double randomLatency, latencySum, minVal, maxVal;
 			double minRandVal = 1.0f;
 			double maxRandVal = 9.0f;
 			
@@ -497,11 +497,11 @@ public class CommandFunctionManager
 				maxRandVal = 5.0;				
 			}
 			
-			// minVal is used as a running sum of latencies, maxVal starts at the low bound, and
-			// avgVal starts at the high bound and tracks the minimum.
-			minVal = 0;
+			// latencySum is used as a running sum of latencies, maxVal starts at the low bound, and
+			// minVal starts at the high bound and tracks the minimum.
+			latencySum = 0;
 			maxVal = minRandVal;
-			avgVal =maxRandVal;
+			minVal =maxRandVal;
 		
 	        List<string> outputValues = new List<string>();
 			for (int index = 0; index < pingCount; index++)
@@ -510,15 +510,15 @@ public class CommandFunctionManager
 				// Latency is uniform in [min, max); for IOS with NextDouble 0.5 that gives 0.5*8+1
 				// = 5 ms.
 				randomLatency = double.Parse( rand.NextDouble().ToString()) * (maxRandVal-minRandVal)+minRandVal;
-				if( randomLatency < avgVal )
+				if( randomLatency < minVal )
 				{
-					avgVal = randomLatency;
+					minVal = randomLatency;
 				}
 				if( randomLatency > maxVal )
 				{
 					maxVal = randomLatency;
 				}
-				minVal += randomLatency;	
+				latencySum += randomLatency;	
 				if(SimulatorInfo.CurrentSimulator().isNXOS){																							
 					// Reported bytes are the data size plus the 8-byte ICMP header, so 56 becomes
 					// 64.
@@ -530,7 +530,7 @@ public class CommandFunctionManager
 	        }		
 	        // The arguments go in as minimum, average and maximum in that order. With pingCount 0
 	        // the average is a division by zero and comes out as NaN.
-	        printPingResults(ip.ToString(), outputValues.ToArray(), packetSize, avgVal, minVal / pingCount, maxVal);
+	        printPingResults(ip.ToString(), outputValues.ToArray(), packetSize, minVal, latencySum / pingCount, maxVal);
 		}	
 		else
 		{
@@ -553,8 +553,6 @@ public class CommandFunctionManager
 	/// them to delayPrint.
 	/// </summary>
 	private void printPingResults(string ip, string[] results, int packetSize = 56, double min = 0, double avg = 0, double max = 0) {
-		System.Random rand = new System.Random();
-
 		if(string.IsNullOrEmpty(ip))
 		{
 			return;
