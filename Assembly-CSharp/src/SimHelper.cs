@@ -111,9 +111,7 @@ public class SimHelper {
     }
     public static System.Net.IPAddress AddressFromString (string ip) {
         try {
-            Match match1 = Regex.Match(ip, Rex.IPAddress);
-            System.Net.IPAddress address = IPAddress.Parse(match1.ToString());
-            return address;
+            return IPAddress.Parse(Regex.Match(ip, Rex.IPAddress).ToString());
         } catch (Exception e) {
             Console.Log(e.ToString());
             return null;
@@ -737,7 +735,6 @@ public class SimHelper {
         foreach (Eigrp eigrp in RouterConfig.runningConfig._RoutingProtocols.OfType(typeof(Eigrp))) {
             output += "IP-EIGRP neighbors for process " + eigrp.Name + "\nH   Address         Interface      Hold Uptime    SRTT   RTO   Q   Seq\n                                   (sec)          (ms)        Cnt  Num\n";
             
-            List<Interface> interfaces = new List<Interface>();
             foreach (Interface inter in RouterConfig.runningConfig.getAllInterfaces()) {
                 // A neighbour is listed only when the local interface is up and routed, and its
                 // subnet is one of this EIGRP process's networks.
@@ -778,7 +775,6 @@ public class SimHelper {
         int num = 0;
         foreach (Eigrpv6 eigrp in RouterConfig.runningConfig._RoutingProtocols.OfType(typeof(Eigrpv6))) {
             string neighbors = string.Empty;
-            List<Interface> interfaces = new List<Interface>();
             foreach (Interface inter in RouterConfig.runningConfig.getAllInterfaces()) {
                 if (!inter.Shut && !inter.Switchport && inter.Ipv6.Count > 0 && inter.Ipv6Slash.Count > 0 && inter.eigrpv6 != null && inter.eigrpv6 == eigrp.Name) {
                     foreach (string[] conn in Topology.ConnectionsOfTypeToDevice(inter.Type, RouterConfig.runningConfig._DeviceName, inter.slotPortString(false), true)) {
@@ -841,22 +837,20 @@ public class SimHelper {
         foreach (string[] conn in conns) {
             string deviceName = conn[1] == RouterConfig.runningConfig._DeviceName ? conn[3] : conn[1];
             RouterConfig runningConfigThere = RouterConfig.Load("RunningConfig_" + deviceName.Replace(": ", "_") + ".cjc", false);
-            // Despite its name, localInterface is read from the neighbour's config, and
-            // remoteInterface is read from this device.
-            Interface localInterface = runningConfigThere.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[4] : conn[2], conn[0]);
-            Interface remoteInterface = RouterConfig.runningConfig.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[2] : conn[4], conn[0]);
+            Interface remoteInterface = runningConfigThere.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[4] : conn[2], conn[0]);
+            Interface localInterface = RouterConfig.runningConfig.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[2] : conn[4], conn[0]);
             // Both ends must be up and have the same, set area at index 1 of OSPFv3. Then, each pair
             // of IPv6 addresses on a shared prefix produces one line.
             // A PC on a Gigabit link has no interface of that type, so it is passed over.
-            if (localInterface != null && !localInterface.Shut && !remoteInterface.Shut && !string.IsNullOrEmpty(remoteInterface.OSPFv3[1]) && localInterface.OSPFv3[1] == remoteInterface.OSPFv3[1]) {
-                for (int i = 0; i < localInterface.Ipv6AddressList.Count; i++) {
-                    for (int j = 0; j < remoteInterface.Ipv6AddressList.Count; j++) {
-                        if (SubnetIDv6(localInterface.Ipv6AddressList[i], localInterface.Ipv6SlashList[i]) == SubnetIDv6(remoteInterface.Ipv6AddressList[j], remoteInterface.Ipv6SlashList[j])) {
+            if (remoteInterface != null && !remoteInterface.Shut && !localInterface.Shut && !string.IsNullOrEmpty(localInterface.OSPFv3[1]) && remoteInterface.OSPFv3[1] == localInterface.OSPFv3[1]) {
+                for (int i = 0; i < remoteInterface.Ipv6AddressList.Count; i++) {
+                    for (int j = 0; j < localInterface.Ipv6AddressList.Count; j++) {
+                        if (SubnetIDv6(remoteInterface.Ipv6AddressList[i], remoteInterface.Ipv6SlashList[i]) == SubnetIDv6(localInterface.Ipv6AddressList[j], localInterface.Ipv6SlashList[j])) {
                             string remote_id = "00"
-                                + localInterface.Ipv6LocalLink.GetAddressBytes()[9].ToString("X2") + "."
-                                + localInterface.Ipv6LocalLink.GetAddressBytes()[10].ToString("X2") + localInterface.Ipv6LocalLink.GetAddressBytes()[13].ToString("X2") + "."
-                                + localInterface.Ipv6LocalLink.GetAddressBytes()[14].ToString("X2") + localInterface.Ipv6LocalLink.GetAddressBytes()[15].ToString("X2");
-                            output += (localInterface.Ip != null ? localInterface.Ip.ToString() : " ").PadRight(16) + " ".PadRight(34) + remoteInterface.InterfaceID().ToString().PadRight(16) + remoteInterface.Type + remoteInterface.slotPortString(false) + "\n";
+                                + remoteInterface.Ipv6LocalLink.GetAddressBytes()[9].ToString("X2") + "."
+                                + remoteInterface.Ipv6LocalLink.GetAddressBytes()[10].ToString("X2") + remoteInterface.Ipv6LocalLink.GetAddressBytes()[13].ToString("X2") + "."
+                                + remoteInterface.Ipv6LocalLink.GetAddressBytes()[14].ToString("X2") + remoteInterface.Ipv6LocalLink.GetAddressBytes()[15].ToString("X2");
+                            output += (remoteInterface.Ip != null ? remoteInterface.Ip.ToString() : " ").PadRight(16) + " ".PadRight(34) + localInterface.InterfaceID().ToString().PadRight(16) + localInterface.Type + localInterface.slotPortString(false) + "\n";
                         }
                     }
                 }
@@ -873,21 +867,21 @@ public class SimHelper {
         foreach (string[] conn in conns) {
             string deviceName = conn[1] == RouterConfig.runningConfig._DeviceName ? conn[3] : conn[1];
             RouterConfig runningConfigThere = RouterConfig.Load("RunningConfig_" + deviceName.Replace(": ", "_") + ".cjc", false);
-            Interface localInterface = runningConfigThere.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[4] : conn[2], conn[0]);
-            Interface remoteInterface = RouterConfig.runningConfig.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[2] : conn[4], conn[0]);
+            Interface remoteInterface = runningConfigThere.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[4] : conn[2], conn[0]);
+            Interface localInterface = RouterConfig.runningConfig.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[2] : conn[4], conn[0]);
             // A PC on a Gigabit link has no interface of that type, so it is passed over.
-            if (localInterface != null && !localInterface.Shut && !remoteInterface.Shut && localInterface.OSPFv3[1] == remoteInterface.OSPFv3[1]) {
-                for (int i = 0; i < localInterface.Ipv6AddressList.Count; i++) {
-                    for (int j = 0; j < remoteInterface.Ipv6AddressList.Count; j++) {
-                        if (SubnetIDv6(localInterface.Ipv6AddressList[i], localInterface.Ipv6SlashList[i]) == SubnetIDv6(remoteInterface.Ipv6AddressList[j], remoteInterface.Ipv6SlashList[j])) {
+            if (remoteInterface != null && !remoteInterface.Shut && !localInterface.Shut && remoteInterface.OSPFv3[1] == localInterface.OSPFv3[1]) {
+                for (int i = 0; i < remoteInterface.Ipv6AddressList.Count; i++) {
+                    for (int j = 0; j < localInterface.Ipv6AddressList.Count; j++) {
+                        if (SubnetIDv6(remoteInterface.Ipv6AddressList[i], remoteInterface.Ipv6SlashList[i]) == SubnetIDv6(localInterface.Ipv6AddressList[j], localInterface.Ipv6SlashList[j])) {
                             // Shown as a link-layer address: "00" followed by selected bytes (9,
                             // 10, 13, 14, 15) of the neighbour's link-local address, grouped in
                             // the dotted xxxx.xxxx.xxxx style.
                             string remote_id = "00"
-                                + localInterface.Ipv6LocalLink.GetAddressBytes()[9].ToString("X2") + "."
-                                + localInterface.Ipv6LocalLink.GetAddressBytes()[10].ToString("X2") + localInterface.Ipv6LocalLink.GetAddressBytes()[13].ToString("X2") + "."
-                                + localInterface.Ipv6LocalLink.GetAddressBytes()[14].ToString("X2") + localInterface.Ipv6LocalLink.GetAddressBytes()[15].ToString("X2");
-                            output += localInterface.Ipv6LocalLink.ToString().PadRight(42) + "  6 " + remote_id + "  REACH " + remoteInterface.Type.Substring(0, 2) + remoteInterface.slotPortString(false) + "\n";
+                                + remoteInterface.Ipv6LocalLink.GetAddressBytes()[9].ToString("X2") + "."
+                                + remoteInterface.Ipv6LocalLink.GetAddressBytes()[10].ToString("X2") + remoteInterface.Ipv6LocalLink.GetAddressBytes()[13].ToString("X2") + "."
+                                + remoteInterface.Ipv6LocalLink.GetAddressBytes()[14].ToString("X2") + remoteInterface.Ipv6LocalLink.GetAddressBytes()[15].ToString("X2");
+                            output += remoteInterface.Ipv6LocalLink.ToString().PadRight(42) + "  6 " + remote_id + "  REACH " + localInterface.Type.Substring(0, 2) + localInterface.slotPortString(false) + "\n";
                         }
                     }
                 }
@@ -1362,25 +1356,25 @@ public class SimHelper {
     /// Splits on splitBy but keeps bracketed groups whole. For example, "a.(b.c).d" gives ["a",
     /// "(b.c)", "d"]. Input with no splitBy at all comes back as a one-element list.
     /// </summary>
-    public static List<string> splitString(string _c, char splitBy = '.', char leftBalanceChar = '(', char rightBalanceChar = ')') {
-        if(_c.IndexOf(splitBy) < 0){
+    public static List<string> splitString(string input, char splitBy = '.', char leftBalanceChar = '(', char rightBalanceChar = ')') {
+        if(input.IndexOf(splitBy) < 0){
             List<string> t = new List<string>();
-            t.Add(_c);
+            t.Add(input);
             return t;
         }
         List<string> cParts = new List<string>();
         int balance = 0;
         string mashed = string.Empty;
-        while (_c.Length > 0) {
-            string part = _c;
+        while (input.Length > 0) {
+            string part = input;
             int found = part.IndexOf(splitBy);
             // A splitBy at position 0 is not treated as a split point here. In that case the whole
             // remaining text becomes a single part.
             if (found > 0) {
                 part = part.Substring(0, found);
-                _c = _c.Substring(part.Length + 1);
+                input = input.Substring(part.Length + 1);
             } else {
-                _c = _c.Substring(part.Length);
+                input = input.Substring(part.Length);
             }
             if (part.Contains(leftBalanceChar)) {
                 balance += part.Count(f => f == leftBalanceChar);
@@ -1454,7 +1448,6 @@ public class SimHelper {
     /// result is empty.
     /// </summary>
     public static string pipeFilterBeginOrEnd(int filterType, string buffer, string filter, bool ignoreCase = false) {
-        bool first = true;
         if (buffer.IndexOf(filter, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal) >= 0) {
             if (filterType == filterTypeBegin) {
                 int index = 0;
@@ -1546,24 +1539,24 @@ public class SimHelper {
         if (!Console.setInterfaceNumber(parts[0])) {
             return false;
         }
-        int secondRangeType;
-        if (int.TryParse(parts[2], out secondRangeType)) {
+        int endPort;
+        if (int.TryParse(parts[2], out endPort)) {
             string thinPort = thinChasisPort(parts[0]);
             string firstBasePort = thinPort.Substring(0, thinPort.IndexOf('/'));
-            firstBasePort = firstBasePort + "/" + secondRangeType.ToString();
-            int gfdg = Console.InterfaceIndexFromString(firstBasePort);
-            if (gfdg < 0) {
+            firstBasePort = firstBasePort + "/" + endPort.ToString();
+            int endIndex = Console.InterfaceIndexFromString(firstBasePort);
+            if (endIndex < 0) {
                 Console.InterfaceNum = tempInterfaceNum;
                 Console.rangeMode = false;
                 return false;
             }
             Console.rangeMode = true;
-            if (gfdg < Console.InterfaceNum) {
+            if (endIndex < Console.InterfaceNum) {
                 int reverseHolder = Console.InterfaceNum;
-                Console.InterfaceNum = gfdg;
+                Console.InterfaceNum = endIndex;
                 Console.EndRange = reverseHolder;
             } else {
-                Console.EndRange = gfdg;
+                Console.EndRange = endIndex;
             }
             if (Console.InterfaceNum == Console.EndRange) {
                 Console.rangeMode = false;
@@ -1589,24 +1582,24 @@ public class SimHelper {
         if (!Console.setInterfaceNumber(parts[0], "GigabitEthernet")) {
             return false;
         }
-        int secondRangeType;
-        if (int.TryParse(parts[2], out secondRangeType)) {
+        int endPort;
+        if (int.TryParse(parts[2], out endPort)) {
             string thinPort = thinChasisPort(parts[0]);
             string firstBasePort = thinPort.Substring(0, thinPort.IndexOf('/'));
-            firstBasePort = firstBasePort + "/" + secondRangeType.ToString();
-            int gfdg = Console.InterfaceIndexFromString(firstBasePort, "GigabitEthernet");
-            if (gfdg < 0) {
+            firstBasePort = firstBasePort + "/" + endPort.ToString();
+            int endIndex = Console.InterfaceIndexFromString(firstBasePort, "GigabitEthernet");
+            if (endIndex < 0) {
                 Console.InterfaceNum = tempInterfaceNum;
                 Console.rangeMode = false;
                 return false;
             }
             Console.rangeMode = true;
-            if (gfdg < Console.InterfaceNum) {
+            if (endIndex < Console.InterfaceNum) {
                 int reverseHolder = Console.InterfaceNum;
-                Console.InterfaceNum = gfdg;
+                Console.InterfaceNum = endIndex;
                 Console.EndRange = reverseHolder;
             } else {
-                Console.EndRange = gfdg;
+                Console.EndRange = endIndex;
             }
             if (Console.InterfaceNum == Console.EndRange) {
                 Console.rangeMode = false;
@@ -1741,7 +1734,6 @@ public class SimHelper {
     /// </summary>
     public static void Banner(string banner, string input) {
         char delimiter = input.TrimStart(' ')[0];
-        string output = string.Empty;
         if (input.Trim().LastIndexOf(delimiter) > 0) {
             if ("motd".StartsWith(banner)) {
                 RouterConfig.runningConfig._Motd = input.Trim().Split(delimiter)[1];
@@ -1796,8 +1788,7 @@ public class SimHelper {
             integer >>= 1;
         }
         Array.Reverse(bin, 0, i);
-        string binary = new string(bin).Trim('\0');
-        return binary;
+        return new string(bin).Trim('\0');
     }
     public static bool SubnetClash (IPAddress sub1, IPAddress mask1, IPAddress sub2, IPAddress mask2) {
         string[] binSub1 = sub1.ToString().Split('.');
@@ -2567,12 +2558,12 @@ public class SimHelper {
         }
 
         foreach (string[] conn in Topology.ConnectionsOfTypeToDevice(Topology.ConnectionTypeAny, RouterConfig.runningConfig._DeviceName, true)) {
-            RouterConfig runningConfigLocal
+            RouterConfig runningConfigRemote
                 = conn[1] == RouterConfig.runningConfig._DeviceName ?
                     RouterConfig.Load("RunningConfig_" + Topology.cleanDeviceName(conn[3]).Replace(": ", "_") + ".cjc", false) :
                     RouterConfig.Load("RunningConfig_" + Topology.cleanDeviceName(conn[1]).Replace(": ", "_") + ".cjc", false);
             Interface localInterface = RouterConfig.runningConfig.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[2] : conn[4], conn[0]),
-                      remoteInterface = runningConfigLocal.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[4] : conn[2], conn[0]);
+                      remoteInterface = runningConfigRemote.getInterface(conn[1] == RouterConfig.runningConfig._DeviceName ? conn[4] : conn[2], conn[0]);
             if (localInterface == null || remoteInterface == null || localInterface.Shut || remoteInterface.Shut) { // down interface
                 continue;
             }
@@ -2836,19 +2827,19 @@ public class SimHelper {
             string[] returnPath = path.path;
             // path.path stores each node's predecessor index as a string, and -1 marks no
             // predecessor. The walk starts at the end device's predecessor.
-            int saveE = int.Parse(returnPath[hostIndex[endDevice]]);
-            int gfr = saveE;
+            int firstHop = int.Parse(returnPath[hostIndex[endDevice]]);
+            int predecessor = firstHop;
             string endDevicePath = endDevice;
-            // Steps back through the predecessors until the next one is the start or -1. saveE
+            // Steps back through the predecessors until the next one is the start or -1. firstHop
             // then holds the hop next to the start. When the end is one hop away, or cannot be
             // reached, the end device itself is returned as the next hop.
-            while (gfr != hostIndex[startDevice] && gfr != -1) {
-                saveE = gfr;
-                gfr = int.Parse(returnPath[gfr]);
+            while (predecessor != hostIndex[startDevice] && predecessor != -1) {
+                firstHop = predecessor;
+                predecessor = int.Parse(returnPath[predecessor]);
             }
             // Index 0 is the cost, e.g. "23" for one FastEthernet hop plus one GigabitEthernet
             // hop. Index 1 is the first hop's device name.
-            return new string[] { total[hostIndex[endDevice]].ToString(), saveE == hostIndex[startDevice] || saveE == -1 ? endDevice : hostIndex.keyForValue(saveE) };
+            return new string[] { total[hostIndex[endDevice]].ToString(), firstHop == hostIndex[startDevice] || firstHop == -1 ? endDevice : hostIndex.keyForValue(firstHop) };
         } catch (ArgumentException) {
         }
 
