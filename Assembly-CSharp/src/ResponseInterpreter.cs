@@ -152,7 +152,6 @@ public class ResponseInterpreter
 			string commandOnly = m.Value.Substring(1);
 	
 			PPVAR newVAR = null;
-			string runCommand = null;
 			
 			//--------............PROCESS
 			PPForeach newFOREACHPARTS = getFOREACHData(commandOnly);
@@ -197,8 +196,6 @@ public class ResponseInterpreter
 			PPVAR newVARTO = null; //The variable we set to
 			PPVAR newVARFROM = null; //the value we set to;
 			
-			string runCommand = null;
-			
 			//--------............PROCESS
 			PPForeach newFOREACHPARTS = getFOREACHData(commandOnly);
 			if (newFOREACHPARTS != null) {
@@ -235,7 +232,7 @@ public class ResponseInterpreter
 				} else {
 					// With no '=', the command is only run for its side effects through the GET
 					// path, and the returned text is ignored.
-					string extra = processIndividualGETCommand("[!GET:"+commandOnly+"!]"); //This is just a precaution for checking for foreach commands AND for processing the command if it is there.
+					processIndividualGETCommand("[!GET:"+commandOnly+"!]"); //This is just a precaution for checking for foreach commands AND for processing the command if it is there.
 				}
 			}
 			
@@ -754,60 +751,60 @@ public class ResponseInterpreter
 	/// Short names used in templates map to concrete types. Note that "SimCommandObject" resolves
 	/// to the derived class. Any other name must be a name that Type.GetType can resolve.
 	/// </summary>
-	private static Type getTypeForString(string tt)
+	private static Type getTypeForString(string typeName)
 	{
-		if (tt == "RouterConfig") {
+		if (typeName == "RouterConfig") {
 			return typeof(RouterConfig);
 		}
-		if (tt == "ResponseInterpreter") {
+		if (typeName == "ResponseInterpreter") {
 			return typeof(ResponseInterpreter);
 		}
-		if (tt == "SimHelper") {
+		if (typeName == "SimHelper") {
 			return typeof(SimHelper);
 		}
-		if (tt == "SimCommandObject") {
+		if (typeName == "SimCommandObject") {
 			return typeof(SimCommandObjectDerived);
 		}
-		if (tt == "SimCommandInfoObject") {
+		if (typeName == "SimCommandInfoObject") {
 			return typeof(SimCommandInfoObject);
 		}
-		if (tt == "SimulatorInfo") {
+		if (typeName == "SimulatorInfo") {
 			return typeof(SimulatorInfo);
 		}
-		if (tt == "SQLManager") {
+		if (typeName == "SQLManager") {
 			return typeof(SQLManager);
 		}
-		if (tt == "CommandFunctionManager") {
+		if (typeName == "CommandFunctionManager") {
 			return typeof(CommandFunctionManager);
 		}
-		if (tt == "Commands") {
+		if (typeName == "Commands") {
 			return typeof(Commands);
 		}
-		if (tt == "Console") {
+		if (typeName == "Console") {
 			return typeof(Console);
 		}
-		if (tt == "Ethernet") {
+		if (typeName == "Ethernet") {
 			return typeof(Ethernet);
 		}
-		if (tt == "UserPass") {
+		if (typeName == "UserPass") {
 			return typeof(UserPass);
 		}
-		return Type.GetType(tt);
+		return Type.GetType(typeName);
 	}
 
-	private static object getObjectFromTypeAndMemeberString(object _o, Type _t, string _m)
+	private static object getObjectFromTypeAndMemeberString(object obj, Type type, string memberName)
 	{
 		
-		if (_t == typeof(RouterConfig) && _m == "runningConfig") {
+		if (type == typeof(RouterConfig) && memberName == "runningConfig") {
 			return RouterConfig.runningConfig;
 		}
 	
 		return null;
 	}
 	
-	private static List<string> splitCommand(string _c, char splitBy = '.')
+	private static List<string> splitCommand(string command, char splitBy = '.')
 	{
-		return SimHelper.splitString(_c,splitBy,'(',')');
+		return SimHelper.splitString(command,splitBy,'(',')');
 	}
 	
 	private static PPVAR getResultForAddSub(PPVAR ppvar, char addSub = '+')
@@ -962,7 +959,6 @@ public class PPMemberFunction {
 	public string original;
 	public string memberfunction;
 	public PPVAR[] parameters;
-	string[] _tt;
 	
 }
 
