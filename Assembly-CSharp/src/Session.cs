@@ -5,7 +5,7 @@ using ProtoBuf;
 
 /// <summary>
 /// This class is for using the protobuf serialization engine, do not remove attributes or change this file without
-/// modifying NetworkSerializer.cs
+/// modifying the precompiled serializer, MySerializer (SolridexSimSerializer/src)
 /// </summary>
 [ProtoBuf.ProtoContract]
 public class Session
