@@ -9,9 +9,9 @@ public sealed partial class MySerializer : TypeModel {
     /// subclass instance is rejected before anything is written, so a derived type needs its own
     /// writer.
     /// </summary>
-    private static void Write(Session derivedInstance, ProtoWriter writer) {
-        if (((object)derivedInstance).GetType() != typeof(Session)) {
-            TypeModel.ThrowUnexpectedSubtype(typeof(Session), ((object)derivedInstance).GetType());
+    private static void Write(Session session, ProtoWriter writer) {
+        if (session.GetType() != typeof(Session)) {
+            TypeModel.ThrowUnexpectedSubtype(typeof(Session), session.GetType());
         }
         int index;
         string host;
@@ -29,12 +29,12 @@ public sealed partial class MySerializer : TypeModel {
         // Value-type fields such as Index, Byte, LastUsed, Default and Line are always written,
         // even at zero or false. String and reference fields are left out when null, so a reader
         // keeps whatever value its target already had.
-        index = derivedInstance.Index;
+        index = session.Index;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         // Int32 goes out as a plain varint. A negative value takes ten bytes on the wire; for
         // example, -1 costs ten bytes while 1 costs one.
         ProtoWriter.WriteInt32(index, writer);
-        host = derivedInstance.Host;
+        host = session.Host;
         // A null Host writes nothing at all. An empty string is different: it is written as field
         // 2 with zero length.
         if (host == null) {
@@ -43,64 +43,64 @@ public sealed partial class MySerializer : TypeModel {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             ProtoWriter.WriteString(host, writer);
         }
-        address = derivedInstance.Address;
+        address = session.Address;
         if (address == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
             ProtoWriter.WriteString(address.ToString(), writer);
         }
-        byteValue = derivedInstance.Byte;
+        byteValue = session.Byte;
         ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
         ProtoWriter.WriteInt32(byteValue, writer);
-        lastUsed = derivedInstance.LastUsed;
+        lastUsed = session.LastUsed;
         // DateTime is encoded by BclHelpers as a nested message, which is why its header uses
         // WireType.String rather than Variant.
         ProtoWriter.WriteFieldHeader(5, WireType.String, writer);
         BclHelpers.WriteDateTime(lastUsed, writer);
-        name = derivedInstance.Name;
+        name = session.Name;
         if (name == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
             ProtoWriter.WriteString(name, writer);
         }
-        isDefault = derivedInstance.Default;
+        isDefault = session.Default;
         ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
         // Bool goes out as a varint holding 0 or 1.
         ProtoWriter.WriteBoolean(isDefault, writer);
-        device = derivedInstance.Device;
+        device = session.Device;
         if (device == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(8, WireType.String, writer);
             ProtoWriter.WriteString(device, writer);
         }
-        line = derivedInstance.Line;
+        line = session.Line;
         ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
         ProtoWriter.WriteInt32(line, writer);
-        lineType = derivedInstance.LineType;
+        lineType = session.LineType;
         if (lineType == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(10, WireType.String, writer);
             ProtoWriter.WriteString(lineType, writer);
         }
-        portIn = derivedInstance.PortIn;
+        portIn = session.PortIn;
         if (portIn == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(11, WireType.String, writer);
             ProtoWriter.WriteString(portIn, writer);
         }
-        portOut = derivedInstance.PortOut;
+        portOut = session.PortOut;
         if (portOut == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(12, WireType.String, writer);
             ProtoWriter.WriteString(portOut, writer);
         }
-        mode = derivedInstance.Mode;
+        mode = session.Mode;
         if (mode == null) {
         }
         else {
@@ -109,11 +109,11 @@ public sealed partial class MySerializer : TypeModel {
         }
     }
     /// <summary>
-    /// Reads fields into derivedInstance. When that argument is null, a new Session is created at
+    /// Reads fields into session. When that argument is null, a new Session is created at
     /// the first field. Fields that are absent in the stream leave the existing values untouched,
     /// so passing an instance merges the stream into it.
     /// </summary>
-    private static Session Read(Session derivedInstance, ProtoReader reader) {
+    private static Session Read(Session session, ProtoReader reader) {
         int fieldNumber;
         // ReadFieldHeader returns 0 at the end of the message or sub-item, and that ends the loop.
         while ((fieldNumber = reader.ReadFieldHeader()) > 0) {
@@ -126,179 +126,179 @@ public sealed partial class MySerializer : TypeModel {
                 // The object is created lazily at the first field and registered with NoteObject
                 // so the reader can track it. Every branch repeats this step because any field may
                 // arrive first.
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 intValue = reader.ReadInt32();
-                derivedInstance.Index = intValue;
+                session.Index = intValue;
                 continue;
             }
             if (fieldNumber == 2) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.Host = stringValue;
+                    session.Host = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 3) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 // IPAddress.Parse throws FormatException on text that is not an address, and
                 // ArgumentNullException on null. Either one aborts the whole read. A successful
                 // parse never returns null, so the null check that follows always passes.
                 address = IPAddress.Parse(reader.ReadString());
                 if (address != null) {
-                    derivedInstance.Address = address;
+                    session.Address = address;
                 }
                 continue;
             }
             if (fieldNumber == 4) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 intValue = reader.ReadInt32();
-                derivedInstance.Byte = intValue;
+                session.Byte = intValue;
                 continue;
             }
             if (fieldNumber == 5) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 lastUsed = BclHelpers.ReadDateTime(reader);
-                derivedInstance.LastUsed = lastUsed;
+                session.LastUsed = lastUsed;
                 continue;
             }
             if (fieldNumber == 6) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.Name = stringValue;
+                    session.Name = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 7) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 boolValue = reader.ReadBoolean();
-                derivedInstance.Default = boolValue;
+                session.Default = boolValue;
                 continue;
             }
             if (fieldNumber == 8) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.Device = stringValue;
+                    session.Device = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 9) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 intValue = reader.ReadInt32();
-                derivedInstance.Line = intValue;
+                session.Line = intValue;
                 continue;
             }
             if (fieldNumber == 10) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.LineType = stringValue;
+                    session.LineType = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 11) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.PortIn = stringValue;
+                    session.PortIn = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 12) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.PortOut = stringValue;
+                    session.PortOut = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 13) {
-                if (derivedInstance == null) {
+                if (session == null) {
                     Session created = new Session();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    session = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.Mode = stringValue;
+                    session.Mode = stringValue;
                 }
                 continue;
             }
             // An unknown field number still creates the instance and is then skipped. This lets a
             // newer stream with extra fields load here.
-            if (derivedInstance == null) {
+            if (session == null) {
                 Session created = new Session();
                 ProtoReader.NoteObject(created, reader);
-                derivedInstance = created;
+                session = created;
             }
             reader.SkipField();
         }
         // An empty stream, with no fields at all, still yields a fresh default Session and never
         // null.
-        if (derivedInstance == null) {
+        if (session == null) {
             Session created = new Session();
             ProtoReader.NoteObject(created, reader);
-            derivedInstance = created;
+            session = created;
         }
-        return derivedInstance;
+        return session;
     }
     /// <summary>
     /// Writes a User. Field 1 is the nested Line, fields 2 to 8 are scalars. As with Session, only
     /// the exact User type is accepted.
     /// </summary>
-    private static void Write(User derivedInstance, ProtoWriter writer) {
-        if (((object)derivedInstance).GetType() != typeof(User)) {
-            TypeModel.ThrowUnexpectedSubtype(typeof(User), ((object)derivedInstance).GetType());
+    private static void Write(User user, ProtoWriter writer) {
+        if (user.GetType() != typeof(User)) {
+            TypeModel.ThrowUnexpectedSubtype(typeof(User), user.GetType());
         }
         Line lin;
         SubItemToken token;
@@ -309,7 +309,7 @@ public sealed partial class MySerializer : TypeModel {
         string device;
         string natDevice;
         string natPool;
-        lin = derivedInstance.Lin;
+        lin = user.Lin;
         if (lin == null) {
         }
         else {
@@ -320,14 +320,14 @@ public sealed partial class MySerializer : TypeModel {
             Write(lin, writer);
             ProtoWriter.EndSubItem(token, writer);
         }
-        username = derivedInstance.Username;
+        username = user.Username;
         if (username == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             ProtoWriter.WriteString(username, writer);
         }
-        host = derivedInstance.Host;
+        host = user.Host;
         if (host == null) {
         }
         else {
@@ -335,31 +335,31 @@ public sealed partial class MySerializer : TypeModel {
             ProtoWriter.WriteString(host, writer);
         }
         // LastUsed is always written, because DateTime cannot be null.
-        lastUsed = derivedInstance.LastUsed;
+        lastUsed = user.LastUsed;
         ProtoWriter.WriteFieldHeader(4, WireType.String, writer);
         BclHelpers.WriteDateTime(lastUsed, writer);
-        location = derivedInstance.Location;
+        location = user.Location;
         if (location == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(5, WireType.String, writer);
             ProtoWriter.WriteString(location, writer);
         }
-        device = derivedInstance.Device;
+        device = user.Device;
         if (device == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
             ProtoWriter.WriteString(device, writer);
         }
-        natDevice = derivedInstance.NatDevice;
+        natDevice = user.NatDevice;
         if (natDevice == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(7, WireType.String, writer);
             ProtoWriter.WriteString(natDevice, writer);
         }
-        natPool = derivedInstance.NatPool;
+        natPool = user.NatPool;
         if (natPool == null) {
         }
         else {
@@ -368,10 +368,10 @@ public sealed partial class MySerializer : TypeModel {
         }
     }
     /// <summary>
-    /// Reads a User, creating one lazily if derivedInstance is null. Missing fields keep their
+    /// Reads a User, creating one lazily if user is null. Missing fields keep their
     /// current values.
     /// </summary>
-    private static User Read(User derivedInstance, ProtoReader reader) {
+    private static User Read(User user, ProtoReader reader) {
         int fieldNumber;
         while ((fieldNumber = reader.ReadFieldHeader()) > 0) {
             SubItemToken token;
@@ -379,15 +379,15 @@ public sealed partial class MySerializer : TypeModel {
             string stringValue;
             DateTime lastUsed;
             if (fieldNumber == 1) {
-                if (derivedInstance == null) {
+                if (user == null) {
                     User created = new User();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    user = created;
                 }
                 // The current Lin is passed to the Line reader, so a Line already on the instance
                 // is filled in place rather than replaced. When it is null, the Line reader
                 // creates one.
-                Line existingLin = derivedInstance.Lin;
+                Line existingLin = user.Lin;
                 // The sub-item token bounds the nested read. EndSubItem must follow the Line read
                 // so the outer loop resumes at the right byte.
                 token = ProtoReader.StartSubItem(reader);
@@ -395,127 +395,127 @@ public sealed partial class MySerializer : TypeModel {
                 ProtoReader.EndSubItem(token, reader);
                 lin = readLin;
                 if (lin != null) {
-                    derivedInstance.Lin = lin;
+                    user.Lin = lin;
                 }
                 continue;
             }
             if (fieldNumber == 2) {
-                if (derivedInstance == null) {
+                if (user == null) {
                     User created = new User();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    user = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.Username = stringValue;
+                    user.Username = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 3) {
-                if (derivedInstance == null) {
+                if (user == null) {
                     User created = new User();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    user = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.Host = stringValue;
+                    user.Host = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 4) {
-                if (derivedInstance == null) {
+                if (user == null) {
                     User created = new User();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    user = created;
                 }
                 lastUsed = BclHelpers.ReadDateTime(reader);
-                derivedInstance.LastUsed = lastUsed;
+                user.LastUsed = lastUsed;
                 continue;
             }
             if (fieldNumber == 5) {
-                if (derivedInstance == null) {
+                if (user == null) {
                     User created = new User();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    user = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.Location = stringValue;
+                    user.Location = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 6) {
-                if (derivedInstance == null) {
+                if (user == null) {
                     User created = new User();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    user = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.Device = stringValue;
+                    user.Device = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 7) {
-                if (derivedInstance == null) {
+                if (user == null) {
                     User created = new User();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    user = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.NatDevice = stringValue;
+                    user.NatDevice = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 8) {
-                if (derivedInstance == null) {
+                if (user == null) {
                     User created = new User();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    user = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.NatPool = stringValue;
+                    user.NatPool = stringValue;
                 }
                 continue;
             }
             // Unknown fields are skipped after the instance is ensured, so a User is returned even
             // when every field is unknown.
-            if (derivedInstance == null) {
+            if (user == null) {
                 User created = new User();
                 ProtoReader.NoteObject(created, reader);
-                derivedInstance = created;
+                user = created;
             }
             reader.SkipField();
         }
-        if (derivedInstance == null) {
+        if (user == null) {
             User created = new User();
             ProtoReader.NoteObject(created, reader);
-            derivedInstance = created;
+            user = created;
         }
-        return derivedInstance;
+        return user;
     }
     /// <summary>
     /// Writes a UserPass: username as field 1, password as field 2, and each role as its own
     /// repeated field 3.
     /// </summary>
-    private static void Write(UserPass derivedInstance, ProtoWriter writer) {
-        if (((object)derivedInstance).GetType() != typeof(UserPass)) {
-            TypeModel.ThrowUnexpectedSubtype(typeof(UserPass), ((object)derivedInstance).GetType());
+    private static void Write(UserPass userPass, ProtoWriter writer) {
+        if (userPass.GetType() != typeof(UserPass)) {
+            TypeModel.ThrowUnexpectedSubtype(typeof(UserPass), userPass.GetType());
         }
         string username;
         string password;
         List<string> roles;
-        username = derivedInstance.Username;
+        username = userPass.Username;
         if (username == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
             ProtoWriter.WriteString(username, writer);
         }
-        password = derivedInstance.Password;
+        password = userPass.Password;
         if (password == null) {
         }
         else {
@@ -524,7 +524,7 @@ public sealed partial class MySerializer : TypeModel {
         }
         // A null role list writes nothing. An empty list also writes nothing, so the two cases
         // look the same to a reader.
-        roles = derivedInstance.Role;
+        roles = userPass.Role;
         if (roles == null) {
         }
         else {
@@ -540,39 +540,39 @@ public sealed partial class MySerializer : TypeModel {
     /// Reads a UserPass. Roles arrive as consecutive field-3 entries and are gathered into a single
     /// list.
     /// </summary>
-    private static UserPass Read(UserPass derivedInstance, ProtoReader reader) {
+    private static UserPass Read(UserPass userPass, ProtoReader reader) {
         int fieldNumber;
         while ((fieldNumber = reader.ReadFieldHeader()) > 0) {
             string stringValue;
             if (fieldNumber == 1) {
-                if (derivedInstance == null) {
+                if (userPass == null) {
                     UserPass created = new UserPass();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    userPass = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.Username = stringValue;
+                    userPass.Username = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 2) {
-                if (derivedInstance == null) {
+                if (userPass == null) {
                     UserPass created = new UserPass();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    userPass = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.Password = stringValue;
+                    userPass.Password = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 3) {
-                if (derivedInstance == null) {
+                if (userPass == null) {
                     UserPass created = new UserPass();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    userPass = created;
                 }
                 // The list starts fresh for each run of field 3, and the assignment below replaces
                 // Role. Roles already on the instance are therefore not kept, and a second
@@ -592,32 +592,32 @@ public sealed partial class MySerializer : TypeModel {
                     roles.Add(reader.ReadString());
                 } while (reader.TryReadFieldHeader(roleField));
                 if (roles != null) {
-                    derivedInstance.Role = roles;
+                    userPass.Role = roles;
                 }
                 continue;
             }
             // Fields other than 1 to 3 are skipped.
-            if (derivedInstance == null) {
+            if (userPass == null) {
                 UserPass created = new UserPass();
                 ProtoReader.NoteObject(created, reader);
-                derivedInstance = created;
+                userPass = created;
             }
             reader.SkipField();
         }
-        if (derivedInstance == null) {
+        if (userPass == null) {
             UserPass created = new UserPass();
             ProtoReader.NoteObject(created, reader);
-            derivedInstance = created;
+            userPass = created;
         }
-        return derivedInstance;
+        return userPass;
     }
     /// <summary>
     /// Writes a SimCommandInfoObject as fields 1 to 10. The id and worksInDemo fields are always
     /// written; the string fields are written only when they are non-null.
     /// </summary>
-    private static void Write(SimCommandInfoObject derivedInstance, ProtoWriter writer) {
-        if (((object)derivedInstance).GetType() != typeof(SimCommandInfoObject)) {
-            TypeModel.ThrowUnexpectedSubtype(typeof(SimCommandInfoObject), ((object)derivedInstance).GetType());
+    private static void Write(SimCommandInfoObject info, ProtoWriter writer) {
+        if (info.GetType() != typeof(SimCommandInfoObject)) {
+            TypeModel.ThrowUnexpectedSubtype(typeof(SimCommandInfoObject), info.GetType());
         }
         int id;
         string version;
@@ -630,52 +630,52 @@ public sealed partial class MySerializer : TypeModel {
         bool worksInDemo;
         string originalFullCommand;
         // The id goes out as a varint, so small non-negative ids stay compact.
-        id = derivedInstance.id;
+        id = info.id;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
         ProtoWriter.WriteInt32(id, writer);
-        version = derivedInstance.version;
+        version = info.version;
         if (version == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             ProtoWriter.WriteString(version, writer);
         }
-        commandTrail = derivedInstance.command_trail;
+        commandTrail = info.command_trail;
         if (commandTrail == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
             ProtoWriter.WriteString(commandTrail, writer);
         }
-        description = derivedInstance.description;
+        description = info.description;
         if (description == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(4, WireType.String, writer);
             ProtoWriter.WriteString(description, writer);
         }
-        deviceSupport = derivedInstance.deviceSupport;
+        deviceSupport = info.deviceSupport;
         if (deviceSupport == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(5, WireType.String, writer);
             ProtoWriter.WriteString(deviceSupport, writer);
         }
-        functionName = derivedInstance.function_name;
+        functionName = info.function_name;
         if (functionName == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
             ProtoWriter.WriteString(functionName, writer);
         }
-        functionParameters = derivedInstance.function_parameters;
+        functionParameters = info.function_parameters;
         if (functionParameters == null) {
         }
         else {
             ProtoWriter.WriteFieldHeader(7, WireType.String, writer);
             ProtoWriter.WriteString(functionParameters, writer);
         }
-        extra = derivedInstance.extra;
+        extra = info.extra;
         if (extra == null) {
         }
         else {
@@ -683,10 +683,10 @@ public sealed partial class MySerializer : TypeModel {
             ProtoWriter.WriteString(extra, writer);
         }
         // Field 9 is always present in the output, even when its value is false.
-        worksInDemo = derivedInstance.worksInDemo;
+        worksInDemo = info.worksInDemo;
         ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
         ProtoWriter.WriteBoolean(worksInDemo, writer);
-        originalFullCommand = derivedInstance.original_full_command;
+        originalFullCommand = info.original_full_command;
         if (originalFullCommand == null) {
         }
         else {
@@ -698,152 +698,152 @@ public sealed partial class MySerializer : TypeModel {
     /// Reads a SimCommandInfoObject. The instance is created at the first field if the caller
     /// passed null, and fields missing from the stream keep their current values.
     /// </summary>
-    private static SimCommandInfoObject Read(SimCommandInfoObject derivedInstance, ProtoReader reader) {
+    private static SimCommandInfoObject Read(SimCommandInfoObject info, ProtoReader reader) {
         int fieldNumber;
         while ((fieldNumber = reader.ReadFieldHeader()) > 0) {
             int intValue;
             string stringValue;
             bool boolValue;
             if (fieldNumber == 1) {
-                if (derivedInstance == null) {
+                if (info == null) {
                     SimCommandInfoObject created = new SimCommandInfoObject();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    info = created;
                 }
                 intValue = reader.ReadInt32();
-                derivedInstance.id = intValue;
+                info.id = intValue;
                 continue;
             }
             if (fieldNumber == 2) {
-                if (derivedInstance == null) {
+                if (info == null) {
                     SimCommandInfoObject created = new SimCommandInfoObject();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    info = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.version = stringValue;
+                    info.version = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 3) {
-                if (derivedInstance == null) {
+                if (info == null) {
                     SimCommandInfoObject created = new SimCommandInfoObject();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    info = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.command_trail = stringValue;
+                    info.command_trail = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 4) {
-                if (derivedInstance == null) {
+                if (info == null) {
                     SimCommandInfoObject created = new SimCommandInfoObject();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    info = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.description = stringValue;
+                    info.description = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 5) {
-                if (derivedInstance == null) {
+                if (info == null) {
                     SimCommandInfoObject created = new SimCommandInfoObject();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    info = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.deviceSupport = stringValue;
+                    info.deviceSupport = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 6) {
-                if (derivedInstance == null) {
+                if (info == null) {
                     SimCommandInfoObject created = new SimCommandInfoObject();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    info = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.function_name = stringValue;
+                    info.function_name = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 7) {
-                if (derivedInstance == null) {
+                if (info == null) {
                     SimCommandInfoObject created = new SimCommandInfoObject();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    info = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.function_parameters = stringValue;
+                    info.function_parameters = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 8) {
-                if (derivedInstance == null) {
+                if (info == null) {
                     SimCommandInfoObject created = new SimCommandInfoObject();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    info = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.extra = stringValue;
+                    info.extra = stringValue;
                 }
                 continue;
             }
             if (fieldNumber == 9) {
-                if (derivedInstance == null) {
+                if (info == null) {
                     SimCommandInfoObject created = new SimCommandInfoObject();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    info = created;
                 }
                 boolValue = reader.ReadBoolean();
-                derivedInstance.worksInDemo = boolValue;
+                info.worksInDemo = boolValue;
                 continue;
             }
             if (fieldNumber == 10) {
-                if (derivedInstance == null) {
+                if (info == null) {
                     SimCommandInfoObject created = new SimCommandInfoObject();
                     ProtoReader.NoteObject(created, reader);
-                    derivedInstance = created;
+                    info = created;
                 }
                 stringValue = reader.ReadString();
                 if (stringValue != null) {
-                    derivedInstance.original_full_command = stringValue;
+                    info.original_full_command = stringValue;
                 }
                 continue;
             }
             // Unknown field numbers are skipped, so fields added to the type later do not break
             // older readers.
-            if (derivedInstance == null) {
+            if (info == null) {
                 SimCommandInfoObject created = new SimCommandInfoObject();
                 ProtoReader.NoteObject(created, reader);
-                derivedInstance = created;
+                info = created;
             }
             reader.SkipField();
         }
         // An empty message still returns a new instance and never null.
-        if (derivedInstance == null) {
+        if (info == null) {
             SimCommandInfoObject created = new SimCommandInfoObject();
             ProtoReader.NoteObject(created, reader);
-            derivedInstance = created;
+            info = created;
         }
-        return derivedInstance;
+        return info;
     }
     /// <summary>
     /// Writes a SimCommandObjectDerived. Fields 1 to 11 are scalars and field 12 is the
     /// _Instance_States array. As with the other writers, only the exact type is accepted.
     /// </summary>
     private static void Write(SimCommandObjectDerived derivedInstance, ProtoWriter writer) {
-        if (((object)derivedInstance).GetType() != typeof(SimCommandObjectDerived)) {
-            TypeModel.ThrowUnexpectedSubtype(typeof(SimCommandObjectDerived), ((object)derivedInstance).GetType());
+        if (derivedInstance.GetType() != typeof(SimCommandObjectDerived)) {
+            TypeModel.ThrowUnexpectedSubtype(typeof(SimCommandObjectDerived), derivedInstance.GetType());
         }
         int totalMatches;
         int[] instanceStates;
