@@ -1,4 +1,4 @@
-    using System;
+using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
@@ -183,8 +183,8 @@ public sealed partial class MySerializer : TypeModel {
         case 29:
             return MySerializer.Read((OspfDbEntry)value, source);
         case 30:
-            // The enum goes through _30 because a boxed null cannot be cast to a value type.
-            return MySerializer._30(value, source);
+            // The enum goes through ReadNetworkDeviceType because a boxed null cannot be cast to a value type.
+            return MySerializer.ReadNetworkDeviceType(value, source);
         }
     }
     /// <summary>
@@ -192,55 +192,55 @@ public sealed partial class MySerializer : TypeModel {
     /// go first, nested under field 514, and the base fields follow at the outer level. Any other
     /// subtype throws, because the switch has no tag for it.
     /// </summary>
-    private static void Write(SimCommandObject uSimCommandObject, ProtoWriter protoWriter) {
-        SimCommandObjectDerived uSimCommandObjectDerived = uSimCommandObject as SimCommandObjectDerived;
-        if (uSimCommandObject is SimCommandObjectDerived) {
+    private static void Write(SimCommandObject commandObject, ProtoWriter protoWriter) {
+        SimCommandObjectDerived derived = commandObject as SimCommandObjectDerived;
+        if (commandObject is SimCommandObjectDerived) {
             // Field 514 marks the derived part. Read checks for the same number before it swaps
             // the instance for a SimCommandObjectDerived, so the two must stay in step.
             ProtoWriter.WriteFieldHeader(514, WireType.String, protoWriter);
             // The token is started with a null object, unlike the other sub-items in this file,
             // which pass the value they nest.
             SubItemToken subItemToken = ProtoWriter.StartSubItem(null, protoWriter);
-            MySerializer.Write(uSimCommandObjectDerived, protoWriter);
+            MySerializer.Write(derived, protoWriter);
             ProtoWriter.EndSubItem(subItemToken, protoWriter);
         }
-        else if (uSimCommandObject.GetType() != typeof(SimCommandObject)) {
-            TypeModel.ThrowUnexpectedSubtype(typeof(SimCommandObject), uSimCommandObject.GetType());
+        else if (commandObject.GetType() != typeof(SimCommandObject)) {
+            TypeModel.ThrowUnexpectedSubtype(typeof(SimCommandObject), commandObject.GetType());
         }
         // id is always written, even when it is 0, because the int has no null state.
-        int num = uSimCommandObject.id;
+        int num = commandObject.id;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, protoWriter);
         ProtoWriter.WriteInt32(num, protoWriter);
-        string text = uSimCommandObject.version;
+        string text = commandObject.version;
         // Null strings are left out. On read, a missing string field leaves the property as it
         // was.
         if (text != null) {
             ProtoWriter.WriteFieldHeader(2, WireType.String, protoWriter);
             ProtoWriter.WriteString(text, protoWriter);
         }
-        string text2 = uSimCommandObject.valid_modes;
+        string text2 = commandObject.valid_modes;
         if (text2 != null) {
             ProtoWriter.WriteFieldHeader(3, WireType.String, protoWriter);
             ProtoWriter.WriteString(text2, protoWriter);
         }
-        string text3 = uSimCommandObject.command;
+        string text3 = commandObject.command;
         if (text3 != null) {
             ProtoWriter.WriteFieldHeader(4, WireType.String, protoWriter);
             ProtoWriter.WriteString(text3, protoWriter);
         }
-        string text4 = uSimCommandObject.linkedCommandTrails;
+        string text4 = commandObject.linkedCommandTrails;
         if (text4 != null) {
             ProtoWriter.WriteFieldHeader(5, WireType.String, protoWriter);
             ProtoWriter.WriteString(text4, protoWriter);
         }
         // Both flags are always written, so false is stored explicitly.
-        bool flag = uSimCommandObject.isFeature;
+        bool flag = commandObject.isFeature;
         ProtoWriter.WriteFieldHeader(6, WireType.Variant, protoWriter);
         ProtoWriter.WriteBoolean(flag, protoWriter);
-        bool flag2 = uSimCommandObject.isExpression;
+        bool flag2 = commandObject.isExpression;
         ProtoWriter.WriteFieldHeader(7, WireType.Variant, protoWriter);
         ProtoWriter.WriteBoolean(flag2, protoWriter);
-        string text5 = uSimCommandObject.extra;
+        string text5 = commandObject.extra;
         if (text5 != null) {
             ProtoWriter.WriteFieldHeader(8, WireType.String, protoWriter);
             ProtoWriter.WriteString(text5, protoWriter);
@@ -250,116 +250,114 @@ public sealed partial class MySerializer : TypeModel {
     /// Fields can come in any order. The object is created lazily on the first field, so an empty
     /// message still returns a fresh SimCommandObject and never null.
     /// </summary>
-    private static SimCommandObject Read(SimCommandObject uSimCommandObject, ProtoReader protoReader) {
+    private static SimCommandObject Read(SimCommandObject commandObject, ProtoReader protoReader) {
         int num;
         // A field header of 0 or less ends this message or sub-item.
         while ((num = protoReader.ReadFieldHeader()) > 0) {
             if (num == 1) {
-                if (uSimCommandObject == null) {
+                if (commandObject == null) {
                     SimCommandObject simCommandObject = new SimCommandObject();
                     ProtoReader.NoteObject(simCommandObject, protoReader);
-                    uSimCommandObject = simCommandObject;
+                    commandObject = simCommandObject;
                 }
                 int value = protoReader.ReadInt32();
-                uSimCommandObject.id = value;
+                commandObject.id = value;
             } else if (num == 2) {
-                if (uSimCommandObject == null) {
+                if (commandObject == null) {
                     SimCommandObject simCommandObject = new SimCommandObject();
                     ProtoReader.NoteObject(simCommandObject, protoReader);
-                    uSimCommandObject = simCommandObject;
+                    commandObject = simCommandObject;
                 }
                 string text = protoReader.ReadString();
                 if (text != null) {
-                    uSimCommandObject.version = text;
+                    commandObject.version = text;
                 }
             } else if (num == 3) {
-                if (uSimCommandObject == null) {
+                if (commandObject == null) {
                     SimCommandObject simCommandObject = new SimCommandObject();
                     ProtoReader.NoteObject(simCommandObject, protoReader);
-                    uSimCommandObject = simCommandObject;
+                    commandObject = simCommandObject;
                 }
                 string text2 = protoReader.ReadString();
                 if (text2 != null) {
-                    uSimCommandObject.valid_modes = text2;
+                    commandObject.valid_modes = text2;
                 }
             } else if (num == 4) {
-                if (uSimCommandObject == null) {
+                if (commandObject == null) {
                     SimCommandObject simCommandObject = new SimCommandObject();
                     ProtoReader.NoteObject(simCommandObject, protoReader);
-                    uSimCommandObject = simCommandObject;
+                    commandObject = simCommandObject;
                 }
                 string text3 = protoReader.ReadString();
                 if (text3 != null) {
-                    uSimCommandObject.command = text3;
+                    commandObject.command = text3;
                 }
             } else if (num == 5) {
-                if (uSimCommandObject == null) {
+                if (commandObject == null) {
                     SimCommandObject simCommandObject = new SimCommandObject();
                     ProtoReader.NoteObject(simCommandObject, protoReader);
-                    uSimCommandObject = simCommandObject;
+                    commandObject = simCommandObject;
                 }
                 string text4 = protoReader.ReadString();
                 if (text4 != null) {
-                    uSimCommandObject.linkedCommandTrails = text4;
+                    commandObject.linkedCommandTrails = text4;
                 }
             } else if (num == 6) {
-                if (uSimCommandObject == null) {
+                if (commandObject == null) {
                     SimCommandObject simCommandObject = new SimCommandObject();
                     ProtoReader.NoteObject(simCommandObject, protoReader);
-                    uSimCommandObject = simCommandObject;
+                    commandObject = simCommandObject;
                 }
                 bool flag = protoReader.ReadBoolean();
-                uSimCommandObject.isFeature = flag;
+                commandObject.isFeature = flag;
             } else if (num == 7) {
-                if (uSimCommandObject == null) {
+                if (commandObject == null) {
                     SimCommandObject simCommandObject = new SimCommandObject();
                     ProtoReader.NoteObject(simCommandObject, protoReader);
-                    uSimCommandObject = simCommandObject;
+                    commandObject = simCommandObject;
                 }
                 bool flag2 = protoReader.ReadBoolean();
-                uSimCommandObject.isExpression = flag2;
+                commandObject.isExpression = flag2;
             } else if (num == 8) {
-                if (uSimCommandObject == null) {
+                if (commandObject == null) {
                     SimCommandObject simCommandObject = new SimCommandObject();
                     ProtoReader.NoteObject(simCommandObject, protoReader);
-                    uSimCommandObject = simCommandObject;
+                    commandObject = simCommandObject;
                 }
                 string text5 = protoReader.ReadString();
                 if (text5 != null) {
-                    uSimCommandObject.extra = text5;
+                    commandObject.extra = text5;
                 }
             } else if (num == 514) {
                 // If the target is null, or is already derived, no swap happens. The cast below
                 // then relies on the instance being SimCommandObjectDerived or null.
-                if (uSimCommandObject != null && !(uSimCommandObject is SimCommandObjectDerived)) {
-                    ProtoReader protoReader2 = protoReader;
-                    SimCommandObject uSimCommandObjectBase = uSimCommandObject;
+                if (commandObject != null && !(commandObject is SimCommandObjectDerived)) {
                     SimCommandObjectDerived simCommandObjectDerived = new SimCommandObjectDerived();
                     ProtoReader.NoteObject(simCommandObjectDerived, protoReader);
-                    uSimCommandObject = (SimCommandObject)ProtoReader.Merge(protoReader2, uSimCommandObjectBase, simCommandObjectDerived);
+                    commandObject = (SimCommandObject)ProtoReader.Merge(protoReader, commandObject, simCommandObjectDerived);
                 }
-                SimCommandObjectDerived simCommandObjectDerived2 = (SimCommandObjectDerived)uSimCommandObject;
+                SimCommandObjectDerived simCommandObjectDerived2 = (SimCommandObjectDerived)commandObject;
                 SubItemToken token = ProtoReader.StartSubItem(protoReader);
-                // This calls the SimCommandObjectDerived overload, which is not shown here, with
+                // This calls the SimCommandObjectDerived overload with
                 // the sub-item bounds set. Its result replaces the current instance.
-                uSimCommandObject = MySerializer.Read(simCommandObjectDerived2, protoReader);
+                commandObject = MySerializer.Read(simCommandObjectDerived2, protoReader);
                 ProtoReader.EndSubItem(token, protoReader);
             } else {
-                if (uSimCommandObject == null) {
+                if (commandObject == null) {
                     SimCommandObject simCommandObject = new SimCommandObject();
                     ProtoReader.NoteObject(simCommandObject, protoReader);
-                    uSimCommandObject = simCommandObject;
+                    commandObject = simCommandObject;
                 }
                 // Unknown fields are skipped, so data with extra fields can still be read.
                 protoReader.SkipField();
             }
         }
-        if (uSimCommandObject == null) {
+        if (commandObject == null) {
             SimCommandObject simCommandObject = new SimCommandObject();
             ProtoReader.NoteObject(simCommandObject, protoReader);
-            uSimCommandObject = simCommandObject;
+            commandObject = simCommandObject;
         }
-        return uSimCommandObject;
+        return commandObject;
     }
     /// <summary>
     /// Null entries are dropped on write. A round trip of ["a", null, "b"] therefore comes back as
@@ -568,179 +566,173 @@ public sealed partial class MySerializer : TypeModel {
     /// Nested devices, interfaces and OSPF processes are written only when they are not null, and
     /// Area is always written. Read leaves a missing field at whatever the object already holds.
     /// </summary>
-    private static void Write(OspfDbEntry uOspfDbEntry, ProtoWriter protoWriter) {
-        if (uOspfDbEntry.GetType() != typeof(OspfDbEntry)) {
-            TypeModel.ThrowUnexpectedSubtype(typeof(OspfDbEntry), uOspfDbEntry.GetType());
+    private static void Write(OspfDbEntry entry, ProtoWriter protoWriter) {
+        if (entry.GetType() != typeof(OspfDbEntry)) {
+            TypeModel.ThrowUnexpectedSubtype(typeof(OspfDbEntry), entry.GetType());
         }
-        RouterConfig deviceA = uOspfDbEntry.DeviceA;
+        RouterConfig deviceA = entry.DeviceA;
         if (deviceA != null) {
             ProtoWriter.WriteFieldHeader(1, WireType.String, protoWriter);
             SubItemToken subItemToken = ProtoWriter.StartSubItem(deviceA, protoWriter);
             MySerializer.Write(deviceA, protoWriter);
             ProtoWriter.EndSubItem(subItemToken, protoWriter);
         }
-        RouterConfig deviceB = uOspfDbEntry.DeviceB;
+        RouterConfig deviceB = entry.DeviceB;
         if (deviceB != null) {
             ProtoWriter.WriteFieldHeader(2, WireType.String, protoWriter);
             SubItemToken subItemToken = ProtoWriter.StartSubItem(deviceB, protoWriter);
             MySerializer.Write(deviceB, protoWriter);
             ProtoWriter.EndSubItem(subItemToken, protoWriter);
         }
-        Interface interfaceA = uOspfDbEntry.InterfaceA;
+        Interface interfaceA = entry.InterfaceA;
         if (interfaceA != null) {
             ProtoWriter.WriteFieldHeader(3, WireType.String, protoWriter);
             SubItemToken subItemToken = ProtoWriter.StartSubItem(interfaceA, protoWriter);
             MySerializer.Write(interfaceA, protoWriter);
             ProtoWriter.EndSubItem(subItemToken, protoWriter);
         }
-        Interface interfaceB = uOspfDbEntry.InterfaceB;
+        Interface interfaceB = entry.InterfaceB;
         if (interfaceB != null) {
             ProtoWriter.WriteFieldHeader(4, WireType.String, protoWriter);
             SubItemToken subItemToken = ProtoWriter.StartSubItem(interfaceB, protoWriter);
             MySerializer.Write(interfaceB, protoWriter);
             ProtoWriter.EndSubItem(subItemToken, protoWriter);
         }
-        Ospf ospfA = uOspfDbEntry.OspfA;
+        Ospf ospfA = entry.OspfA;
         if (ospfA != null) {
             ProtoWriter.WriteFieldHeader(5, WireType.String, protoWriter);
             SubItemToken subItemToken = ProtoWriter.StartSubItem(ospfA, protoWriter);
-            // The Ospf values are written through the Router overload, which is not shown here.
+            // The Ospf values are written through the Router overload.
             // Read goes through the same overload and casts the result back to Ospf, so both sides
             // must keep using it.
             MySerializer.Write((Router)ospfA, protoWriter);
             ProtoWriter.EndSubItem(subItemToken, protoWriter);
         }
-        Ospf ospfB = uOspfDbEntry.OspfB;
+        Ospf ospfB = entry.OspfB;
         if (ospfB != null) {
             ProtoWriter.WriteFieldHeader(6, WireType.String, protoWriter);
             SubItemToken subItemToken = ProtoWriter.StartSubItem(ospfB, protoWriter);
             MySerializer.Write((Router)ospfB, protoWriter);
             ProtoWriter.EndSubItem(subItemToken, protoWriter);
         }
-        int area = uOspfDbEntry.Area;
+        int area = entry.Area;
         ProtoWriter.WriteFieldHeader(7, WireType.Variant, protoWriter);
         ProtoWriter.WriteInt32(area, protoWriter);
     }
-    private static OspfDbEntry Read(OspfDbEntry uOspfDbEntry, ProtoReader protoReader) {
+    private static OspfDbEntry Read(OspfDbEntry entry, ProtoReader protoReader) {
         int num;
         while ((num = protoReader.ReadFieldHeader()) > 0) {
             if (num == 1) {
-                if (uOspfDbEntry == null) {
+                if (entry == null) {
                     OspfDbEntry ospfDbEntry = new OspfDbEntry();
                     ProtoReader.NoteObject(ospfDbEntry, protoReader);
-                    uOspfDbEntry = ospfDbEntry;
+                    entry = ospfDbEntry;
                 }
                 // The current value is passed in as the target, so the nested data merges into an
                 // existing RouterConfig instead of always building a new one.
-                RouterConfig deviceA = uOspfDbEntry.DeviceA;
+                RouterConfig deviceA = entry.DeviceA;
                 SubItemToken token = ProtoReader.StartSubItem(protoReader);
                 RouterConfig routerConfig = MySerializer.Read(deviceA, protoReader);
                 ProtoReader.EndSubItem(token, protoReader);
-                RouterConfig deviceA2 = routerConfig;
                 // Assigning only a non-null result keeps an existing value when the nested read
                 // yields null.
-                if (deviceA2 != null) {
-                    uOspfDbEntry.DeviceA = deviceA2;
+                if (routerConfig != null) {
+                    entry.DeviceA = routerConfig;
                 }
             } else if (num == 2) {
-                if (uOspfDbEntry == null) {
+                if (entry == null) {
                     OspfDbEntry ospfDbEntry = new OspfDbEntry();
                     ProtoReader.NoteObject(ospfDbEntry, protoReader);
-                    uOspfDbEntry = ospfDbEntry;
+                    entry = ospfDbEntry;
                 }
-                RouterConfig deviceB = uOspfDbEntry.DeviceB;
+                RouterConfig deviceB = entry.DeviceB;
                 SubItemToken token2 = ProtoReader.StartSubItem(protoReader);
                 RouterConfig routerConfig2 = MySerializer.Read(deviceB, protoReader);
                 ProtoReader.EndSubItem(token2, protoReader);
-                RouterConfig deviceB2 = routerConfig2;
-                if (deviceB2 != null) {
-                    uOspfDbEntry.DeviceB = deviceB2;
+                if (routerConfig2 != null) {
+                    entry.DeviceB = routerConfig2;
                 }
             } else if (num == 3) {
-                if (uOspfDbEntry == null) {
+                if (entry == null) {
                     OspfDbEntry ospfDbEntry = new OspfDbEntry();
                     ProtoReader.NoteObject(ospfDbEntry, protoReader);
-                    uOspfDbEntry = ospfDbEntry;
+                    entry = ospfDbEntry;
                 }
-                Interface interfaceA = uOspfDbEntry.InterfaceA;
+                Interface interfaceA = entry.InterfaceA;
                 SubItemToken token3 = ProtoReader.StartSubItem(protoReader);
                 Interface @interface = MySerializer.Read(interfaceA, protoReader);
                 ProtoReader.EndSubItem(token3, protoReader);
-                Interface interfaceA2 = @interface;
-                if (interfaceA2 != null) {
-                    uOspfDbEntry.InterfaceA = interfaceA2;
+                if (@interface != null) {
+                    entry.InterfaceA = @interface;
                 }
             } else if (num == 4) {
-                if (uOspfDbEntry == null) {
+                if (entry == null) {
                     OspfDbEntry ospfDbEntry = new OspfDbEntry();
                     ProtoReader.NoteObject(ospfDbEntry, protoReader);
-                    uOspfDbEntry = ospfDbEntry;
+                    entry = ospfDbEntry;
                 }
-                Interface interfaceB = uOspfDbEntry.InterfaceB;
+                Interface interfaceB = entry.InterfaceB;
                 SubItemToken token4 = ProtoReader.StartSubItem(protoReader);
                 Interface interface2 = MySerializer.Read(interfaceB, protoReader);
                 ProtoReader.EndSubItem(token4, protoReader);
-                Interface interfaceB2 = interface2;
-                if (interfaceB2 != null) {
-                    uOspfDbEntry.InterfaceB = interfaceB2;
+                if (interface2 != null) {
+                    entry.InterfaceB = interface2;
                 }
             } else if (num == 5) {
-                if (uOspfDbEntry == null) {
+                if (entry == null) {
                     OspfDbEntry ospfDbEntry = new OspfDbEntry();
                     ProtoReader.NoteObject(ospfDbEntry, protoReader);
-                    uOspfDbEntry = ospfDbEntry;
+                    entry = ospfDbEntry;
                 }
-                Ospf ospfA = uOspfDbEntry.OspfA;
+                Ospf ospfA = entry.OspfA;
                 SubItemToken token5 = ProtoReader.StartSubItem(protoReader);
                 // This cast throws InvalidCastException if the Router overload returns something
                 // other than an Ospf.
                 Ospf ospf = (Ospf)MySerializer.Read((Router)ospfA, protoReader);
                 ProtoReader.EndSubItem(token5, protoReader);
-                Ospf ospfA2 = ospf;
-                if (ospfA2 != null) {
-                    uOspfDbEntry.OspfA = ospfA2;
+                if (ospf != null) {
+                    entry.OspfA = ospf;
                 }
             } else if (num == 6) {
-                if (uOspfDbEntry == null) {
+                if (entry == null) {
                     OspfDbEntry ospfDbEntry = new OspfDbEntry();
                     ProtoReader.NoteObject(ospfDbEntry, protoReader);
-                    uOspfDbEntry = ospfDbEntry;
+                    entry = ospfDbEntry;
                 }
-                Ospf ospfB = uOspfDbEntry.OspfB;
+                Ospf ospfB = entry.OspfB;
                 SubItemToken token6 = ProtoReader.StartSubItem(protoReader);
                 Ospf ospf2 = (Ospf)MySerializer.Read((Router)ospfB, protoReader);
                 ProtoReader.EndSubItem(token6, protoReader);
-                Ospf ospfB2 = ospf2;
-                if (ospfB2 != null) {
-                    uOspfDbEntry.OspfB = ospfB2;
+                if (ospf2 != null) {
+                    entry.OspfB = ospf2;
                 }
             } else if (num == 7) {
-                if (uOspfDbEntry == null) {
+                if (entry == null) {
                     OspfDbEntry ospfDbEntry = new OspfDbEntry();
                     ProtoReader.NoteObject(ospfDbEntry, protoReader);
-                    uOspfDbEntry = ospfDbEntry;
+                    entry = ospfDbEntry;
                 }
                 // Area is stored as a plain Int32, with no range check on read or write.
                 int value = protoReader.ReadInt32();
-                uOspfDbEntry.Area = value;
+                entry.Area = value;
             } else {
-                if (uOspfDbEntry == null) {
+                if (entry == null) {
                     OspfDbEntry ospfDbEntry = new OspfDbEntry();
                     ProtoReader.NoteObject(ospfDbEntry, protoReader);
-                    uOspfDbEntry = ospfDbEntry;
+                    entry = ospfDbEntry;
                 }
                 protoReader.SkipField();
             }
         }
-        if (uOspfDbEntry == null) {
+        if (entry == null) {
             OspfDbEntry ospfDbEntry = new OspfDbEntry();
             ProtoReader.NoteObject(ospfDbEntry, protoReader);
-            uOspfDbEntry = ospfDbEntry;
+            entry = ospfDbEntry;
         }
-        return uOspfDbEntry;
+        return entry;
     }
     /// <summary>
-    /// The enum is written as fixed wire values, Router=1, L3Switch=2, L2Switch=3 and Firewall=4,
+    /// The enum is written as fixed wire values, Router=1, Switch=2, PC=3 and Unknown=4,
     /// independent of the members' underlying numbers. Reordering or renumbering the enum will not
     /// change stored data, but any member outside these four throws.
     /// </summary>
@@ -790,7 +782,7 @@ public sealed partial class MySerializer : TypeModel {
     /// This is the boxed entry point for key 30. A null box is read as if the default enum value
     /// had been passed; the incoming value has no effect on the result either way.
     /// </summary>
-    internal static object _30(object networkDeviceType, ProtoReader protoReader) {
+    internal static object ReadNetworkDeviceType(object networkDeviceType, ProtoReader protoReader) {
         if (networkDeviceType == null) {
             return MySerializer.Read(default(RouterConfig.NetworkDeviceType), protoReader);
         }
