@@ -864,7 +864,7 @@ public sealed partial class MySerializer : TypeModel
 															
             }
             List<StringArray> list5;
-            SubItemToken candidate;
+            SubItemToken token;
             if (fieldNumber != 48)
             {
 							
@@ -887,9 +887,9 @@ public sealed partial class MySerializer : TypeModel
                     List<StringArray> list7 = list5;
                     // Each StringArray entry is its own length-delimited sub-record and must be
                     // bounded by StartSubItem and EndSubItem.
-                    candidate = ProtoReader.StartSubItem(source);
+                    token = ProtoReader.StartSubItem(source);
                     StringArray item = Read((StringArray) null, source);
-                    ProtoReader.EndSubItem(candidate, source);
+                    ProtoReader.EndSubItem(token, source);
                     list7.Add(item);
                 }
                 while (source.TryReadFieldHeader(fieldNumber));
@@ -974,15 +974,15 @@ public sealed partial class MySerializer : TypeModel
                 // The subtype record is length-delimited. StartSubItem and EndSubItem bound the
                 // nested read so that it stops at the end of that record and not at the end of the
                 // outer one.
-                candidate = ProtoReader.StartSubItem(source);
+                token = ProtoReader.StartSubItem(source);
                 Ethernet ethernet2 = Read(ethernet1, source);
-                ProtoReader.EndSubItem(candidate, source);
+                ProtoReader.EndSubItem(token, source);
                 instance = ethernet2;
                 continue;
 															
             }
-            // 0x259 is field 601, the PortChannel record, handled the same way as Ethernet above.
-            if (fieldNumber != 0x259)
+            // Field 601 is the PortChannel record, handled the same way as Ethernet above.
+            if (fieldNumber != 601)
             {
 							
             } else {
@@ -994,15 +994,15 @@ public sealed partial class MySerializer : TypeModel
                     instance = (Interface) ProtoReader.Merge(source, instance, target);
                 }
                 PortChannel channel1 = (PortChannel) instance;
-                candidate = ProtoReader.StartSubItem(source);
+                token = ProtoReader.StartSubItem(source);
                 PortChannel channel2 = Read(channel1, source);
-                ProtoReader.EndSubItem(candidate, source);
+                ProtoReader.EndSubItem(token, source);
                 instance = channel2;
                 continue;
 															
             }
-            // 0x25a is field 602, the Serial record.
-            if (fieldNumber != 0x25a)
+            // Field 602 is the Serial record.
+            if (fieldNumber != 602)
             {
 							
             } else {
@@ -1014,15 +1014,15 @@ public sealed partial class MySerializer : TypeModel
                     instance = (Interface) ProtoReader.Merge(source, instance, target);
                 }
                 Serial serial1 = (Serial) instance;
-                candidate = ProtoReader.StartSubItem(source);
+                token = ProtoReader.StartSubItem(source);
                 Serial serial2 = Read(serial1, source);
-                ProtoReader.EndSubItem(candidate, source);
+                ProtoReader.EndSubItem(token, source);
                 instance = serial2;
                 continue;
 															
             }
-            // 0x25b is field 603, the Tunnel record.
-            if (fieldNumber != 0x25b)
+            // Field 603 is the Tunnel record.
+            if (fieldNumber != 603)
             {
 							
             } else {
@@ -1034,15 +1034,15 @@ public sealed partial class MySerializer : TypeModel
                     instance = (Interface) ProtoReader.Merge(source, instance, target);
                 }
                 Tunnel tunnel1 = (Tunnel) instance;
-                candidate = ProtoReader.StartSubItem(source);
+                token = ProtoReader.StartSubItem(source);
                 Tunnel tunnel2 = Read(tunnel1, source);
-                ProtoReader.EndSubItem(candidate, source);
+                ProtoReader.EndSubItem(token, source);
                 instance = tunnel2;
                 continue;
 															
             }
-            // 0x25c is field 604, the Vlan record.
-            if (fieldNumber != 0x25c)
+            // Field 604 is the Vlan record.
+            if (fieldNumber != 604)
             {
 							
             } else {
@@ -1054,9 +1054,9 @@ public sealed partial class MySerializer : TypeModel
                     instance = (Interface) ProtoReader.Merge(source, instance, target);
                 }
                 Vlan vlan = (Vlan) instance;
-                candidate = ProtoReader.StartSubItem(source);
+                token = ProtoReader.StartSubItem(source);
                 Vlan vlan2 = Read(vlan, source);
-                ProtoReader.EndSubItem(candidate, source);
+                ProtoReader.EndSubItem(token, source);
                 instance = vlan2;
                 continue;
 															
