@@ -13,7 +13,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
     /// its extra state. Field numbers 1–8 below define the saved format, so renumbering or reusing
     /// one makes existing saves load into the wrong members.
     /// </summary>
-    private static void Write(PC obj, global::ProtoBuf.ProtoWriter writer){if (((object)obj).GetType()!=typeof(PC)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(PC), ((object)obj).GetType());}
+    private static void Write(PC obj, global::ProtoBuf.ProtoWriter writer){if (obj.GetType()!=typeof(PC)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(PC), obj.GetType());}
         System.Net.IPAddress __pcIP = obj.pcIP;
         if (__pcIP != null)
         {
@@ -64,7 +64,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
             }}
         }
         Ethernet __e = obj._e;
-        if ((object)__e != null)
+        if (__e != null)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.String, writer);
             global::ProtoBuf.SubItemToken ethernetToken = global::ProtoBuf.ProtoWriter.StartSubItem(__e, writer);
@@ -75,7 +75,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
             global::ProtoBuf.ProtoWriter.EndSubItem(ethernetToken, writer);
         }
         Serial __s = obj._s;
-        if ((object)__s != null)
+        if (__s != null)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(8, global::ProtoBuf.WireType.String, writer);
             global::ProtoBuf.SubItemToken serialToken = global::ProtoBuf.ProtoWriter.StartSubItem(__s, writer);
@@ -160,7 +160,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
                 // and the load stops.
                 Ethernet ethernet = (Ethernet)Read((Interface)existing, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                if ((object)ethernet != null) {
+                if (ethernet != null) {
                     obj._e = ethernet;
                 }
                 continue;
@@ -171,7 +171,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
                 global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                 Serial serial = (Serial)Read((Interface)existing, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                if ((object)serial != null) {
+                if (serial != null) {
                     obj._s = serial;
                 }
                 continue;
@@ -215,7 +215,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
                 global::ProtoBuf.SubItemToken ospfv3Token = global::ProtoBuf.ProtoWriter.StartSubItem(null, writer);
                 Write((Ospfv3)obj, writer);
                 global::ProtoBuf.ProtoWriter.EndSubItem(ospfv3Token, writer);
-        } else if (((object)obj).GetType()!=typeof(Router)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Router), ((object)obj).GetType());}
+        } else if (obj.GetType()!=typeof(Router)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Router), obj.GetType());}
         string __Name = obj.Name;
         if (__Name != null)
         {
@@ -328,7 +328,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
     /// Only an exact Eigrpv6 is accepted. RouterId is omitted when null, while both flags are
     /// always written.
     /// </summary>
-    private static void Write(Eigrpv6 obj, global::ProtoBuf.ProtoWriter writer){if (((object)obj).GetType()!=typeof(Eigrpv6)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Eigrpv6), ((object)obj).GetType());}
+    private static void Write(Eigrpv6 obj, global::ProtoBuf.ProtoWriter writer){if (obj.GetType()!=typeof(Eigrpv6)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Eigrpv6), obj.GetType());}
         bool __shutdown = obj.shutdown;
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         global::ProtoBuf.ProtoWriter.WriteBoolean(__shutdown, writer);
@@ -386,7 +386,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
     /// <summary>
     /// Each network entry is its own nested message under field 2, repeated once per list element.
     /// </summary>
-    private static void Write(Ospf obj, global::ProtoBuf.ProtoWriter writer){if (((object)obj).GetType()!=typeof(Ospf)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Ospf), ((object)obj).GetType());}
+    private static void Write(Ospf obj, global::ProtoBuf.ProtoWriter writer){if (obj.GetType()!=typeof(Ospf)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Ospf), obj.GetType());}
         bool __IPv4 = obj.IPv4;
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         global::ProtoBuf.ProtoWriter.WriteBoolean(__IPv4, writer);
@@ -453,7 +453,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
 	#endregion
 
 	#region Eigrp
-    private static void Write(Eigrp obj, global::ProtoBuf.ProtoWriter writer){if (((object)obj).GetType()!=typeof(Eigrp)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Eigrp), ((object)obj).GetType());}
+    private static void Write(Eigrp obj, global::ProtoBuf.ProtoWriter writer){if (obj.GetType()!=typeof(Eigrp)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Eigrp), obj.GetType());}
         bool __IPv4 = obj.IPv4;
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         global::ProtoBuf.ProtoWriter.WriteBoolean(__IPv4, writer);
@@ -511,7 +511,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
 	#endregion
 
 	#region Rip
-    private static void Write(Rip obj, global::ProtoBuf.ProtoWriter writer){if (((object)obj).GetType()!=typeof(Rip)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Rip), ((object)obj).GetType());}
+    private static void Write(Rip obj, global::ProtoBuf.ProtoWriter writer){if (obj.GetType()!=typeof(Rip)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Rip), obj.GetType());}
         bool __IPv4 = obj.IPv4;
         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
         global::ProtoBuf.ProtoWriter.WriteBoolean(__IPv4, writer);
@@ -585,7 +585,7 @@ public sealed partial class MySerializer: ProtoBuf.Meta.TypeModel
 	#endregion
 
 	#region Ospfv3
-    private static void Write(Ospfv3 obj, global::ProtoBuf.ProtoWriter writer){if (((object)obj).GetType()!=typeof(Ospfv3)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Ospfv3), ((object)obj).GetType());}
+    private static void Write(Ospfv3 obj, global::ProtoBuf.ProtoWriter writer){if (obj.GetType()!=typeof(Ospfv3)){ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Ospfv3), obj.GetType());}
         // When RouterId is null the field is omitted, and a later load leaves whatever RouterId
         // the target instance already had.
         System.Net.IPAddress __RouterId = obj.RouterId;

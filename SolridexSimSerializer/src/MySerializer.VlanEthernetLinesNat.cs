@@ -82,7 +82,7 @@ using System.Threading;
                                         {
                                             Vlan vlan = new Vlan();
                                             ProtoBuf.ProtoReader.NoteObject(vlan, reader);
-                                            ((Interface)vlan).OnDeserializing();
+                                            vlan.OnDeserializing();
                                             instance = vlan;
                                         }
                                         reader.SkipField();
@@ -92,7 +92,7 @@ using System.Threading;
                                     {
                                         Vlan vlan2 = new Vlan();
                                         ProtoBuf.ProtoReader.NoteObject(vlan2, reader);
-                                        ((Interface)vlan2).OnDeserializing();
+                                        vlan2.OnDeserializing();
                                         instance = vlan2;
                                     }
                                     uint num3 = reader.ReadUInt32();
@@ -103,7 +103,7 @@ using System.Threading;
                                 {
                                     Vlan vlan3 = new Vlan();
                                     ProtoBuf.ProtoReader.NoteObject(vlan3, reader);
-                                    ((Interface)vlan3).OnDeserializing();
+                                    vlan3.OnDeserializing();
                                     instance = vlan3;
                                 }
                                 flag = reader.ReadBoolean();
@@ -114,7 +114,7 @@ using System.Threading;
                             {
                                 Vlan vlan4 = new Vlan();
                                 ProtoBuf.ProtoReader.NoteObject(vlan4, reader);
-                                ((Interface)vlan4).OnDeserializing();
+                                vlan4.OnDeserializing();
                                 instance = vlan4;
                             }
                             flag = reader.ReadBoolean();
@@ -125,7 +125,7 @@ using System.Threading;
                         {
                             Vlan vlan5 = new Vlan();
                             ProtoBuf.ProtoReader.NoteObject(vlan5, reader);
-                            ((Interface)vlan5).OnDeserializing();
+                            vlan5.OnDeserializing();
                             instance = vlan5;
                         }
                         str = reader.ReadString();
@@ -140,7 +140,7 @@ using System.Threading;
                     {
                         Vlan vlan6 = new Vlan();
                         ProtoBuf.ProtoReader.NoteObject(vlan6, reader);
-                        ((Interface)vlan6).OnDeserializing();
+                        vlan6.OnDeserializing();
                         instance = vlan6;
                     }
                     str = reader.ReadString();
@@ -154,7 +154,7 @@ using System.Threading;
                 {
                     Vlan vlan7 = new Vlan();
                     ProtoBuf.ProtoReader.NoteObject(vlan7, reader);
-                    ((Interface)vlan7).OnDeserializing();
+                    vlan7.OnDeserializing();
                     instance = vlan7;
                 }
                 num2 = reader.ReadInt32();
@@ -165,7 +165,7 @@ using System.Threading;
             {
                 Vlan vlan8 = new Vlan();
                 ProtoBuf.ProtoReader.NoteObject(vlan8, reader);
-                ((Interface)vlan8).OnDeserializing();
+                vlan8.OnDeserializing();
                 instance = vlan8;
             }
             return instance;
@@ -205,7 +205,7 @@ using System.Threading;
                     {
                         Ethernet ethernet = new Ethernet();
                         ProtoBuf.ProtoReader.NoteObject(ethernet, reader);
-                        ((Interface)ethernet).OnDeserializing();
+                        ethernet.OnDeserializing();
                         instance = ethernet;
                     }
                     reader.SkipField();
@@ -216,7 +216,7 @@ using System.Threading;
                     {
                         Ethernet ethernet2 = new Ethernet();
                         ProtoBuf.ProtoReader.NoteObject(ethernet2, reader);
-                        ((Interface)ethernet2).OnDeserializing();
+                        ethernet2.OnDeserializing();
                         instance = ethernet2;
                     }
                     string text = reader.ReadString();
@@ -230,7 +230,7 @@ using System.Threading;
             {
                 Ethernet ethernet3 = new Ethernet();
                 ProtoBuf.ProtoReader.NoteObject(ethernet3, reader);
-                ((Interface)ethernet3).OnDeserializing();
+                ethernet3.OnDeserializing();
                 instance = ethernet3;
             }
             return instance;
