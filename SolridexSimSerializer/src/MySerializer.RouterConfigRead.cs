@@ -41,9 +41,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig1 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig1, reader);
-						config = routerConfig1;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					// Strings that come back null are not assigned, so the field keeps whatever
 					// value the existing object or its constructor already gave it.
@@ -57,9 +57,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig2 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig2, reader);
-						config = routerConfig2;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str1 = reader.ReadString();
 					if (str1 != null)
@@ -71,9 +71,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig3 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig3, reader);
-						config = routerConfig3;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str2 = reader.ReadString();
 					if (str2 != null)
@@ -85,9 +85,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig4 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig4, reader);
-						config = routerConfig4;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str3 = reader.ReadString();
 					if (str3 != null)
@@ -99,9 +99,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig63 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig63, reader);
-						config = routerConfig63;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str11 = reader.ReadString();
 					if (str11 != null)
@@ -113,9 +113,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig5 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig5, reader);
-						config = routerConfig5;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					// A repeated field arrives as consecutive entries that share one field number.
 					// TryReadFieldHeader consumes the next header only when it matches, so the
@@ -141,9 +141,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig6 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig6, reader);
-						config = routerConfig6;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str4 = reader.ReadString();
 					if (str4 != null)
@@ -155,9 +155,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig7 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig7, reader);
-						config = routerConfig7;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str5 = reader.ReadString();
 					if (str5 != null)
@@ -169,9 +169,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig62 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig62, reader);
-						config = routerConfig62;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._SecurePass = flag;
@@ -180,9 +180,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig8 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig8, reader);
-						config = routerConfig8;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str6 = reader.ReadString();
 					if (str6 != null)
@@ -194,9 +194,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig9 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig9, reader);
-						config = routerConfig9;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str7 = reader.ReadString();
 					if (str7 != null)
@@ -208,9 +208,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig61 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig61, reader);
-						config = routerConfig61;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._Vrf = flag;
@@ -219,9 +219,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig10 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig10, reader);
-						config = routerConfig10;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					// IPAddress.Parse throws FormatException on malformed text, so a bad address
 					// aborts the whole load. The null check after it never fails, because Parse
@@ -236,9 +236,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig60 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig60, reader);
-						config = routerConfig60;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					// Parsed with IPAddress.Parse like the default gateway, so an unparsable
 					// network string ends the read with an exception.
@@ -252,9 +252,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig59 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig59, reader);
-						config = routerConfig59;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._Telnet = flag;
@@ -263,9 +263,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig58 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig58, reader);
-						config = routerConfig58;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._Ssh = flag;
@@ -274,9 +274,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig11 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig11, reader);
-						config = routerConfig11;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._SshDsa = flag;
@@ -285,9 +285,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig12 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig12, reader);
-						config = routerConfig12;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._SshRsa = flag;
@@ -296,9 +296,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig13 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig13, reader);
-						config = routerConfig13;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					int num4 = reader.ReadInt32();
 					config._SshRsaBits = num4;
@@ -307,9 +307,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig14 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig14, reader);
-						config = routerConfig14;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str8 = reader.ReadString();
 					if (str8 != null)
@@ -321,9 +321,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig15 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig15, reader);
-						config = routerConfig15;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					// The NTP server address also goes through IPAddress.Parse, which throws on
 					// malformed text.
@@ -337,9 +337,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig16 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig16, reader);
-						config = routerConfig16;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._FCSwitch = flag;
@@ -348,9 +348,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig17 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig17, reader);
-						config = routerConfig17;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					int num5 = reader.ReadInt32();
 					config._FCTrunk = num5;
@@ -359,9 +359,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig18 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig18, reader);
-						config = routerConfig18;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._ZonePolicy = flag;
@@ -370,9 +370,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig19 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig19, reader);
-						config = routerConfig19;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._FullZone = flag;
@@ -381,9 +381,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig20 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig20, reader);
-						config = routerConfig20;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					// BclHelpers.ReadTimeSpan decodes protobuf-net's own TimeSpan layout, so the
 					// writer must have used the matching BclHelpers encoding.
@@ -394,9 +394,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig21 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig21, reader);
-						config = routerConfig21;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					// The DateTime is decoded with protobuf-net's BCL helper and stored as-is into
 					// the backing field.
@@ -407,9 +407,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig22 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig22, reader);
-						config = routerConfig22;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<ClassExtensions.StringArray> stringArrays = new List<ClassExtensions.StringArray>();
 					int fieldNumber1 = reader.FieldNumber;
@@ -427,9 +427,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig23 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig23, reader);
-						config = routerConfig23;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<ClassExtensions.StringArray> stringArrays1 = new List<ClassExtensions.StringArray>();
 					int fieldNumber2 = reader.FieldNumber;
@@ -447,9 +447,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig24 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig24, reader);
-						config = routerConfig24;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<ClassExtensions.StringArray> stringArrays2 = new List<ClassExtensions.StringArray>();
 					int fieldNumber3 = reader.FieldNumber;
@@ -467,9 +467,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig25 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig25, reader);
-						config = routerConfig25;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<Ethernet> ethernets = new List<Ethernet>();
 					int fieldNumber4 = reader.FieldNumber;
@@ -490,9 +490,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig26 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig26, reader);
-						config = routerConfig26;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<Ethernet> ethernets1 = new List<Ethernet>();
 					int fieldNumber5 = reader.FieldNumber;
@@ -510,9 +510,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig27 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig27, reader);
-						config = routerConfig27;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<Ethernet> ethernets2 = new List<Ethernet>();
 					int fieldNumber6 = reader.FieldNumber;
@@ -530,9 +530,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig28 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig28, reader);
-						config = routerConfig28;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<Serial> serials = new List<Serial>();
 					int fieldNumber7 = reader.FieldNumber;
@@ -550,9 +550,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig29 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig29, reader);
-						config = routerConfig29;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<Serial> serials1 = new List<Serial>();
 					int fieldNumber8 = reader.FieldNumber;
@@ -570,9 +570,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig30 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig30, reader);
-						config = routerConfig30;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<Line> lines = new List<Line>();
 					int fieldNumber9 = reader.FieldNumber;
@@ -590,9 +590,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig31 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig31, reader);
-						config = routerConfig31;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<Router> routers = new List<Router>();
 					int fieldNumber10 = reader.FieldNumber;
@@ -610,9 +610,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig32 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig32, reader);
-						config = routerConfig32;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<Vlan> vlans = new List<Vlan>();
 					int fieldNumber11 = reader.FieldNumber;
@@ -632,9 +632,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig33 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig33, reader);
-						config = routerConfig33;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<AccessList> accessLists = new List<AccessList>();
 					int fieldNumber12 = reader.FieldNumber;
@@ -652,9 +652,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig34 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig34, reader);
-						config = routerConfig34;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._Blinking = flag;
@@ -663,9 +663,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig35 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig35, reader);
-						config = routerConfig35;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					int num6 = reader.ReadInt32();
 					config._CdpTimer = num6;
@@ -674,9 +674,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig36 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig36, reader);
-						config = routerConfig36;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					int num7 = reader.ReadInt32();
 					config._CdpHoldtime = num7;
@@ -685,9 +685,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig37 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig37, reader);
-						config = routerConfig37;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._CdpV2ad = flag;
@@ -696,9 +696,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig38 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig38, reader);
-						config = routerConfig38;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					// Unlike the list fields, this single sub-message merges into any Mgmt0
 					// interface already present rather than starting from null. Only a non-null
@@ -717,9 +717,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig39 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig39, reader);
-						config = routerConfig39;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<ClassExtensions.StringArray> stringArrays3 = new List<ClassExtensions.StringArray>();
 					int fieldNumber13 = reader.FieldNumber;
@@ -737,9 +737,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig40 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig40, reader);
-						config = routerConfig40;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<User> users = new List<User>();
 					int fieldNumber14 = reader.FieldNumber;
@@ -757,9 +757,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig41 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig41, reader);
-						config = routerConfig41;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					int num8 = reader.ReadInt32();
 					config.lastVty = num8;
@@ -768,9 +768,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig42 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig42, reader);
-						config = routerConfig42;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._DomainLookup = flag;
@@ -779,9 +779,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig43 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig43, reader);
-						config = routerConfig43;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str9 = reader.ReadString();
 					if (str9 != null)
@@ -793,9 +793,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig44 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig44, reader);
-						config = routerConfig44;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._Routing = flag;
@@ -804,9 +804,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig45 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig45, reader);
-						config = routerConfig45;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<Nat> nats = new List<Nat>();
 					int fieldNumber15 = reader.FieldNumber;
@@ -824,9 +824,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig46 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig46, reader);
-						config = routerConfig46;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<ClassExtensions.StringArray> stringArrays4 = new List<ClassExtensions.StringArray>();
 					int fieldNumber16 = reader.FieldNumber;
@@ -844,9 +844,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig47 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig47, reader);
-						config = routerConfig47;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._IPv6UnicastRouting = flag;
@@ -855,9 +855,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig48 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig48, reader);
-						config = routerConfig48;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					string str10 = reader.ReadString();
 					if (str10 != null)
@@ -869,9 +869,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig49 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig49, reader);
-						config = routerConfig49;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<PortChannel> portChannels = new List<PortChannel>();
 					int fieldNumber17 = reader.FieldNumber;
@@ -891,9 +891,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig50 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig50, reader);
-						config = routerConfig50;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					flag = reader.ReadBoolean();
 					config._FrameRelaySwitching = flag;
@@ -902,9 +902,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig51 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig51, reader);
-						config = routerConfig51;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<Tunnel> tunnels = new List<Tunnel>();
 					int fieldNumber18 = reader.FieldNumber;
@@ -924,9 +924,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig52 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig52, reader);
-						config = routerConfig52;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					// The wire values 1 to 4 map to the four device kinds. Any other value,
 					// including 0, goes to ThrowEnumException and aborts the read before the
@@ -958,9 +958,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig53 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig53, reader);
-						config = routerConfig53;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					List<SimCommandObjectDerived> simCommandObjectDeriveds = new List<SimCommandObjectDerived>();
 					int fieldNumber19 = reader.FieldNumber;
@@ -980,9 +980,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig54 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig54, reader);
-						config = routerConfig54;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					TimeSpan timeSpan1 = BclHelpers.ReadTimeSpan(reader);
 					// Unlike field 27, this assigns through the TimeOffset property, not the
@@ -1016,9 +1016,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 				{
 					if (config == null)
 					{
-						RouterConfig routerConfig57 = new RouterConfig();
-						ProtoReader.NoteObject(routerConfig57, reader);
-						config = routerConfig57;
+						RouterConfig routerConfig = new RouterConfig();
+						ProtoReader.NoteObject(routerConfig, reader);
+						config = routerConfig;
 					}
 					// Unknown field numbers still force the object into existence, so a stream
 					// made only of unknown fields returns an empty RouterConfig rather than null.
@@ -1029,9 +1029,9 @@ private static RouterConfig Read(RouterConfig config, global::ProtoBuf.ProtoRead
 			// never returns null.
 			if (config == null)
 			{
-				RouterConfig routerConfig64 = new RouterConfig();
-				ProtoReader.NoteObject(routerConfig64, reader);
-				config = routerConfig64;
+				RouterConfig routerConfig = new RouterConfig();
+				ProtoReader.NoteObject(routerConfig, reader);
+				config = routerConfig;
 			}
 			return config;
 		}

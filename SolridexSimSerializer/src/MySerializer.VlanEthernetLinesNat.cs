@@ -90,10 +90,10 @@ using System.Threading;
                                     }
                                     if (instance == null)
                                     {
-                                        Vlan vlan2 = new Vlan();
-                                        ProtoBuf.ProtoReader.NoteObject(vlan2, reader);
-                                        vlan2.OnDeserializing();
-                                        instance = vlan2;
+                                        Vlan vlan = new Vlan();
+                                        ProtoBuf.ProtoReader.NoteObject(vlan, reader);
+                                        vlan.OnDeserializing();
+                                        instance = vlan;
                                     }
                                     uint num3 = reader.ReadUInt32();
                                     instance.stpPriority = num3;
@@ -101,10 +101,10 @@ using System.Threading;
                                 }
                                 if (instance == null)
                                 {
-                                    Vlan vlan3 = new Vlan();
-                                    ProtoBuf.ProtoReader.NoteObject(vlan3, reader);
-                                    vlan3.OnDeserializing();
-                                    instance = vlan3;
+                                    Vlan vlan = new Vlan();
+                                    ProtoBuf.ProtoReader.NoteObject(vlan, reader);
+                                    vlan.OnDeserializing();
+                                    instance = vlan;
                                 }
                                 flag = reader.ReadBoolean();
                                 instance.logicalExists = flag;
@@ -112,10 +112,10 @@ using System.Threading;
                             }
                             if (instance == null)
                             {
-                                Vlan vlan4 = new Vlan();
-                                ProtoBuf.ProtoReader.NoteObject(vlan4, reader);
-                                vlan4.OnDeserializing();
-                                instance = vlan4;
+                                Vlan vlan = new Vlan();
+                                ProtoBuf.ProtoReader.NoteObject(vlan, reader);
+                                vlan.OnDeserializing();
+                                instance = vlan;
                             }
                             flag = reader.ReadBoolean();
                             instance.exists = flag;
@@ -123,10 +123,10 @@ using System.Threading;
                         }
                         if (instance == null)
                         {
-                            Vlan vlan5 = new Vlan();
-                            ProtoBuf.ProtoReader.NoteObject(vlan5, reader);
-                            vlan5.OnDeserializing();
-                            instance = vlan5;
+                            Vlan vlan = new Vlan();
+                            ProtoBuf.ProtoReader.NoteObject(vlan, reader);
+                            vlan.OnDeserializing();
+                            instance = vlan;
                         }
                         str = reader.ReadString();
                         // A null string leaves Protocol unchanged instead of clearing it.
@@ -138,10 +138,10 @@ using System.Threading;
                     }
                     if (instance == null)
                     {
-                        Vlan vlan6 = new Vlan();
-                        ProtoBuf.ProtoReader.NoteObject(vlan6, reader);
-                        vlan6.OnDeserializing();
-                        instance = vlan6;
+                        Vlan vlan = new Vlan();
+                        ProtoBuf.ProtoReader.NoteObject(vlan, reader);
+                        vlan.OnDeserializing();
+                        instance = vlan;
                     }
                     str = reader.ReadString();
                     if (str != null)
@@ -152,10 +152,10 @@ using System.Threading;
                 }
                 if (instance == null)
                 {
-                    Vlan vlan7 = new Vlan();
-                    ProtoBuf.ProtoReader.NoteObject(vlan7, reader);
-                    vlan7.OnDeserializing();
-                    instance = vlan7;
+                    Vlan vlan = new Vlan();
+                    ProtoBuf.ProtoReader.NoteObject(vlan, reader);
+                    vlan.OnDeserializing();
+                    instance = vlan;
                 }
                 num2 = reader.ReadInt32();
                 instance.Index = num2;
@@ -163,10 +163,10 @@ using System.Threading;
             // An empty message still returns a new Vlan with its constructor defaults, never null.
             if (instance == null)
             {
-                Vlan vlan8 = new Vlan();
-                ProtoBuf.ProtoReader.NoteObject(vlan8, reader);
-                vlan8.OnDeserializing();
-                instance = vlan8;
+                Vlan vlan = new Vlan();
+                ProtoBuf.ProtoReader.NoteObject(vlan, reader);
+                vlan.OnDeserializing();
+                instance = vlan;
             }
             return instance;
         }
@@ -214,10 +214,10 @@ using System.Threading;
                 {
                     if (instance == null)
                     {
-                        Ethernet ethernet2 = new Ethernet();
-                        ProtoBuf.ProtoReader.NoteObject(ethernet2, reader);
-                        ethernet2.OnDeserializing();
-                        instance = ethernet2;
+                        Ethernet ethernet = new Ethernet();
+                        ProtoBuf.ProtoReader.NoteObject(ethernet, reader);
+                        ethernet.OnDeserializing();
+                        instance = ethernet;
                     }
                     string text = reader.ReadString();
                     if (text != null)
@@ -228,10 +228,10 @@ using System.Threading;
             }
             if (instance == null)
             {
-                Ethernet ethernet3 = new Ethernet();
-                ProtoBuf.ProtoReader.NoteObject(ethernet3, reader);
-                ethernet3.OnDeserializing();
-                instance = ethernet3;
+                Ethernet ethernet = new Ethernet();
+                ProtoBuf.ProtoReader.NoteObject(ethernet, reader);
+                ethernet.OnDeserializing();
+                instance = ethernet;
             }
             return instance;
         }
@@ -454,9 +454,9 @@ using System.Threading;
                                                 {
                                                     if (instance == null)
                                                     {
-                                                        Line line2 = new Line();
-                                                        ProtoBuf.ProtoReader.NoteObject(line2, reader);
-                                                        instance = line2;
+                                                        Line line = new Line();
+                                                        ProtoBuf.ProtoReader.NoteObject(line, reader);
+                                                        instance = line;
                                                     }
                                                     flag = reader.ReadBoolean();
                                                     instance.on = flag;
@@ -467,9 +467,9 @@ using System.Threading;
                                             {
                                                 if (instance == null)
                                                 {
-                                                    Line line3 = new Line();
-                                                    ProtoBuf.ProtoReader.NoteObject(line3, reader);
-                                                    instance = line3;
+                                                    Line line = new Line();
+                                                    ProtoBuf.ProtoReader.NoteObject(line, reader);
+                                                    instance = line;
                                                 }
                                                 flag = reader.ReadBoolean();
                                                 instance.inUse = flag;
@@ -480,9 +480,9 @@ using System.Threading;
                                         {
                                             if (instance == null)
                                             {
-                                                Line line4 = new Line();
-                                                ProtoBuf.ProtoReader.NoteObject(line4, reader);
-                                                instance = line4;
+                                                Line line = new Line();
+                                                ProtoBuf.ProtoReader.NoteObject(line, reader);
+                                                instance = line;
                                             }
                                             flag = reader.ReadBoolean();
                                             instance.login = flag;
@@ -493,9 +493,9 @@ using System.Threading;
                                     {
                                         if (instance == null)
                                         {
-                                            Line line5 = new Line();
-                                            ProtoBuf.ProtoReader.NoteObject(line5, reader);
-                                            instance = line5;
+                                            Line line = new Line();
+                                            ProtoBuf.ProtoReader.NoteObject(line, reader);
+                                            instance = line;
                                         }
                                         num3 = reader.ReadInt64();
                                         instance.Timeout = num3;
@@ -506,9 +506,9 @@ using System.Threading;
                                 {
                                     if (instance == null)
                                     {
-                                        Line line6 = new Line();
-                                        ProtoBuf.ProtoReader.NoteObject(line6, reader);
-                                        instance = line6;
+                                        Line line = new Line();
+                                        ProtoBuf.ProtoReader.NoteObject(line, reader);
+                                        instance = line;
                                     }
                                     flag = reader.ReadBoolean();
                                     instance.logSync = flag;
@@ -519,9 +519,9 @@ using System.Threading;
                             {
                                 if (instance == null)
                                 {
-                                    Line line7 = new Line();
-                                    ProtoBuf.ProtoReader.NoteObject(line7, reader);
-                                    instance = line7;
+                                    Line line = new Line();
+                                    ProtoBuf.ProtoReader.NoteObject(line, reader);
+                                    instance = line;
                                 }
                                 text = reader.ReadString();
                                 if (text != null)
@@ -535,9 +535,9 @@ using System.Threading;
                         {
                             if (instance == null)
                             {
-                                Line line8 = new Line();
-                                ProtoBuf.ProtoReader.NoteObject(line8, reader);
-                                instance = line8;
+                                Line line = new Line();
+                                ProtoBuf.ProtoReader.NoteObject(line, reader);
+                                instance = line;
                             }
                             text = reader.ReadString();
                             if (text != null)
@@ -551,9 +551,9 @@ using System.Threading;
                     {
                         if (instance == null)
                         {
-                            Line line9 = new Line();
-                            ProtoBuf.ProtoReader.NoteObject(line9, reader);
-                            instance = line9;
+                            Line line = new Line();
+                            ProtoBuf.ProtoReader.NoteObject(line, reader);
+                            instance = line;
                         }
                         num2 = reader.ReadInt32();
                         instance.NumberTrue = num2;
@@ -564,9 +564,9 @@ using System.Threading;
                 {
                     if (instance == null)
                     {
-                        Line line10 = new Line();
-                        ProtoBuf.ProtoReader.NoteObject(line10, reader);
-                        instance = line10;
+                        Line line = new Line();
+                        ProtoBuf.ProtoReader.NoteObject(line, reader);
+                        instance = line;
                     }
                     num2 = reader.ReadInt32();
                     instance.Number = num2;
@@ -574,9 +574,9 @@ using System.Threading;
             }
             if (instance == null)
             {
-                Line line11 = new Line();
-                ProtoBuf.ProtoReader.NoteObject(line11, reader);
-                instance = line11;
+                Line line = new Line();
+                ProtoBuf.ProtoReader.NoteObject(line, reader);
+                instance = line;
             }
             return instance;
         }
@@ -696,9 +696,9 @@ using System.Threading;
                 {
                     if (instance == null)
                     {
-                        AuxLine auxLine2 = new AuxLine();
-                        ProtoBuf.ProtoReader.NoteObject(auxLine2, reader);
-                        instance = auxLine2;
+                        AuxLine auxLine = new AuxLine();
+                        ProtoBuf.ProtoReader.NoteObject(auxLine, reader);
+                        instance = auxLine;
                     }
                     bool initialized = reader.ReadBoolean();
                     instance.initialized = initialized;
@@ -706,9 +706,9 @@ using System.Threading;
             }
             if (instance == null)
             {
-                AuxLine auxLine3 = new AuxLine();
-                ProtoBuf.ProtoReader.NoteObject(auxLine3, reader);
-                instance = auxLine3;
+                AuxLine auxLine = new AuxLine();
+                ProtoBuf.ProtoReader.NoteObject(auxLine, reader);
+                instance = auxLine;
             }
             return instance;
         }
@@ -808,9 +808,9 @@ using System.Threading;
                                         }
                                         if (instance == null)
                                         {
-                                            Nat nat2 = new Nat();
-                                            ProtoBuf.ProtoReader.NoteObject(nat2, reader);
-                                            instance = nat2;
+                                            Nat nat = new Nat();
+                                            ProtoBuf.ProtoReader.NoteObject(nat, reader);
+                                            instance = nat;
                                         }
                                         flag = reader.ReadBoolean();
                                         instance.Overload = flag;
@@ -820,9 +820,9 @@ using System.Threading;
                                     {
                                         if (instance == null)
                                         {
-                                            Nat nat3 = new Nat();
-                                            ProtoBuf.ProtoReader.NoteObject(nat3, reader);
-                                            instance = nat3;
+                                            Nat nat = new Nat();
+                                            ProtoBuf.ProtoReader.NoteObject(nat, reader);
+                                            instance = nat;
                                         }
                                         text = reader.ReadString();
                                         if (text != null)
@@ -836,9 +836,9 @@ using System.Threading;
                                 {
                                     if (instance == null)
                                     {
-                                        Nat nat4 = new Nat();
-                                        ProtoBuf.ProtoReader.NoteObject(nat4, reader);
-                                        instance = nat4;
+                                        Nat nat = new Nat();
+                                        ProtoBuf.ProtoReader.NoteObject(nat, reader);
+                                        instance = nat;
                                     }
                                     // A fresh list is built for each run of field 5 instead of
                                     // adding to the current Translations, so the last run replaces
@@ -874,9 +874,9 @@ using System.Threading;
                             {
                                 if (instance == null)
                                 {
-                                    Nat nat5 = new Nat();
-                                    ProtoBuf.ProtoReader.NoteObject(nat5, reader);
-                                    instance = nat5;
+                                    Nat nat = new Nat();
+                                    ProtoBuf.ProtoReader.NoteObject(nat, reader);
+                                    instance = nat;
                                 }
                                 // IPAddress.Parse throws on text that is not a valid address and
                                 // never returns null, so a bad string stops the whole load.
@@ -892,9 +892,9 @@ using System.Threading;
                         {
                             if (instance == null)
                             {
-                                Nat nat6 = new Nat();
-                                ProtoBuf.ProtoReader.NoteObject(nat6, reader);
-                                instance = nat6;
+                                Nat nat = new Nat();
+                                ProtoBuf.ProtoReader.NoteObject(nat, reader);
+                                instance = nat;
                             }
                             item2 = IPAddress.Parse(reader.ReadString());
                             if (item2 != null)
@@ -908,9 +908,9 @@ using System.Threading;
                     {
                         if (instance == null)
                         {
-                            Nat nat7 = new Nat();
-                            ProtoBuf.ProtoReader.NoteObject(nat7, reader);
-                            instance = nat7;
+                            Nat nat = new Nat();
+                            ProtoBuf.ProtoReader.NoteObject(nat, reader);
+                            instance = nat;
                         }
                         item2 = IPAddress.Parse(reader.ReadString());
                         if (item2 != null)
@@ -924,9 +924,9 @@ using System.Threading;
                 {
                     if (instance == null)
                     {
-                        Nat nat8 = new Nat();
-                        ProtoBuf.ProtoReader.NoteObject(nat8, reader);
-                        instance = nat8;
+                        Nat nat = new Nat();
+                        ProtoBuf.ProtoReader.NoteObject(nat, reader);
+                        instance = nat;
                     }
                     text = reader.ReadString();
                     if (text != null)
@@ -938,9 +938,9 @@ using System.Threading;
             // An empty Nat message still returns a new Nat with its default fields.
             if (instance == null)
             {
-                Nat nat9 = new Nat();
-                ProtoBuf.ProtoReader.NoteObject(nat9, reader);
-                instance = nat9;
+                Nat nat = new Nat();
+                ProtoBuf.ProtoReader.NoteObject(nat, reader);
+                instance = nat;
             }
             return instance;
         }
